@@ -1,0 +1,27 @@
+using System;
+
+namespace Mono.Xml {
+	/// <summary>
+	/// Exception raised by the small XML parser; the message gets the position appended as "msg. At
+	/// (line,column)".
+	/// </summary>
+	internal class SmallXmlParserException : SystemException {
+		int line;
+		int column;
+
+		public SmallXmlParserException (string msg, int line, int column)
+			: base (String.Format ("{0}. At ({1},{2})", msg, line, column))
+		{
+			this.line = line;
+			this.column = column;
+		}
+
+		public int Line {
+			get { return line; }
+		}
+				
+		public int Column {
+			get { return column; }
+		}
+	}
+}

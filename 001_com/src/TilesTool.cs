@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty component with no state or behaviour.
+/// </summary>
+public class TilesTool : MonoBehaviour {
+}

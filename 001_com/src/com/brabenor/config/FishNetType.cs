@@ -1,0 +1,10 @@
+namespace com.brabenor.config
+{
+    public enum FishNetType
+    {
+        SomeOne,
+        MySelf,
+        Vip,
+        Rage,
+    }
+}

@@ -1,0 +1,8 @@
+namespace com.brabenor.game.fish
+{
+    public enum TurretEffectType
+    {
+        Photoelectric,
+        Fire,
+    }
+}

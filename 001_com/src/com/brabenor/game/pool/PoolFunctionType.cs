@@ -1,0 +1,9 @@
+namespace com.brabenor.game.pool
+{
+    public enum PoolFunctionType
+    {
+        Destroy,
+        Active,
+        Deactive,
+    }
+}

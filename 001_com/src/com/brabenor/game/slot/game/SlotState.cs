@@ -1,0 +1,9 @@
+namespace com.brabenor.game.slot.game
+{
+    public enum SlotState
+    {
+        wait,
+        roll,
+        defen
+    }
+}

@@ -1,0 +1,9 @@
+namespace com.brabenor.niuniu.common
+{
+    public enum hintPos
+    {
+        top,
+        mid,
+        button,
+    }
+}

@@ -1,0 +1,9 @@
+using com.brabenor.niuniu.common.ui;
+
+namespace com.brabenor.niuniu.common.ui
+{
+    public enum PokerPosition
+    {
+        deal, orign
+    }
+}

@@ -1,0 +1,11 @@
+namespace com.brabenor.niuniu.common.ui
+{
+    public enum ZJHButtonType
+    {
+        Store,
+        Help,
+        Chat,
+        Exit,
+        History
+    }
+}

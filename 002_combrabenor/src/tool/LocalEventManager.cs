@@ -1,0 +1,104 @@
+using System.Collections.Generic;
+namespace com.brabenor.tool
+{
+	public class LocalEventManager
+	{
+		class MethodList
+		{
+			class Method
+			{
+				public bool once;
+				public EventListener fun;
+				public Method(EventListener fun,bool once)
+				{
+					this.fun=fun;
+					this.once=once;
+				}
+			}
+
+			private List<Method> list;
+			public MethodList()
+			{
+				list=new List<Method>();
+			}
+			public void Excute(object[] objs)
+			{
+				// Walks backwards so RemoveAt on once-listeners does not skip the next entry;
+				// listeners added during Excute are appended past i and not called this round.
+				for(int i=list.Count-1;i>=0;i--)
+				{
+					// A listener that throws stops the remaining ones and leaves its once entry
+					// registered.
+					list[i].fun(objs);
+                    if (list[i].once)
+                    {
+                        list.RemoveAt(i);
+                        continue;
+                    }
+                }
+			}
+
+			public void Regist(EventListener fun,bool once)
+			{
+				list.Add(new Method(fun,once));
+			}
+
+			public void Remove(EventListener fun)
+			{
+				// Removes every registration of the same delegate, not just the first.
+				for(int i=list.Count-1;i>=0;i--)
+				{
+					if (list[i].fun==fun)
+					{
+						list.RemoveAt(i);
+					}
+				}
+			}
+		}
+
+
+		public delegate void EventListener(object[] objs);
+		private Dictionary<int,MethodList> dic_recieve;
+		public LocalEventManager()
+		{
+
+			dic_recieve=new Dictionary<int,MethodList>();
+		}
+
+		
+		public void Regist(int cmd,EventListener fun,bool once)
+		{
+			if(!dic_recieve.ContainsKey(cmd))
+			{
+				dic_recieve.Add(cmd,new MethodList());
+			}
+			dic_recieve[cmd].Regist(fun,once);
+		}
+		
+		public void Remove(int cmd,EventListener fun)
+		{
+			if(dic_recieve.ContainsKey(cmd))
+			{
+				dic_recieve[cmd].Remove(fun);
+			}
+		}
+		
+		public void PostEvent(int evt,params object[] ps)
+		{
+			if(dic_recieve.ContainsKey(evt))
+			{
+				dic_recieve[evt].Excute(ps);
+			}
+
+		}
+		/// <summary>
+		/// After this, any Regist, Remove or PostEvent call throws because the dictionary is null.
+		/// </summary>
+		public void Destory()
+		{
+			dic_recieve.Clear();
+			dic_recieve=null;
+		}
+	}
+
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+using com.brabenor.tool;
+
+namespace com.brabenor.platform
+{
+}
