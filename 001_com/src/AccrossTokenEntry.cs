@@ -1,4 +1,3 @@
-using Galribex;
 
 /// <summary>
 /// Plain data record for a cross-device login token.

@@ -1,4 +1,3 @@
-using Galribex;
 
 /// <summary>
 /// Same three fields as AccrossTokenEntry, under another class name.

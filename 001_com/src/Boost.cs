@@ -1,6 +1,5 @@
 using System.Collections;
 using com.brabenor.fish;
-using com.brabenor.ui.widgets;
 using System.Collections.Generic;
 using UnityEngine;
 

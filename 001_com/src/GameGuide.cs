@@ -1,5 +1,4 @@
 using com.brabenor.ui;
-using com.brabenor.ui.widgets;
 using UnityEngine;
 
 public class GameGuide : MonoBehaviour

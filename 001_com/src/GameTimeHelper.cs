@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using System.Web.Script.Serialization;
 using Newtonsoft.Json;
 using com.brabenor.commonality;
 

@@ -6,7 +6,6 @@ using com.brabenor.socket;
 using com.brabenor.ui;
 using com.brabenor.cmd_fish;
 using com.brabenor.fish.ui;
-using com.brabenor.fish.utils;
 using UnityEngine;
 using com.brabenor.game.fish;
 using com.brabenor.commonality.inter;

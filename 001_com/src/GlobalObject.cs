@@ -381,7 +381,7 @@ public class GlobalObject : MonoBehaviour {
 		sound.StopSound (grouptype);
 	}
 
-	internal void PlaySound(SoundGroupType grouptype, int index)
+	internal void PlaySound(SoundGroupType grouptype, int index = 0)
 	{
 		PlaySound (grouptype, index, false);
 	}

@@ -356,7 +356,7 @@ public class ItemManager
     /// <param name="id"></param>
     /// <param name="frag"></param>
     /// <returns></returns>
-    public MyItem GetItem(string id, bool frag)
+    public MyItem GetItem(string id, bool frag = false)
     {
         for (int i = 0; i < items.Length; ++i)
         {

@@ -4,7 +4,6 @@ using System.Security.Cryptography;
 using com.brabenor.ui;
 using com.brabenor.commonality.inter;
 using com.brabenor.commonality;
-using com.brabenor.union;
 
 using UnityEngine;
 using System.Collections.Generic;

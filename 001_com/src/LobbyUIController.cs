@@ -2,7 +2,6 @@ using UnityEngine;
 using com.brabenor.ui;
 using com.brabenor.commonality;
 using com.brabenor.account;
-using com.brabenor.event_handle;
 using com.brabenor.tool;
 using com.brabenor.commonality.inter;
 

@@ -1,18 +1,11 @@
 using UnityEngine;
-using DG.Tweening;
 using com.brabenor.ui;
 using com.brabenor.tool;
 using com.brabenor.commonality;
 using com.brabenor.account;
-using com.brabenor.http.message;
-using com.brabenor.event_handle;
-using com.brabenor.fish.manager;
 using com.brabenor.commonality.inter;
 using com.brabenor.fish.ui;
 using com.brabenor.game.fish;
-using Platform.InterFace;
-using Antares.ZXingCS;
-using ZXing.Common;
 
 [System.Serializable]
 public class LobbyUIView : UIView{

@@ -1,12 +1,9 @@
 using UnityEngine;
 using com.brabenor.ui;
+using com.brabenor.tool;
 using com.brabenor.commonality;
-using com.brabenor.http;
 using System;
-using com.brabenor.event_handle;
 using com.brabenor.account;
-using com.brabenor.trumpet;
-using com.brabenor.http.message;
 
 [System.Serializable]
 public class LogoUIView : UIView{

@@ -11,7 +11,6 @@ using com.brabenor.fish.protocol;
 using com.brabenor.lobby;
 using com.brabenor.tool.timer;
 using System;
-using Platform;
 using com.brabenor.fish.ui;
 using com.brabenor.commonality.inter;
 public class Menu : MonoBehaviour, com.brabenor.commonality.ICommonalityCallback

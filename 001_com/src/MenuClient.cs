@@ -2,23 +2,10 @@ using UnityEngine;
 using System;
 using com.brabenor.socket;
 using com.brabenor.tool;
-using com.brabenor.round.fish.rank;
-using com.brabenor.know.fish;
 using com.brabenor.fish.protocal;
-using com.brabenor.switchconfig;
-using com.brabenor.room;
 using com.brabenor.fish.protocol;
-using com.brabenor.unifiedcoin.protocol;
-using com.brabenor.popup.protocol;
 using com.brabenor.commonality.protocol;
-using com.brabenor.cardgame.protocol;
-using com.brabenor.activity.exercise.protocol;
-using com.brabenor.module.version;
 using com.brabenor.protocol.fish;
-using com.brabenor.version.manager;
-using com.brabenor.platform.share;
-using com.brabenor.platform.share1;
-using com.brabenor.platform.share2;
 
 //连接服务器
 

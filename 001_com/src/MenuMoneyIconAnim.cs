@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using com.brabenor.popup.protocol;
 
 [Serializable]
 public class MenuMoneyIconAnim

@@ -1,3 +1,4 @@
+using NewbeeState = com.brabenor.commonality.protocol.PayloadGameInfo.NewBeeState;
 using com.brabenor.commonality;
 using com.brabenor.commonality.inter;
 using com.brabenor.fish.ui;

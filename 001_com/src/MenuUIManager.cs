@@ -4,7 +4,6 @@ using LitJson;
 using com.brabenor.ui;
 using com.brabenor.fish.ui;
 using com.brabenor.commonality;
-using com.brabenor.commonality.command;
 
 public class GamoModeAndSelectType
 {

@@ -10,7 +10,7 @@ public class MyMath
         return Mathf.CeilToInt(millisecond / 1000f);
     }
 
-    public static int IntValueTest(int value, bool uInt)
+    public static int IntValueTest(int value, bool uInt = false)
     {
         //够得上整数最大值就整数最大值；uInt小于0，为0；
         if (value > int.MaxValue)
@@ -27,7 +27,7 @@ public class MyMath
         return value;
     }
 
-    public static float ToChangTenThousand(float value, int decimal_num)
+    public static float ToChangTenThousand(float value, int decimal_num = 0)
     {
         float num = value;
         if (value >= 10000)

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using com.brabenor.ui;
-using com.brabenor.ui.inter;
 using com.brabenor.commonality.inter;
 using com.brabenor.commonality;
 

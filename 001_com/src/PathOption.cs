@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using com.brabenor.tool.timer;
 using System.Xml;
-using Antares.QRCode.Model.Xml;
 using UnityEngine.UI;
-using DG.Tweening;
-using System.Web.Script.Serialization;
 
 /// <summary>
 /// Editor for one saved path at a time: each group in path_data_ holds 2 to 4 points, and every

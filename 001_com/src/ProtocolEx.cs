@@ -139,7 +139,7 @@ public static class ProtocolEx
         }
         return data;
     }
-    public static byte[] GetData(PayloadHead message, byte[] payload)
+    public static byte[] GetData(PayloadHead message, byte[] payload = null)
     {
         ushort length = 8;
         if (payload != null)

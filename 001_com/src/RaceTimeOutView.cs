@@ -4,6 +4,7 @@ using UnityEngine;
 
 
 public class RaceTimeOutView : UIViewM {
+	public enum Event { }
 
 
 	

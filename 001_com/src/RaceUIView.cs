@@ -8,8 +8,6 @@ using com.brabenor.account;
 using com.brabenor.socket;
 using com.brabenor.ui;
 
-using FishNewPlayerGuide;
-using FishPeriodValue;
 
 /// <summary>
 /// Screen shell for one tournament type: picks the title and game mode, shows or hides its

@@ -3,6 +3,7 @@ using com.brabenor.commonality.protocol;
 using System.Collections.Generic;
 using com.brabenor.commonality;
 using com.brabenor.commonality.inter;
+using com.brabenor.ui;
 using System.Web;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using com.brabenor.fish.commonality;
 using LitJson;
 using Newtonsoft.Json;
 using com.brabenor.commonality.inter;

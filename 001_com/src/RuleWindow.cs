@@ -7,6 +7,7 @@ using com.brabenor.commonality.inter;
 /// </summary>
 public class RuleWindow : com.brabenor.ui.UIViewM
 {
+		public enum Event { }
 		private IUIUtil imp;
 
 		public UILabel Content;

@@ -1,6 +1,6 @@
 using System;
 using com.brabenor.ui;
-using GameInfo;
+using static GameInfo;
 using UnityEngine;
 
 [System.Serializable]

@@ -50,6 +50,7 @@ namespace com.brabenor.platform
 		Server_ID,
 		User_Config,
 		Release,
+		App_EX,url_server,Token,Debug,bitShow,Appleid,Ali_NotifyURL,Query_Type,Release_Enable,
 	}
 	
 
@@ -68,11 +69,18 @@ namespace com.brabenor.platform
 		YJ=5,		
 		YJSingle=6,
 		YJ_EX=7,  //switch acount
+		SHENGYU=8,
+		SHENGYUTV=9,
+		Account_One=Account_Single,Initing=YJ,Dismatching=YJSingle,Changing=YJ_EX,
+		NOT_LOGIN_YJ=YJ,LOGIN_SINGLE=YJSingle,NOT_LOGIN_YJ_PLATFORM=YJ_EX,
 	}
 	public enum PlatformPayType
 	{
 		PAY_DIRECT = 0,			//直接购买
 		PAY_YJ = 1,
 		PAY_IPAY = 2,				//IPAY接口
+		Online = 3,
+		Offline = 4,
+		Default = PAY_DIRECT, MM = Offline, Android = Online,
 	}	
 }

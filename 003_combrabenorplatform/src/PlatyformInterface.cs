@@ -28,6 +28,7 @@ namespace com.brabenor.platform
 			Event_EX,
 			Quit,
 			Pay_Type,
+			E1,
 		}
 
 		Dictionary<string,object> dic;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using com.brabenor.pay;
 using com.brabenor.tool;
 
 namespace com.brabenor.platform {
@@ -55,5 +54,6 @@ namespace com.brabenor.platform {
         /// Last member, so adding one after it leaves all existing numbers unchanged.
         /// </summary>
         BaiduDKSingle,
+        Apple, Bilibili, Huasudu, I4, Kuyou, Lenovo, Mine, NubiaUC, OPPO,
     };
 }

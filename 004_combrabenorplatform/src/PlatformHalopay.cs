@@ -1,4 +1,3 @@
-using com.brabenor.pay;
 using com.brabenor.tool;
 
 namespace com.brabenor.platform {

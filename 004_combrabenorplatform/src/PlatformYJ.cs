@@ -1,6 +1,5 @@
 using UnityEngine;
 using com.brabenor.tool;
-using com.brabenor.pay;
 
 namespace com.brabenor.platform{
     /// <summary>

@@ -1,9 +1,7 @@
 using UnityEngine;	
 using System.Collections.Generic;	
 using com.brabenor.socket;	
-using com.brabenor.workflow	;	
 using com.brabenor.tool;	
-using com.brabenor.net;
 
 namespace com.brabenor.socket
 {
@@ -82,7 +80,7 @@ namespace com.brabenor.socket
 			this.socket = socket;
 		}
 
-		public void Regist(int cmd , Recieve fun, bool once)
+		public void Regist(int cmd , Recieve fun, bool once=false)
 		{
 			if (!dic_recieve.ContainsKey(cmd))
 			{

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;  
 using System.Threading;
 using com.brabenor.tool;
-using UnityEngine.Assertions;
 using System.Net.Sockets;
 using System.Collections.Generic;
 using System.Net.Security;
@@ -353,7 +352,7 @@ namespace com.brabenor.socket
 		{
 			Reset(data_short);
 			ReadBlock(data_short, 0, 2, sslStream);
-			int count = System.BitConverter.ToInt16(data_short, 0);
+			short count = System.BitConverter.ToInt16(data_short, 0);
 			ushort num = (ushort)IPAddress.NetworkToHostOrder(count);
 			return num;
 		}

@@ -50,7 +50,7 @@ namespace com.brabenor.tool
 			}
 		}
 
-		public void Load(string level,OnLoadFun begin,OnLoadFun end)
+		public void Load(string level,OnLoadFun begin=null,OnLoadFun end=null)
 		{
 			StartCoroutine(LoadCoroutine(level,begin,end));
 		}

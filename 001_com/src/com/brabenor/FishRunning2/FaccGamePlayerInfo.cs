@@ -1,4 +1,3 @@
-using COM.brabenor.ctrl;
 using System;
 using com.brabenor.FishRunning2.ui;
 using UnityEngine;

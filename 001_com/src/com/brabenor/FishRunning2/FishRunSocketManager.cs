@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using MiniJSON;
-using com.brabenor.fish.common.FishInfo;
 using com.brabenor.fish.protocal;
 using com.brabenor.socket;
 using com.brabenor.tool;

@@ -8,6 +8,7 @@ using com.brabenor.fish.protocal;
 using com.brabenor.fish.ui;
 using com.brabenor.socket;
 using com.brabenor.tool;
+using com.brabenor.FishRunning;
 using com.brabenor.ui;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using com.brabenor.tool;
-using com.brabenor.packet;
 using com.brabenor.socket;
 using com.brabenor.ui;
 using LitJson;

@@ -5,7 +5,6 @@ using System.Text;
 using com.brabenor.tool;
 using com.brabenor.socket;
 using com.brabenor.account;
-using com.brabenor.diagnose;
 
 namespace com.brabenor.account
 {

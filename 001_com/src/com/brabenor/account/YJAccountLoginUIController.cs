@@ -15,7 +15,7 @@ namespace com.brabenor.account
 		{
 			this.account_yj = account_yj;
 			// The delegate is set before Init so any event raised afterwards reaches OnEvent.
-			view.SetEventDelegate(OnEvent);
+			view.SetEventDelegate<YJAccountLoginUIView.Event>(OnEvent);
 			view.Init();
 		}
 

@@ -14,7 +14,7 @@ namespace com.brabenor.account
 		public YJAccountRegistUIController(YJAccountRegistUIView view, AccountUIManager ui_menu, YJAccountUIController account_yj):base(view, ui_menu) 
 		{
 			this.account_yj = account_yj;
-			view.SetEventDelegate(OnEvent);
+			view.SetEventDelegate<YJAccountRegistUIView.Event>(OnEvent);
 			view.Init ();
 		}
 

@@ -16,7 +16,7 @@ namespace com.brabenor.account
 			// Unlike the other controllers, Init runs before the delegate is set; Init builds the
 			// item pool needed by ShowSwitch.
 			view.Init ();
-			view.SetEventDelegate (OnEvent);
+			view.SetEventDelegate<YJAccountSwitchUIView.Event> (OnEvent);
 		}
 
 		void OnEvent(YJAccountSwitchUIView.Event evt, params object[] objs)

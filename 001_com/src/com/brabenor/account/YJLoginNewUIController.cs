@@ -14,7 +14,7 @@ namespace com.brabenor.account
 		public YJLoginNewUIController(YJLoginNewUIView view_login, AccountUIManager ui_menu, YJAccountUIController account_yj):base(view_login, ui_menu) 
 		{
 			this.account_yj = account_yj;
-			view_login.SetEventDelegate (OnEvent);
+			view_login.SetEventDelegate<YJLoginNewUIView.Event> (OnEvent);
 		}
 
 		void OnEvent(YJLoginNewUIView.Event evt, params object[] objs)

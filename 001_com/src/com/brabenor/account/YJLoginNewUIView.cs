@@ -1,7 +1,5 @@
 using System;
-using Antares.Connection.StatusConnection;
 using com.brabenor.ui;
-using kSmsPayLib;
 using UnityEngine;
 namespace com.brabenor.account
 {

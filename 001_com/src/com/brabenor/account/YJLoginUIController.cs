@@ -1,8 +1,5 @@
-using Antares.Connection.StatusConnection;
-using com.brabenor.net;
 using com.brabenor.tool;
 using com.brabenor.ui;
-using kSmsPayLib;
 using UnityEngine;
 namespace com.brabenor.account
 {

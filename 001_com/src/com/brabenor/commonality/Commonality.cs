@@ -2,7 +2,6 @@ using com.brabenor.commonality.inter;
 using com.brabenor.commonality.protocol;
 using com.brabenor.platform;
 using com.brabenor.tool;
-using DigitalRubyShared;
 using UnityEngine;
 namespace com.brabenor.commonality
 {

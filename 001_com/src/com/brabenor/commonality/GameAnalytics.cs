@@ -203,7 +203,7 @@ namespace com.brabenor.commonality
             }
         }
 
-        public static void Event(string evt_id, System.Collections.Generic.Dictionary<string, string> dic, int count)
+        public static void Event(string evt_id, System.Collections.Generic.Dictionary<string, string> dic = null, int count = 0)
         {
             if (dic == null)
             {

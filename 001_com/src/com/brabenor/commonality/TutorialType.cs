@@ -1,4 +1,4 @@
-namespace com.brabenor.commonality
+namespace com.brabenor.commonality.inter
 {
     //如何加新手教学+文件名填写 
     public enum TutorialType

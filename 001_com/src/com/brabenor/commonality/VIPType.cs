@@ -12,6 +12,7 @@ namespace com.brabenor.commonality
         Vip4,
         Vip5,
         Vip6,
-        Vip7
+        Vip7,
+        Default, Full, God_VIP
     }
 }

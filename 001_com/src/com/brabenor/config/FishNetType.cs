@@ -6,5 +6,7 @@ namespace com.brabenor.config
         MySelf,
         Vip,
         Rage,
+        SelfLow,
+        Normal = SomeOne, Self = MySelf,
     }
 }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using com.brabenor.enumType;
 
 namespace com.brabenor.effect
 {

@@ -1,4 +1,3 @@
-using com.brabenor.fish.model;
 using com.brabenor.game;
 using com.brabenor.game.fish;
 using System;

@@ -9,7 +9,6 @@ using com.brabenor.game.fish;
 using com.brabenor.socket;
 using com.brabenor.tool;
 using com.brabenor.commonality.inter;
-using com.brabenor.channel;
 
 namespace com.brabenor.ui
 {
@@ -296,7 +295,27 @@ namespace com.brabenor.ui
             com.ShowStore((int)tag, null);
         }
 
-        internal void OpenCommonalityKnapsack(int tag, int hand_select_icon)
+        internal GameAssets GetGameAssets()
+        {
+            return com.GetGameAssets();
+        }
+
+        internal void RegistCallback(ICommonalityCallback callback)
+        {
+            com.RegistCallback(callback);
+        }
+
+        internal void HideLoading()
+        {
+            com.HideLoading();
+        }
+
+        internal void ShowConnect(bool show)
+        {
+            com.ShowConnect(show);
+        }
+
+        internal void OpenCommonalityKnapsack(int tag, int hand_select_icon = -1)
         {
             com.ShowKnapsack(tag, hand_select_icon);
         }
@@ -622,7 +641,7 @@ namespace com.brabenor.ui
             }
         }
 
-        internal void ShowTrumpet(System.Action hide_fun)
+        internal void ShowTrumpet(System.Action hide_fun = null)
         {
             if (view_trumpet)
             {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using com.brabenor.ui;
-using AssemblyCSharp;
 
 namespace com.brabenor.ui
 {

@@ -1,4 +1,3 @@
-using BrabeNor.model;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

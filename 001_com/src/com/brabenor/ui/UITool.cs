@@ -63,7 +63,7 @@ namespace com.brabenor.ui {
 			}
 		}
 
-		public static void SetSprite(UISprite sprite, string sprite_name, bool resetpixel) {
+		public static void SetSprite(this UISprite sprite, string sprite_name, bool resetpixel = false) {
 			sprite.spriteName = sprite_name;
 			if (resetpixel) {
 				sprite.MakePixelPerfect();
@@ -73,7 +73,7 @@ namespace com.brabenor.ui {
 		/// <summary>
 		/// Replaces any onClick already set on go rather than adding to it.
 		/// </summary>
-		internal static void RegistClickFun(GameObject go, UIEventListener.VoidDelegate fun) {
+		internal static void RegistClickFun(this GameObject go, UIEventListener.VoidDelegate fun) {
 			UIEventListener.Get(go).onClick = fun;
 		}
 

@@ -3,7 +3,6 @@ using System;
 using com.brabenor.ui;
 using UnityEngine;
 using com.brabenor.tool;
-using com.brabenor.GameInfo;
 using com.brabenor.FishRunning.config;
 using com.brabenor.commonality.inter;
 
@@ -378,7 +377,7 @@ namespace com.brabenor.FishRunning.ui{
 			//vip权限
 			int e8_vip = 0;
 			if (GlobalUI.instance.com != null) {
-				GameInfoData game_info_data = GlobalUI.instance.com.GetGameInfo();
+				var game_info_data = GlobalUI.instance.com.GetGameInfo();
 				e8_vip = game_info_data.ext_config.e8_vip;
 			}
 			if(e8_vip >= 1 )

@@ -1,6 +1,5 @@
 using UnityEngine;
 using com.brabenor.ui;
-using com.brabenor.FishRunning2.property;
 using com.brabenor.tool;
 using com.brabenor.FishRunning2.config;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using COM.brabenor.ctrl;
 using System;
 using com.brabenor.ui;
 

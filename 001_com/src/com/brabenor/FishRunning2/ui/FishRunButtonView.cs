@@ -1,6 +1,5 @@
 using UnityEngine;
 using com.brabenor.ui;
-using com.brabenor.fruit.ui;
 
 namespace com.brabenor.FishRunning2.ui
 {

@@ -1,6 +1,7 @@
 using UnityEngine;
 using com.brabenor.ui;
 using com.brabenor.tool;
+using com.brabenor.FishRunning;
 
 namespace com.brabenor.FishRunning2.ui
 {

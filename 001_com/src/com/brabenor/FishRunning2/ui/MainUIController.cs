@@ -1,6 +1,5 @@
 using UnityEngine;
 using com.brabenor.ui;
-using DG.Tweening;
 using com.brabenor.FishRunning2.config;
 
 namespace com.brabenor.FishRunning2.ui

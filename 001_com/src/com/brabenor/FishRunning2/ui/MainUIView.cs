@@ -1,5 +1,6 @@
 using com.brabenor.FishRunning2.config;
 using com.brabenor.tool;
+using com.brabenor.FishRunning;
 using com.brabenor.ui;
 using System;
 using System.Collections.Generic;

@@ -3,8 +3,6 @@ using System;
 using System.Collections.Generic;
 using com.brabenor.ui;
 using com.brabenor.tool;
-using com.brabenor.tool.audio;
-using com.brabenor.icon;
 using com.brabenor.tool.timer;
 using com.brabenor.effect;
 using com.brabenor.FishRunning2.config;

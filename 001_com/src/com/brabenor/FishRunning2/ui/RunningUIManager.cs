@@ -1,4 +1,3 @@
-using com.brabenor.network.realtime;
 using com.brabenor.tool;
 using com.brabenor.tool.timer;
 using com.brabenor.ui;

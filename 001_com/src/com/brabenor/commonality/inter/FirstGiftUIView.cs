@@ -1,7 +1,6 @@
 using UnityEngine;
 using com.brabenor.commonality.protocol;
 using com.brabenor.ui;
-using Syrinix.Common;
 
 namespace com.brabenor.commonality.inter
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using com.brabenor.account;
 using com.brabenor.ui;
-using Syrinix.Common;
 using UnityEngine;
 
 namespace com.brabenor.commonality.inter

@@ -1,10 +1,7 @@
 using System;
 using UnityEngine;
 using com.brabenor.ui;
-using com.brabenor.schedule;
-using Syrinix.Schedule;
 using com.brabenor.commonality.protocol;
-using Syrinix.Common;
 
 namespace com.brabenor.commonality.inter
 {

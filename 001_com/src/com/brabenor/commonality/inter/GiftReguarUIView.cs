@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Syrinix.Common;
 using com.brabenor.commonality.protocol;
 using com.brabenor.ui;
 

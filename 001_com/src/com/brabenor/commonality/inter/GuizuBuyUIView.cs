@@ -1,5 +1,4 @@
 using System;
-using Syrinix.Common;
 using com.brabenor.ui;
 
 namespace com.brabenor.commonality.inter

@@ -600,7 +600,7 @@ namespace com.brabenor.commonality.inter
 			box.Destroy();
 		}
 
-		internal void ShowKnapsack (string config_store_tap,int index,int hand_select_icon)
+		internal void ShowKnapsack (string config_store_tap,int index,int hand_select_icon = -1)
 		{
 			GetView().PlayAnim();
 

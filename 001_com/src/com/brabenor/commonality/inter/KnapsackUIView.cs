@@ -820,7 +820,7 @@ namespace com.brabenor.commonality.inter
 			}
 			// Assumes at least 3 tabs, because taps[2] is indexed directly. The hint on that tab
 			// is later driven by is_coupond.
-			taps[2].ShowHint(show: false);
+			taps[2].ShowHint(false);
 			resetTapFocusNav();
 			UICamera.hoveredObject = taps[0].gameObject;
 			resetButtonsFocusNav();
@@ -952,7 +952,7 @@ namespace com.brabenor.commonality.inter
 			// The previous selection is cleared before being replaced.
 			if (item_select != null)
 			{
-				item_select.SetSelect(select: false);
+				item_select.SetSelect(false);
 			}
 			item_select = item;
 			// A null item hides the details and hands focus to the first tab, once now and again
@@ -973,7 +973,7 @@ namespace com.brabenor.commonality.inter
 				return;
 			}
 			root_info.SetActive(value: true);
-			item_select.SetSelect(select: true);
+			item_select.SetSelect(true);
 			MyItem iteminfo = item.GetIteminfo;
 			label_des.text = desc;
 			label_get.text = string.Format(ui_util.GetText("Knapsack_Item_Drop"), iteminfo.desc_get);

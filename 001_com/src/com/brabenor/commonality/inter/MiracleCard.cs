@@ -1,6 +1,4 @@
-using Assets.Scripts.data;
 using com.brabenor.commonality.inter;
-using com.brabenor.rn;
 using com.brabenor.tool;
 using com.brabenor.ui;
 using System;

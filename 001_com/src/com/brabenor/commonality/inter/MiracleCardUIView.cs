@@ -1,11 +1,9 @@
 using UnityEngine;
 using System.Collections;
-using com.brabenor.commonality.utility;
 using com.brabenor.ui;
 using System.Collections.Generic;
 using com.brabenor.tool;
 using com.brabenor.commonality.protocol;
-using com.brabenor.commonality.entity;
 
 namespace com.brabenor.commonality.inter
 {

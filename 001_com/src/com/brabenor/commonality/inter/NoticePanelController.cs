@@ -1,5 +1,4 @@
 using UnityEngine;
-using com.brabenor.fish.controller;
 using com.brabenor.fish.ui;
 using com.brabenor.ui;
 
@@ -14,7 +13,7 @@ namespace com.brabenor.commonality.inter
         public NoticePanelController(NoticePanelView view, UICommonality manager)
             : base(view, manager)
         {
-            this.view.SetEventDelegate<NoticePanelView.Event>(OnEvent);
+            view.SetEventDelegate<NoticePanelView.Event>(OnEvent);
         }
 
         private void OnEvent(NoticePanelView.Event evt, params object[] objs)

@@ -13,7 +13,7 @@ namespace com.brabenor.commonality.inter
         public NotifyBindPhoneViewController(NotityBindPhoneView view, UICommonality manager)
             : base(view, manager)
         {
-            this.view.SetEventDelegate<NotityBindPhoneView.Event>(OnEvent);
+            view.SetEventDelegate<NotityBindPhoneView.Event>(OnEvent);
         }
 
         private void OnEvent(NotityBindPhoneView.Event evt, params object[] objs)

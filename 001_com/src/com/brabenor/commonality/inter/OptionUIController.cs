@@ -1,6 +1,5 @@
 using UnityEngine;
 using com.brabenor.ui;
-using com.brabenor.ui.mediator;
 
 namespace com.brabenor.commonality.inter
 {

@@ -1,10 +1,8 @@
 using UnityEngine;
-using CNetwork;
 using System;
 using com.brabenor.account;
 using com.brabenor.commonality.protocol;
 using com.brabenor.tool;
-using TPOperaFramework.UIAnim;
 using com.brabenor.ui;
 
 namespace com.brabenor.commonality.inter

@@ -1,8 +1,6 @@
 using UnityEngine;
-using CNetwork;
 using System;
 using com.brabenor.commonality.protocol;
-using TPOperaFramework.UIAnim;
 using com.brabenor.ui;
 
 namespace com.brabenor.commonality.inter

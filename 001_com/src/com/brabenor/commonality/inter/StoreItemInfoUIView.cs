@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using com.brabenor.commonality.phone;
 using com.brabenor.commonality.protocol;
 using com.brabenor.ui;
 

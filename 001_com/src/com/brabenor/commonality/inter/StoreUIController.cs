@@ -1,5 +1,4 @@
 using System;
-using com.brabenor.commonality.phone;
 using com.brabenor.commonality.protocol;
 using com.brabenor.ui;
 

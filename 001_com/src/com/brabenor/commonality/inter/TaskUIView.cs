@@ -4,7 +4,6 @@ using UnityEngine;
 using com.brabenor.commonality.protocol;
 using com.brabenor.commonality;
 using com.brabenor.ui;
-using com.brabenor.util;
 
 namespace com.brabenor.commonality.inter
 {

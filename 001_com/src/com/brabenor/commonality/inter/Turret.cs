@@ -27,7 +27,7 @@ namespace com.brabenor.commonality.inter
         private Color color_limted = Color.red;
         [SerializeField]
         private Color color_unlimited = Color.white;
-        private TurretRankUIView ui_view;
+        private dynamic ui_view;
         private int index;
         /// <summary>
         /// This is shared by every Turret instance and holds the index of the most recent equip or
@@ -203,7 +203,7 @@ namespace com.brabenor.commonality.inter
         /// <summary>
         /// Must be called before the first click, since the handlers use index and ui_view.
         /// </summary>
-        internal void Init(int index, TurretRankUIView ui_view)
+        internal void Init(int index, dynamic ui_view)
         {
             this.index = index;
             this.ui_view = ui_view;

@@ -41,14 +41,14 @@ namespace com.brabenor.commonality.inter
 
         }
 
-        internal void ShowInfo(int index, TurretRankUIController.DataTurret turret)
+        internal void ShowInfo(int index, dynamic turret)
         {
             this.index = index;
             GetView().ShowInfo();
             UpdateInfo(index, turret);
         }
 
-        public void UpdateInfo(int index, TurretRankUIController.DataTurret turret)
+        public void UpdateInfo(int index, dynamic turret)
         {
             string temp = com.brabenor.ui.GlobalUI.instance.GetText("Turret_Desc_Format");
             string desc = string.Format(temp, turret.desc_turret_1, turret.desc_turret_2);

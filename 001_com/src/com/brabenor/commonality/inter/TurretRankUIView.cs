@@ -1,7 +1,6 @@
 using UnityEngine;
 using com.brabenor.tool;
 using com.brabenor.ui;
-using com.brabenor.listener;
 
 namespace com.brabenor.commonality.inter
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using com.brabenor.ui;
-using com.brabenor.listener;
 
 namespace com.brabenor.commonality.inter
 {
@@ -34,7 +33,7 @@ namespace com.brabenor.commonality.inter
 		[SerializeField]
 		Color color_disable = new Color(0.5F,0.5F,0.5F);
 		
-		TurretRankUIView ui_view;
+		TurretManagerUIView ui_view;
 		void Start () 
 		{
 			UITool.RegistClickFun(btn,OnClick);
@@ -50,7 +49,7 @@ namespace com.brabenor.commonality.inter
 		/// <summary>
 		/// Resets the mask and colours each time, so a reused entry drops any disabled look.
 		/// </summary>
-		internal void SetSkill(string name, string spritename, int level, TurretRankUIView ui_view)
+		internal void SetSkill(string name, string spritename, int level, TurretManagerUIView ui_view)
         {
             this.ui_view = ui_view;
 			this.label_nanme.text = name;

@@ -747,7 +747,7 @@ namespace com.brabenor.commonality.inter
         {
             instance.reBoxSetFocus();
         }
-        public static void TutorialTypeState(TutorialType type, bool tipoff)
+        public static void TutorialTypeState(TutorialType type, bool tipoff = true)
         {
             if (null != instance)
             {

@@ -28,7 +28,7 @@ namespace com.brabenor.commonality.protocol
             }
             // game_id is cast to ushort for the header, so values above 65535 wrap.
             PayloadHead head = new PayloadHead(user_id, (ushort)game_id, MiscCMD.PING);
-            this.socket.SendData(ProtocolEx.GetData(head, null));
+            this.socket.SendData(ProtocolEx.GetData(head));
         }
     }
 }

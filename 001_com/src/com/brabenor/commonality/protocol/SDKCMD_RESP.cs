@@ -90,6 +90,7 @@ namespace com.brabenor.commonality.protocol
         /// 600 + 32 = 632, answering 631.
         /// </summary>
         CMD_E8_MAGIC_SIMPLE_RESP = G1_MSG_CMD_GAME_EXTEND_BEGIN + 32,    //简易变身
+        GIFT_BROADCAST_NOTIFY_RESP = GAME_BROADCAST_NOTIFY_RESP,
     }
 
 }

@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
-using com.brabenor.animation;
-using com.brabenor.avatar;
 using com.brabenor.commonality;
-using com.brabenor.http.wrap;
 using com.brabenor.tool;
 using com.brabenor.ui;
 using UnityEngine;

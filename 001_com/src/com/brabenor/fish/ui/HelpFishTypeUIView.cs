@@ -1,5 +1,4 @@
 using com.brabenor.ui;
-using com.brabenor.fish.network;
 using com.brabenor.cmd_fish;
 
 using LitJson;

@@ -1,6 +1,5 @@
 using com.brabenor.ui;
 using com.brabenor.cmd_fish;
-using com.brabenor.fish.network;
 
 using System;
 using LitJson;

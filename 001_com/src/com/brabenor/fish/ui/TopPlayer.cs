@@ -1,6 +1,5 @@
 using System.Web;
-using System.Web.Script.Serialization;
-using GameInfo;
+using static GameInfo;
 using com.brabenor.ui;
 using UnityEngine;
 

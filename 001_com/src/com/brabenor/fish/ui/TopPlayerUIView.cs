@@ -1,10 +1,9 @@
 using System;
 using System.Web;
 using System.Collections.Generic;
-using GameInfo;
+using static GameInfo;
 using com.brabenor.ui;
 using UnityEngine;
-using com.brabenor.fish.scene;
 
 namespace com.brabenor.fish.ui
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using com.brabenor.ui;
-using com.brabenor.common;
 
 namespace com.brabenor.fish.ui
 {

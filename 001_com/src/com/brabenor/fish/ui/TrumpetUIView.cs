@@ -1,10 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
 using com.brabenor.ui;
-using com.brabenor.common;
 using com.brabenor.tool;
 using System;
-using com.brabenor.animation;
 
 namespace com.brabenor.fish.ui
 {

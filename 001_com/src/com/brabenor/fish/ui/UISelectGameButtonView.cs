@@ -3,12 +3,9 @@ using System.Collections.Generic;
 using System.Collections;
 using com.brabenor.ui;
 using com.brabenor.fish.ui;
-using com.brabenor.fish.scene;
-using com.brabenor.fish.gameObjects;
 using com.brabenor.commonality.inter;
 using com.brabenor.commonality;
 
-using DG.Tweening;
 
 using UnityEngine;
 

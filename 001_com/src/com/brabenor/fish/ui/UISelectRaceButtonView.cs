@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using DG.Tweening;
-using com.brabenor.fish.gameObjects;
 using com.brabenor.ui;
 using com.brabenor.commonality.inter;
 using com.brabenor.commonality;

@@ -1,9 +1,6 @@
 using com.brabenor.commonality;
 using com.brabenor.commonality.protocol;
-using com.brabenor.net;
 using com.brabenor.platform;
-using com.brabenor.tool.log;
-using com.brabenor.tool.net;
 using com.brabenor.ui;
 using UnityEngine;
 namespace com.brabenor.game.fish

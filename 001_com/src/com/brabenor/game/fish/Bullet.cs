@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using com.brabenor.cmd_fish;
 using com.brabenor.config;
-using DG.Tweening;
 
 namespace com.brabenor.game.fish
 {
@@ -33,7 +32,8 @@ namespace com.brabenor.game.fish
 		public enum Status {
 			MOVE,
 			EXPLODE,
-			DESTROY
+			DESTROY,
+			ALIVE = MOVE
 		}
 
 		[System.Serializable]

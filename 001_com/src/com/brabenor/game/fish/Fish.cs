@@ -1204,6 +1204,7 @@ namespace com.brabenor.game.fish
             CHAIN_LOCK,
             DEAD,
             DESTROY,
+            ACTIVE = MOVE, ALIVE = MOVE,
         }
     }
 }

@@ -914,7 +914,7 @@ namespace com.brabenor.game.fish
         /// in match rooms, then plays death and reward effects. Returns null if the fish is already
         /// gone.
         /// </summary>
-        public Fish CatchFish(int view_chair_id, int fish_id, int fish_money, int fish_coupon, int rmb)
+        public Fish CatchFish(int view_chair_id, int fish_id, int fish_money, int fish_coupon = 0, int rmb = 0)
         {
             Fish fish = this.GetFish(fish_id);
             if (fish == null)

@@ -21,6 +21,7 @@ namespace com.brabenor.game.fish
 			P3 = 4,
 			P4 = 5,
 			Boom = 6,
+			None = Hide,
 		}
 
 		#region 组件

@@ -9,10 +9,6 @@ using LitJson;
 using com.brabenor.ui;
 using com.brabenor.config;
 using com.brabenor.tool;
-using com.brabenor.notice;
-using com.brabenor.notice.request;
-using com.brabenor.pojo;
-using com.brabenor.pojo.inner;
 using com.brabenor.commonality.inter;
 
 

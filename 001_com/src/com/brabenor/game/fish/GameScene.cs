@@ -13,9 +13,7 @@ using MiniJSON;
 
 using System;
 using System.Collections.Generic;
-using com.brabenor.commonality.model;
 using com.brabenor.fish.ui;
-using com.brabenor.game.PIRATES;
 
 namespace com.brabenor.game.fish
 {

@@ -3,7 +3,6 @@ using UnityEngine;
 using com.brabenor.cmd_fish;
 using com.brabenor.fish;
 using com.brabenor.fish.protocal;
-using com.brabenor.fish.resoure;
 using com.brabenor.fish.ui;
 using com.brabenor.tool;
 using com.brabenor.socket;

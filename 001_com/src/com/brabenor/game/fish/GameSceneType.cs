@@ -10,5 +10,6 @@ namespace com.brabenor.game.fish
         Nomal = 0,      //普通场景
         PearlTable = 1, //珍珠捕捞
         Treasure = 2,	//点击全场取得宝箱
+        Shooting = Nomal,
     }
 }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using com.brabenor.tool;
-using com.brabenor.commonality.animation;
 using com.brabenor.cmd_fish;
 
 namespace com.brabenor.game.fish

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using DG.Tweening;
 using com.brabenor.commonality.inter;
 using com.brabenor.commonality;
 using com.brabenor.fish.ui;

@@ -1,7 +1,6 @@
 using System;
 using com.brabenor.config;
 using com.brabenor.commonality;
-using DG.Tweening;
 using UnityEngine;
 namespace com.brabenor.game.fish
 {

@@ -5,5 +5,6 @@ namespace com.brabenor.game.pool
         Destroy,
         Active,
         Deactive,
+        Destory = Destroy,
     }
 }

@@ -2,7 +2,6 @@ using UnityEngine;
 using com.brabenor.cmd_fish;
 using System.Collections.Generic;
 using com.brabenor.game.fish;
-using com.brabenor.control;
 
 namespace com.brabenor.game.treasure {
     /// <summary>

@@ -1,7 +1,6 @@
 using UnityEngine;
 using com.brabenor.ui;
 using com.brabenor.tool;
-using DG.Tweening;
 using com.brabenor.game.fish;
 
 namespace com.brabenor.game.treasure {

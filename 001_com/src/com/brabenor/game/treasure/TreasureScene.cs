@@ -8,14 +8,11 @@ using com.brabenor.fish.protocal;
 using System.Text;
 using System.Net;
 using System.IO;
-using com.brabenor.room;
-using BrabeNor;
 using com.brabenor.game.fish;
 using com.brabenor.fish;
 using com.brabenor.tool;
 using com.brabenor.tool.timer;
 using com.brabenor.config;
-using DG.Tweening;
 
 namespace com.brabenor.game.treasure {
     /// <summary>

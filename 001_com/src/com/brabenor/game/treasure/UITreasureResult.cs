@@ -6,7 +6,6 @@ using com.brabenor.ui;
 using com.brabenor.commonality;
 using com.brabenor.tool;
 using com.brabenor.tool.timer;
-using DG.Tweening;
 using UnityEngine;
 
 namespace com.brabenor.game.treasure

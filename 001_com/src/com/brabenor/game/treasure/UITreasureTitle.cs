@@ -1,7 +1,6 @@
 using com.brabenor.ui;
 using com.brabenor.commonality;
 using com.brabenor.tool;
-using DG.Tweening;
 using UnityEngine;
 
 namespace com.brabenor.game.treasure

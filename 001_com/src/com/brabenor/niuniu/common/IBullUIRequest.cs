@@ -24,7 +24,7 @@ namespace com.brabenor.niuniu.common
         /// <summary>
         /// OnDealOver receives an int when dealing finishes.
         /// </summary>
-        void PokerDeal(int p1, Action<int> OnDealOver, int[] p2);
+        void PokerDeal(int p1, Action<int> OnDealOver, params int[] p2);
         void ClearFlow();
         void ClearBet();
         void ShowBetTap(int index);

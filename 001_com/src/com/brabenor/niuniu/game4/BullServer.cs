@@ -1,19 +1,15 @@
 using UnityEngine;
-using PokerGame;
 using com.brabenor.socket;
 using com.brabenor.protocol.fish;
-using com.brabenor.niuniu.common.Poker;
+using static com.brabenor.niuniu.common.Poker;
 using com.brabenor.commonality;
 using com.brabenor.ui;
 using com.brabenor.tool;
 using System.Collections.Generic;
 using com.brabenor.niuniu.protocal;
 using System;
-using com.brabenor.niuniu.flow;
 using com.brabenor.niuniu.common;
-using Assets.Zhajinhua.Scripts.Protocol.NiuNiu;
 using com.brabenor.niuniu.common.bullstate;
-using com.brabenor.niuniu.game9;
 
 namespace com.brabenor.niuniu.game4
 {

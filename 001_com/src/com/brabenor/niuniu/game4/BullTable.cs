@@ -1,9 +1,7 @@
 using UnityEngine;
-using PokerGame;
 using com.brabenor.commonality;
 using System.Collections.Generic;
 using com.brabenor.niuniu.common;
-using Assets.Zhajinhua.Scripts.Protocol.NiuNiu;
 using com.brabenor.niuniu.common.bullstate;
 using com.brabenor.niuniu.game4;
 

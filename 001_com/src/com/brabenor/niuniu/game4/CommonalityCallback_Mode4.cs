@@ -6,7 +6,6 @@ using com.brabenor.commonality;
 using com.brabenor.fish.ui;
 using com.brabenor.commonality.protocol;
 using com.brabenor.commonality.inter;
-using com.brabenor.monsterHunter;
 namespace com.brabenor.niuniu.game4 {
 	/// <summary>
 	/// 普通

@@ -51,5 +51,6 @@ namespace com.brabenor.protocol.fish
         CBTTABLE_STARTUP = 2601,
         CBTTABLE_SHOT_FISH = 2602,
         CBTTABLE_FINISH = 2603,
+        POWERGAUCE_OPEN_FIRE = 1104, POWERGAUCE_USE_GUN = 1101, JIGUANGPAO_TIMEOUT = 1105,
     }
 }

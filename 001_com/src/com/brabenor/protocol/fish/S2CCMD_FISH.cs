@@ -109,5 +109,6 @@ namespace com.brabenor.protocol.fish
 		/// </summary>
 		CBTTABLE_OPEN_ERR = 2620,//开启测试桌失败原因,code:1表示不在线结算关卡,2表示玩家金币不足,3记录激活失败
 		CBTTABLE_NOT_EXISTS = 2621,//积分关卡结束
+		PRETURN = 1501, PWELCOME = 1506, RACE_SYNCSTATE = 1520, RACE_LEAVE = 1502,
 	}
 }

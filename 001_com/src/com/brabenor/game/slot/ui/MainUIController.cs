@@ -1,7 +1,6 @@
 using com.brabenor.game.slot.game;
 using UnityEngine;
 using com.brabenor.ui;
-using com.brabenor.protocol.fish.inner;
 using com.brabenor.commonality.inter;
 
 namespace com.brabenor.game.slot.ui

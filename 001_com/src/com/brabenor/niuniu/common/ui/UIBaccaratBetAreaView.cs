@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 using com.brabenor.ui;
-using Poker;
+using static com.brabenor.niuniu.common.Poker;
 
 namespace com.brabenor.niuniu.common.ui
 {

@@ -1,4 +1,3 @@
-using com.brabenor.data;
 using com.brabenor.tool;
 using com.brabenor.ui;
 using UnityEngine;

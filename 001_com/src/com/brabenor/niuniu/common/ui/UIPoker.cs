@@ -3,7 +3,6 @@ using com.brabenor.niuniu.common;
 using com.brabenor.tool;
 using UnityEngine;
 using com.brabenor.ui;
-using DG.Tweening;
 
 namespace com.brabenor.niuniu.common.ui
 {

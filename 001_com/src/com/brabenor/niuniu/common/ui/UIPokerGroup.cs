@@ -1,7 +1,6 @@
 using System;
 using com.brabenor.niuniu.common;
 using com.brabenor.tool;
-using DG.Tweening;
 using UnityEngine;
 
 namespace com.brabenor.niuniu.common.ui
@@ -251,7 +250,7 @@ namespace com.brabenor.niuniu.common.ui
 			{
 				sprite_pokers[i].depth = pokerdepth[i];
 
-				if (position == PokerPosition.Deal)
+				if (position == PokerPosition.deal)
 				{
 					sprite_pokers[i].transform.position = trans_deal[i].position;
 

@@ -1,5 +1,4 @@
 using com.brabenor.tool;
-using DG.Tweening;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

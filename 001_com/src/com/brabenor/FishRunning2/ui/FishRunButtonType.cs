@@ -1,0 +1,11 @@
+namespace com.brabenor.FishRunning2.ui
+{
+    public enum FishRunButtonType
+    {
+        Store,
+        Help,
+        History,
+        Chat,
+        Exit,
+    }
+}

@@ -1,0 +1,8 @@
+namespace com.brabenor.commonality
+{
+    public enum SyncTurretRankEvent
+    {
+        SyncTurretRank,
+        Close,
+    }
+}

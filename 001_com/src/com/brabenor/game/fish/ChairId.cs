@@ -1,0 +1,7 @@
+namespace com.brabenor.cmd_fish
+{
+    public enum ChairId
+    {
+        kChairIdMax = 4,
+    }
+}
