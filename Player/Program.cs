@@ -9,7 +9,7 @@ using System.Linq;
 using System.Threading;
 using UnityEngine;
 
-static class Program
+public static class Program
 {
 	static readonly BlockingCollection<string> commands = new BlockingCollection<string>();
 
@@ -44,7 +44,7 @@ static class Program
 		Environment.Exit(0);
 	}
 
-	static void Run(string cmd, string arg)
+	public static void Run(string cmd, string arg)
 	{
 		switch (cmd)
 		{
@@ -56,7 +56,7 @@ static class Program
 				input.Submit();
 				break;
 			case "key": EngineHost.PressKey(Enum.Parse<KeyCode>(arg, true)); break;
-			case "show": foreach (var r in EngineHost.RootObjects()) Show(r, 0); Console.Out.Flush(); break;
+			case "show": Console.Write(Screen()); Console.Out.Flush(); break;
 			default: throw new ArgumentException("unknown command");
 		}
 	}
@@ -64,22 +64,31 @@ static class Program
 	static string Path(GameObject go) { return go.transform.parent == null ? go.name : Path(go.transform.parent.gameObject) + "/" + go.name; }
 
 	// The active object with that name, or whose path is or ends with that path.
-	static GameObject Find(string name)
+	public static GameObject Find(string name)
 	{
 		var go = EngineHost.AllObjects().FirstOrDefault(g => g.activeInHierarchy && (g.name == name || ("/" + Path(g)).EndsWith("/" + name)));
 		return go ?? throw new ArgumentException("no active object '" + name + "'");
 	}
 
-	static void Show(GameObject go, int depth)
+	// The screen as text: each active object that shows a text, sprite, toggle, input or button, indented by depth.
+	public static string Screen()
+	{
+		var sb = new System.Text.StringBuilder();
+		foreach (var r in EngineHost.RootObjects()) Show(r, 0, sb);
+		return sb.ToString();
+	}
+
+	static void Show(GameObject go, int depth, System.Text.StringBuilder sb)
 	{
 		if (!go.activeInHierarchy) return;
 		string s = "";
-		var label = go.GetComponent<UILabel>(); if (label != null) s += " label=\"" + label.text + "\"";
-		var sprite = go.GetComponent<UISprite>(); if (sprite != null) s += " sprite=" + sprite.spriteName;
-		var toggle = go.GetComponent<UIToggle>(); if (toggle != null) s += " toggle=" + (toggle.value ? "on" : "off");
-		var input = go.GetComponent<UIInput>(); if (input != null) s += " input=\"" + input.value + "\"";
-		var button = go.GetComponent<UIButton>(); if (button != null) s += button.isEnabled ? " button" : " button(disabled)";
-		if (s != "") Console.WriteLine(new string(' ', depth * 2) + Path(go) + s);
-		foreach (Transform child in go.transform) Show(child.gameObject, depth + 1);
+		var label = go.GetComponents<UILabel>().FirstOrDefault(); if (!string.IsNullOrEmpty(label?.text)) s += " label=\"" + label.text + "\"";
+		var sprite = go.GetComponents<UISprite>().FirstOrDefault(); if (!string.IsNullOrEmpty(sprite?.spriteName)) s += " sprite=" + sprite.spriteName;
+		var toggle = go.GetComponents<UIToggle>().FirstOrDefault(); if (toggle != null) s += " toggle=" + (toggle.value ? "on" : "off");
+		var input = go.GetComponents<UIInput>().FirstOrDefault(); if (input != null) s += " input=\"" + input.value + "\"";
+		var button = go.GetComponents<UIButton>().FirstOrDefault(); if (button != null) s += button.isEnabled ? " button" : " button(disabled)";
+		else if (go.GetComponents<UIEventListener>().FirstOrDefault()?.onClick != null) s += " button";
+		if (s != "") sb.AppendLine(new string(' ', depth * 2) + Path(go) + s);
+		foreach (Transform child in go.transform) Show(child.gameObject, depth + 1, sb);
 	}
 }

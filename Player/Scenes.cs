@@ -8,24 +8,45 @@ using com.brabenor.account;
 using com.brabenor.commonality;
 using com.brabenor.commonality.inter;
 using com.brabenor.game.fish;
+using com.brabenor.game.slot.game;
+using com.brabenor.game.slot.ui;
+using com.brabenor.niuniu.common.ui;
 using com.brabenor.platform;
 using com.brabenor.socket;
 using com.brabenor.tool;
 using com.brabenor.ui;
 
-static class Scenes
+public static class Scenes
 {
 	public const string Bootstrap = "Global";
 	const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 	static readonly Type[] Fish = { typeof(GameUIManager), typeof(GameMap), typeof(FishManager), typeof(BulletManager), typeof(CoinMngr), typeof(ScoreManager),
 		typeof(JettonManager), typeof(DropGiftManager), typeof(TimerManager), typeof(DantouEffect), typeof(GameGuideManager), typeof(PlayerManager) };
 
+	// The number of scene objects a view's array holds in the scene file, where the code counts on it.
+	static readonly System.Collections.Generic.Dictionary<string, int> Arrays = new System.Collections.Generic.Dictionary<string, int>
+	{
+		{ "TurretRankUIView.postion_turrets", 7 },
+		{ "UISelectGameButtonView.gbs", 4 },
+	};
+
+	// Values the scene file gives a view's objects, set once they exist and before they wake.
+	static void SceneValues(MonoBehaviour mb)
+	{
+		if (mb is com.brabenor.fish.ui.UISelectGameButtonView)
+		{
+			var gbs = (Array)Get(mb, "gbs");
+			for (int i = 0; i < gbs.Length; i++) Set(gbs.GetValue(i), "type", (com.brabenor.fish.ui.UISelectGameButtonView.SelectType)i);
+		}
+	}
+
 	public static void Register()
 	{
+		EngineHost.FillArrayLength = (t, f) => Arrays.TryGetValue(t.Name + "." + f, out int n) ? n : 0;
+		EngineHost.Filled = SceneValues;
 		EngineHost.RegisterScene("Boost", () =>
 		{
 			var boost = Obj("Boost", null, typeof(Boost));
-			Obj("bar", boost, typeof(UISprite)); Obj("lable_tip", boost, typeof(UILabel));
 			Set(boost.GetComponent<Boost>(), "boost_name", Bootstrap);
 			Set(boost.GetComponent<Boost>(), "progress_fish", new com.brabenor.fish.LoadingPropmt.ProgressFish());
 			Wake(boost);
@@ -36,14 +57,40 @@ static class Scenes
 		EngineHost.RegisterScene("game", () => Roots(Fish.Prepend(typeof(GameSceneNormal)).ToArray()));
 		EngineHost.RegisterScene("pearl_table", () => Roots(Fish.Prepend(typeof(GameSceneNormal)).Append(typeof(com.brabenor.game.pearltable.PearlTableGame)).ToArray()));
 		EngineHost.RegisterScene("game5", () => Roots(Fish.Prepend(typeof(com.brabenor.game.treasure.TreasureScene)).Append(typeof(com.brabenor.game.treasure.TreasureGame)).ToArray()));
-		EngineHost.RegisterScene("game2", () => Roots(typeof(com.brabenor.FishRunning2.FishRunning), typeof(com.brabenor.FishRunning2.RunningGame),
-			typeof(com.brabenor.FishRunning2.ui.RunningUIManager), typeof(com.brabenor.FishRunning2.ui.BetCoinActionManager)));
-		EngineHost.RegisterScene("game4", () => Roots(typeof(com.brabenor.niuniu.game4.BullGame)));
-		EngineHost.RegisterScene("SlotMachine", () => Roots(typeof(com.brabenor.game.slot.game.SlotServer), typeof(com.brabenor.game.slot.game.SlotClient),
-			typeof(com.brabenor.game.slot.ui.TilesManager), typeof(com.brabenor.game.slot.ui.SlotCoinUI), typeof(com.brabenor.game.slot.ui.BingosManager)));
+		EngineHost.RegisterScene("game2", BuildRunning);
+		EngineHost.RegisterScene("game4", BuildBull);
+		EngineHost.RegisterScene("SlotMachine", BuildSlot);
 	}
 
-	// Start runs in creation order: Commonality (which makes GlobalUI's interface) before GlobalUI, GlobalObject (which loads Menu) last.
+	// SlotCoinUI sets its instance in Start, which SlotClient's and SlotServer's Start use, so it is made first. The reels
+	// (5 columns of 3 tiles), the 9 line markers, the 7 bet buttons and the buttons' key navigation are the scene's data.
+	static void BuildSlot()
+	{
+		var coin = Obj("SlotCoinUI", null, typeof(SlotCoinUI));
+		var tiles = Obj("TilesManager", null, typeof(TilesManager));
+		tiles.GetComponent<TilesManager>().columns = Enumerable.Range(0, 5).Select(c =>
+		{
+			var col = Obj("column" + c, tiles, typeof(Column)).GetComponent<Column>();
+			col.tiles = Enumerable.Range(0, 3).Select(r => Obj("tile" + r, col.gameObject, typeof(Tile)).GetComponent<Tile>()).ToArray();
+			return col;
+		}).ToArray();
+		var bingos = Obj("BingosManager", null, typeof(BingosManager));
+		Set(bingos.GetComponent<BingosManager>(), "line_and_numlabel", Enumerable.Range(0, 9).Select(i => Obj("line" + i, bingos)).ToArray());
+		var client = Obj("SlotClient", null, typeof(SlotClient));
+		var bet = Obj("BetAreaView", Obj("SlotUIManager", client, typeof(SlotUIManager)), typeof(BetAreaView));
+		foreach (var b in new[] { "BtnOpenAutoSpin", "BtnCloseAutoSpin", "BtnSpin", "BtnStop", "BtnDefen" }) Set(bet.GetComponent<BetAreaView>(), b, Obj(b, bet, typeof(FocusableKeyNavigation)));
+		Set(bet.GetComponent<BetAreaView>(), "bet_mul_btns", Enumerable.Range(0, 7).Select(i =>
+		{
+			var b = new BetAreaView.BetMulBtn();
+			var go = Obj("bet_mul_btn" + i, bet, typeof(TweenPosition));
+			Set(b, "go", go); Set(b, "tween_pos", go.GetComponent<TweenPosition>()); Set(b, "bet_mul_label", Obj("label", go, typeof(UILabel)).GetComponent<UILabel>());
+			return b;
+		}).ToArray());
+		Wake(coin, tiles, bingos, client, Obj("SlotServer", null, typeof(SlotServer)));
+	}
+
+	// Awake follows the wake order and hierarchy, Start the creation order: GlobalObject, then GlobalUI, wake before the
+	// Commonality views that use them, but Commonality, which makes GlobalUI's interface, starts first; GlobalObject, which loads Menu, last.
 	static void BuildBootstrap()
 	{
 		var ui = Obj("UI Root", null, typeof(UIFix));
@@ -51,8 +98,9 @@ static class Scenes
 		var com = Obj("Commonality", ui, typeof(Commonality));
 		Obj("UICommonality", com, typeof(UICommonality)); Obj("PlatformProcess", com, typeof(PlatformProcess));
 		Obj("ResourceCache", com, typeof(ResourceCache)); Obj("StreamAssetsLoader", com, typeof(StreamAssetsLoader));
-		Obj("GlobalUI", ui, typeof(GlobalUI));
+		com.transform.SetParent(Obj("GlobalUI", ui, typeof(GlobalUI)).transform, false);
 		Obj("Camera", ui, typeof(Camera), typeof(UICamera));
+		Obj("QRCode", ui, typeof(UITexture));
 		var account = Obj("AccountManager", ui, typeof(AccountManager));
 		var account_socket = Obj("SocketThread", account, typeof(SocketThread)).GetComponent<SocketThread>();
 		Set(account.GetComponent<AccountManager>(), "socket", account_socket);
@@ -64,8 +112,100 @@ static class Scenes
 		global.GetComponent<GlobalObject>().socket = socket;
 		Set(global.GetComponent<GlobalObject>(), "is_test", false);
 		Set(socket, "use_ssl", false); Set(account_socket, "use_ssl", false);
-		Wake(ui, global);
+		Wake(global, ui);
+		// The store's row prefabs' sprite names: each tab's idle and selected sprite; an exchange row's icon and price currencies (money, rmb, coupon).
+		var store = (StoreUIView)Get(com.GetComponentInChildren<UICommonality>(), "view_store");
+		foreach (var tap in store.GetComponentsInChildren<StoreTap>(true).Append(Get(store, "prefab_tap")))
+			Set(tap, "spname_taps", Enumerable.Range(0, 8).Select(i => "store_tap" + (i >> 1) + (i % 2 == 0 ? "" : "_on")).ToArray());
+		Set(Get(store, "prefab_exchange_item"), "spname_icons", new[] { "StoreItem_0" });
+		Set(Get(store, "prefab_exchange_item"), "spname_icon_price", new[] { "icon_money", "icon_rmb", "icon_coupon" });
 	}
+
+	// game2's lists: three fish before a finish line far right, four bet areas (ids 0-3), five chips; a coin is a sprite.
+	// FishRunning wakes last, as its Awake sets up the race and the views.
+	static void BuildRunning()
+	{
+		var game = Obj("RunningGame", null, typeof(com.brabenor.FishRunning2.RunningGame));
+		var data = Part(typeof(com.brabenor.FishRunning2.RunningGame.GameData), game, "data");
+		((Transform)Get(data, "end_line")).localPosition = new Vector3(3840, 0, 0);
+		Set(game.GetComponent<com.brabenor.FishRunning2.RunningGame>(), "data", data);
+		Set(game.GetComponent<com.brabenor.FishRunning2.RunningGame>(), "fish_list", Enumerable.Range(0, 3).Select(i =>
+		{
+			var fish = Obj("fish" + i, game, typeof(com.brabenor.FishRunning2.FishRun)).GetComponent<com.brabenor.FishRunning2.FishRun>();
+			fish.fish_id = i;
+			return fish;
+		}).ToList());
+		var ui = Obj("RunningUIManager", null, typeof(com.brabenor.FishRunning2.ui.RunningUIManager));
+		var main = Obj("MainUIView", Obj("FishRunningUIManager", ui, typeof(com.brabenor.FishRunning2.ui.FishRunningUIManager)), typeof(com.brabenor.FishRunning2.ui.MainUIView));
+		var areas = new com.brabenor.FishRunning2.ui.MainUIView.AmountGroup();
+		Set(areas, "agbs", Enumerable.Range(0, 4).Select(i => (com.brabenor.FishRunning2.ui.MainUIView.AmountGroupButton)Part(typeof(com.brabenor.FishRunning2.ui.MainUIView.AmountGroupButton), main, "area" + i, "id", i.ToString())).ToList());
+		var chips = new com.brabenor.FishRunning2.ui.MainUIView.AmountBets();
+		Set(chips, "bet_btns", Enumerable.Range(0, 5).Select(i => (com.brabenor.FishRunning2.ui.MainUIView.AmountBetButton)Part(typeof(com.brabenor.FishRunning2.ui.MainUIView.AmountBetButton), main, "chip" + i)).ToList());
+		Set(main.GetComponent<com.brabenor.FishRunning2.ui.MainUIView>(), "am_group", areas);
+		Set(main.GetComponent<com.brabenor.FishRunning2.ui.MainUIView>(), "bet_btns", chips);
+		var coins = Obj("BetCoinActionManager", null, typeof(com.brabenor.FishRunning2.ui.BetCoinActionManager));
+		var coin = Obj("coin", null, typeof(UISprite));
+		coin.GetComponent<UISprite>().spriteName = "coin";
+		Set(coins.GetComponent<com.brabenor.FishRunning2.ui.BetCoinActionManager>(), "cointPre", coin.AddComponent<com.brabenor.FishRunning2.ui.FishCoin>());
+		Wake(game, ui, coins, Obj("FishRunning", null, typeof(com.brabenor.FishRunning2.FishRunning)));
+	}
+
+	// game4's lists: five chips, four suit areas (idle and lit sprites apart from the area), five hands (banker, then
+	// S,H,C,D) of three cards, three top players; the history marks' sprite names. The UI starts before BullGame uses it.
+	static void BuildBull()
+	{
+		var ui = Obj("ui_bull", null, typeof(com.brabenor.niuniu.game4.BullUIManager));
+		var bet = Obj("view_bet", ui, typeof(UIBetView));
+		Set(bet.GetComponent<UIBetView>(), "bet_buttons", Parts(typeof(UIBetView).GetNestedType("BetButton", Fields), bet, "chip", 5));
+		var area = Obj("view_bet_area", ui, typeof(UIBaccaratBetAreaView));
+		foreach (var suit in new[] { "spade", "heart", "flower", "diamond" })
+		{
+			var part = Part(typeof(UIBaccaratBetAreaView).GetNestedType("BetArea", Fields), area, suit);
+			Set(part, "sprite", Obj("sprite", (GameObject)Get(part, "btn"))); Set(part, "spriteEnable", Obj("sprite_lit", (GameObject)Get(part, "btn")));
+			Set(area.GetComponent<UIBaccaratBetAreaView>(), "bet_" + suit, part);
+		}
+		var poker = Obj("view_poker", ui, typeof(UIPokerView));
+		Set(poker.GetComponent<UIPokerView>(), "poker_group", Enumerable.Range(0, 5).Select(i =>
+		{
+			var hand = Obj("hand" + i, poker, typeof(UIPokerGroup));
+			foreach (var f in new[] { "sprite_pokers", "trans_deal", "trans_orign", "poker_buttons" })
+			{
+				var t = hand.GetComponent<UIPokerGroup>().GetType().GetField(f, Fields).FieldType.GetElementType();
+				var a = Array.CreateInstance(t, 3);
+				for (int j = 0; j < 3; j++) a.SetValue(t == typeof(Transform) ? Obj(f + j, hand).transform : Obj(f + j, hand, t).GetComponent(t), j);
+				Set(hand.GetComponent<UIPokerGroup>(), f, a);
+			}
+			return hand.GetComponent<UIPokerGroup>();
+		}).ToArray());
+		var result = Obj("view_result", ui, typeof(UIBaccaratResultView));
+		Set(result.GetComponent<UIBaccaratResultView>(), "users", Enumerable.Range(0, 3).Select(i => Obj("user" + i, result, typeof(UserResult)).GetComponent<UserResult>()).ToArray());
+		Wake(ui, Obj("BullGame", null, typeof(com.brabenor.niuniu.game4.BullGame)));
+		var flag = Get(Get(ui.GetComponent<com.brabenor.niuniu.game4.BullUIManager>(), "view_stat"), "flag_prefab");
+		Set(flag, "spname_win", "stat_win"); Set(flag, "spname_lose", "stat_lose"); Set(flag, "spname_none", "stat_none");
+		Set(flag, "sprite_num_strings", new[] { "stat_x2", "stat_x3", "stat_x4", "stat_x5" });
+	}
+
+	static Array Parts(Type type, GameObject parent, string name, int n)
+	{
+		var a = Array.CreateInstance(type, n);
+		for (int i = 0; i < n; i++) a.SetValue(Part(type, parent, name + i), i);
+		return a;
+	}
+
+	// A [Serializable] part of a view as its scene holds it: an object named after it, which is its GameObject field,
+	// with a child per widget field; then the given field values.
+	static object Part(Type type, GameObject parent, string name, params object[] values)
+	{
+		var part = Activator.CreateInstance(type);
+		var go = Obj(name, parent);
+		foreach (var f in type.GetFields(Fields))
+			if (f.FieldType == typeof(GameObject)) f.SetValue(part, go);
+			else if (typeof(Component).IsAssignableFrom(f.FieldType)) f.SetValue(part, f.FieldType == typeof(Transform) ? Obj(f.Name, go).transform : Obj(f.Name, go, f.FieldType).GetComponent(f.FieldType));
+		for (int i = 0; i < values.Length; i += 2) Set(part, (string)values[i], values[i + 1]);
+		return part;
+	}
+
+	static object Get(object target, string field) { return target.GetType().GetField(field, Fields).GetValue(target); }
 
 	static void Roots(params Type[] types) { Wake(types.Select(t => Obj(t.Name, null, t)).ToArray()); }
 

@@ -25,7 +25,7 @@ namespace GameServer
 			{
 				["level"] = 0, ["list"] = new JsonArray(new JsonObject { ["time"] = 600, ["money"] = 500 }), ["next_at"] = 600, ["next_money"] = 500, ["end"] = false
 			}));
-			On(537, (s, p) => s.Send(538, new JsonObject { ["state"] = 1, ["content"] = "" }));
+			On(537, (s, p) => s.Send(538, new JsonObject { ["state"] = 1 }));
 			On(552, (s, p) => s.Send(553, new JsonObject { ["show"] = 0 }));
 			On(523, (s, p) => s.Send(524, new JsonObject { ["count"] = 0 }));
 			On(531, (s, p) => s.Send(532, new JsonObject { ["user_money"] = Money(s.user) }));
@@ -62,12 +62,13 @@ namespace GameServer
 				{
 					["e8_vip"] = u.vip, ["e8_rich"] = 0, ["e8_rich_bought"] = false, ["e8_rich_due"] = "", ["e8_rich1_price"] = 30, ["e8_rich3_price"] = 68,
 					["e8_pirate"] = 0, ["e8_pirate_pwr"] = 0, ["e8_quick_pay_item"] = PayItem("first_pay", "first gift", 6, 60000), ["e8_g_card"] = 0, ["e8_n_card"] = 0, ["pao_mul"] = 1000, ["flower_table_least"] = 1000, ["task_gift"] = new JsonArray(),
-					["e8_vip_list"] = new JsonArray(), ["e8_vip_money"] = 0, ["e8_vip_to_charge"] = 100, ["e8_vip_states"] = new JsonArray()
-				},
-				["e8_bagitem"] = new JsonObject
-				{
-					["pea1_buy"] = 100, ["pea1_sell"] = 90, ["pea5_buy"] = 500, ["pea5_sell"] = 450, ["pea9_buy"] = 900, ["pea9_sell"] = 810,
-					["shit1_id"] = "shit1", ["shit5_id"] = "shit5", ["shit9_id"] = "shit9"
+					["e8_vip_list"] = new JsonArray(), ["e8_vip_money"] = 0, ["e8_vip_to_charge"] = 100, ["e8_vip_states"] = new JsonArray(),
+					["e8_bagitem"] = new JsonObject
+					{
+						["pea1_buy"] = 100, ["pea1_sell"] = 90, ["pea5_buy"] = 500, ["pea5_sell"] = 450, ["pea9_buy"] = 900, ["pea9_sell"] = 810,
+						["shit1_id"] = "shit1", ["shit5_id"] = "shit5", ["shit9_id"] = "shit9",
+						["horn"] = 100, ["hornN"] = 1, ["skls"] = 100, ["sklsN"] = 1, ["sklb"] = 100, ["sklbN"] = 1, ["sklk"] = 100, ["sklkN"] = 1
+					}
 				}
 			};
 		}

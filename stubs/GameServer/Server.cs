@@ -35,7 +35,27 @@ namespace GameServer
 		{
 			listener = new TcpListener(IPAddress.Loopback, port);
 			RegistLobby();
+			RegistStore();
+			RegistKnapsack();
+			RegistPanels();
+			RegistWeb();
+			RegistFish();
+			RegistTreasure();
+			RegistSlot();
+			RegistBull();
+			RegistRunning();
 		}
+
+		// Each job's commands live in a file of their own (Store.cs, Knapsack.cs, ...).
+		partial void RegistStore();
+		partial void RegistKnapsack();
+		partial void RegistPanels();
+		partial void RegistWeb();
+		partial void RegistFish();
+		partial void RegistTreasure();
+		partial void RegistSlot();
+		partial void RegistBull();
+		partial void RegistRunning();
 
 		public int Port { get { return ((IPEndPoint)listener.LocalEndpoint).Port; } }
 

@@ -18,7 +18,7 @@ namespace UnityEngine
 		{
 			if (t.IsArray) return t.GetArrayRank() == 1 && Serializable(t.GetElementType());
 			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Serializable(t.GetGenericArguments()[0]);
-			if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)) return true;
+			if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || t.Assembly == typeof(Object).Assembly) return true;
 #pragma warning disable SYSLIB0050
 			return (t.Attributes & TypeAttributes.Serializable) != 0 && !typeof(Delegate).IsAssignableFrom(t) && !(t.Namespace ?? "").StartsWith("System") && !t.IsGenericType;
 #pragma warning restore SYSLIB0050
@@ -49,7 +49,7 @@ namespace UnityEngine
 
 		static GameObject CopyTree(GameObject src, Dictionary<object, object> map)
 		{
-			var go = new GameObject(src.name, true) { tag = src.tag, layer = src.layer, m_active = src.m_active };
+			var go = new GameObject(src.name, true) { tag = src.tag, layer = src.layer, m_active = src.m_active, m_placeholder = src.m_placeholder };
 			map[src] = go;
 			var st = src.transform; var dt = go.transform;
 			map[st] = dt;
@@ -111,33 +111,50 @@ namespace UnityEngine
 		static readonly Dictionary<Type, bool> s_singleton = new Dictionary<Type, bool>();
 		const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
-		// Before Awake: give each null [SerializeField]/public field of an engine type what the scene would have held.
+		// Before Awake: give each null serialized field what Unity's scene data would have held: a scene object or a
+		// placeholder for engine types, an empty array/list, a new instance of a [Serializable] class (filled likewise).
 		internal static void Fill(MonoBehaviour mb)
 		{
 			if (s_filling.Count > 8) return;
 			s_filling.Add(mb);
-			try
-			{
-				for (var t = mb.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
-					foreach (var f in t.GetFields(Flags))
-					{
-						if (f.IsInitOnly || !Cloner.Serialized(f) || f.IsDefined(typeof(HideInInspector)) || !EngineHost.FillField(f)) continue;
-						var cur = f.GetValue(mb);
-						if (cur != null && !(cur is Object o && o == null)) continue;
-						var v = f.FieldType == mb.GetType() ? null : Make(f.FieldType, f.Name, mb);
-						if (v != null) f.SetValue(mb, v);
-					}
-			}
+			try { FillFields(mb, mb.GetType(), typeof(MonoBehaviour), mb, 0); EngineHost.Filled(mb); }
 			finally { s_filling.Remove(mb); }
+		}
+
+		static void FillFields(object target, Type type, Type stop, MonoBehaviour owner, int depth)
+		{
+			for (var t = type; t != stop && t != null; t = t.BaseType)
+				foreach (var f in t.GetFields(Flags))
+				{
+					if (f.IsInitOnly || !Cloner.Serialized(f) || f.IsDefined(typeof(HideInInspector)) || !EngineHost.FillField(f)) continue;
+					var cur = f.GetValue(target);
+					if (cur != null && !(cur is Object o && o == null)) continue;
+					var v = f.FieldType == owner.GetType() ? null : Make(f.FieldType, f.Name, owner, depth);
+					if (v != null) f.SetValue(target, v);
+				}
 		}
 
 		static bool EngineType(Type t) { return typeof(Object).IsAssignableFrom(t); }
 
-		static object Make(Type ft, string name, MonoBehaviour owner)
+		static object Make(Type ft, string name, MonoBehaviour owner, int depth)
 		{
-			if (ft.IsArray) return EngineType(ft.GetElementType()) ? Array.CreateInstance(ft.GetElementType(), 0) : null;
-			if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) return EngineType(ft.GetGenericArguments()[0]) ? Activator.CreateInstance(ft) : null;
-			if (!EngineType(ft)) return null;
+			if (ft.IsArray)
+			{
+				var et = ft.GetElementType();
+				int n = EngineType(et) && !et.IsAbstract && (et == typeof(GameObject) || typeof(Component).IsAssignableFrom(et)) ? EngineHost.FillArrayLength(owner.GetType(), name) : 0;
+				var arr = Array.CreateInstance(et, n);
+				for (int i = 0; i < n; i++) { var go = Child(name + i, owner, false); arr.SetValue(et == typeof(GameObject) ? go : et == typeof(Transform) ? go.transform : (object)go.AddComponent(et), i); }
+				return arr;
+			}
+			if (ft.IsGenericType) return Activator.CreateInstance(ft);
+			if (!EngineType(ft))
+			{
+				if (!ft.IsClass || ft == typeof(string) || ft.IsAbstract || depth > 6) return null;
+				object n;
+				try { n = Activator.CreateInstance(ft, true); } catch (MissingMethodException) { n = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(ft); }
+				FillFields(n, ft, typeof(object), owner, depth + 1);
+				return n;
+			}
 			bool prefab = s_prefab.IsMatch(name);
 			if (ft == typeof(GameObject)) return Child(name, owner, prefab);
 			if (typeof(Component).IsAssignableFrom(ft))
@@ -161,8 +178,8 @@ namespace UnityEngine
 
 		static GameObject Child(string name, MonoBehaviour owner, bool prefab)
 		{
-			if (prefab) return new GameObject(name, true);
-			var go = new GameObject(name);
+			if (prefab) return new GameObject(name, true) { m_placeholder = true };
+			var go = new GameObject(name) { m_placeholder = true };
 			go.transform.SetParent(owner.transform, false);
 			return go;
 		}

@@ -21,6 +21,10 @@ namespace UnityEngine
 
 		// Which fields Filler may fill (default: fields declared outside the engine and NGUI stand-ins).
 		public static Func<FieldInfo, bool> FillField = f => f.DeclaringType.Assembly != typeof(Object).Assembly && f.DeclaringType.Assembly.GetName().Name != "NGUI";
+		// How many objects a scene holds in an array field of scene objects (type of the owner, field name); default none.
+		public static Func<Type, string, int> FillArrayLength = (t, f) => 0;
+		// Called once a behaviour's serialized fields are in place, before its Awake: the start sets a scene's own values there.
+		public static Action<MonoBehaviour> Filled = mb => { };
 		public static event Action<Exception> ExceptionLogged;
 		internal static void OnException(Exception e) { ExceptionLogged?.Invoke(e); }
 

@@ -182,6 +182,8 @@ namespace UnityEngine
 		{
 			var list = new List<MonoBehaviour>();
 			Gather(go.transform, list);
+			// As in a loaded scene, every object's serialized data is in place before any Awake runs.
+			if (nowActive) foreach (var mb in list) if (!mb.m_awoken && !mb.m_destroyed) Filler.Fill(mb);
 			foreach (var mb in list)
 			{
 				if (mb.m_destroyed || mb.gameObject.activeInHierarchy != nowActive) continue;

@@ -94,7 +94,7 @@ namespace UnityEngine
 	public class GameObject : Object
 	{
 		internal readonly List<Component> m_components = new List<Component>();
-		internal bool m_active = true, m_keep, m_asset;
+		internal bool m_active = true, m_keep, m_asset, m_placeholder;
 		string m_tag = "Untagged";
 		public int layer;
 		public GameObject() : this("New Game Object") { }
@@ -129,8 +129,13 @@ namespace UnityEngine
 			if (c is MonoBehaviour mb && activeInHierarchy) Lifecycle.Awaken(mb);
 			return c;
 		}
-		public T GetComponent<T>() { foreach (var c in m_components) if (c is T t && !c.m_destroyed) return t; return default(T); }
-		public Component GetComponent(Type type) { foreach (var c in m_components) if (type.IsInstanceOfType(c) && !c.m_destroyed) return c; return null; }
+		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
+		// A placeholder stands for a scene or prefab object: it carries whatever component the code asks it for.
+		public Component GetComponent(Type type)
+		{
+			foreach (var c in m_components) if (type.IsInstanceOfType(c) && !c.m_destroyed) return c;
+			return m_placeholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && type != typeof(Transform) ? AddComponent(type) : null;
+		}
 		public T[] GetComponents<T>() { return m_components.Where(c => !c.m_destroyed).OfType<T>().ToArray(); }
 		public T GetComponentInChildren<T>(bool includeInactive = false) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false)

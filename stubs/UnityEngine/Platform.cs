@@ -132,6 +132,12 @@ namespace UnityEngine
 			return null;
 		}
 
+		static bool ArtFile(string path)
+		{
+			var dir = Path.GetDirectoryName(Path.Combine(Root, path));
+			return Directory.Exists(dir) && Directory.GetFiles(dir, Path.GetFileName(path) + ".*").Length > 0;
+		}
+
 		public static Object Load(string path) { return Load(path, typeof(Object)); }
 		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 		// A data file shipped with the game loads as a TextAsset; any other asset is a blank placeholder named after its path.
@@ -143,11 +149,13 @@ namespace UnityEngine
 			var type = systemTypeInstance;
 			if (file != null && type.IsAssignableFrom(typeof(TextAsset))) o = new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileName(path) };
 			else if (type == typeof(TextAsset)) o = null;
-			else if (type == typeof(Object) || type == typeof(GameObject)) o = new GameObject(Path.GetFileName(path), true);
-			else if (typeof(Component).IsAssignableFrom(type)) o = type.IsAbstract ? null : new GameObject(Path.GetFileName(path), true).AddComponent(type);
+			else if (type == typeof(Object) || type == typeof(GameObject)) o = new GameObject(Path.GetFileName(path), true) { m_placeholder = true };
+			else if (typeof(Component).IsAssignableFrom(type)) o = type.IsAbstract ? null : new GameObject(Path.GetFileName(path), true) { m_placeholder = true }.AddComponent(type);
 			else
 			{
 				if (type == typeof(Texture)) type = typeof(Texture2D);
+				// Art is a blank placeholder where the game ships a file for it; a missing numbered texture loads null.
+				if (typeof(Texture).IsAssignableFrom(type) && !ArtFile(path)) return null;
 				try { o = (Object)Activator.CreateInstance(type, true); o.name = Path.GetFileName(path); } catch (MissingMethodException) { o = null; }
 			}
 			if (o != null) s_cache[key] = o;
@@ -175,8 +183,8 @@ namespace UnityEngine
 
 	public class AndroidJavaObject : IDisposable
 	{
-		// Hook for the start program: (className, method, args) -> result; null (default) means every call returns the type's default.
-		public static Func<string, string, object[], object> Handler;
+		// Hook for the start program: (className, method, args) -> result (default: the channel SDK's stand-in, JavaSdk); null means every call returns the type's default.
+		public static Func<string, string, object[], object> Handler = JavaSdk.Call;
 		readonly string m_class;
 		public AndroidJavaObject(string className, params object[] args) { m_class = className; }
 		protected T Result<T>(string method, object[] args)

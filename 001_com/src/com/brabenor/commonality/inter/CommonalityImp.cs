@@ -1269,6 +1269,12 @@ namespace com.brabenor.commonality.inter
                 ui.UpdateStoreItemList(payload);
             }
 
+            public void ResponseStoreItemList(PayloadExchangeItemList payload)
+            {
+                ShowConnect(false);
+                ui.UpdateStoreItemList(payload);
+            }
+
             /// <summary>
             /// Order matters. gameinfo is cached before any callback, because callbacks and later
             /// steps read it through GetGameInfo. Newbee 0 means a new player and triggers the
@@ -1332,13 +1338,13 @@ namespace com.brabenor.commonality.inter
             }
 
             /// <summary>
-            /// Exchange results are shown with no ext_config. Money is synced whether or not the
+            /// Exchange results are shown with the current ext_config. Money is synced whether or not the
             /// exchange succeeded.
             /// </summary>
             public void ResponseExchange(PayloadPayItemBuyResult payload)
             {
                 ShowConnect(false);
-                ui.ResponsePayResult(payload, null);
+                ui.ResponsePayResult(payload, GetGameInfo().ext_config);
                 if (payload.result)
                 {
                     ui.ResponseStoreActionOver();

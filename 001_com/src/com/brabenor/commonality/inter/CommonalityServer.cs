@@ -551,6 +551,7 @@ namespace com.brabenor.commonality.inter
         }
         void OnExchangeItemListResp(object[] head)
         {
+            imp.ResponseStoreItemList(head[1] as PayloadExchangeItemList);
         }
         internal void RequestStoreItemList(int val)
         {
@@ -647,6 +648,7 @@ namespace com.brabenor.commonality.inter
         {
             PayloadPayItemBuyResult result = head[1] as PayloadPayItemBuyResult;
             imp.ResponsePay(result, process.GetPayOrder());
+            process.ProcessOver();
         }
         public void RequestReliefQuery()
         {

@@ -32,6 +32,7 @@ namespace com.brabenor.commonality.inter
         void ResponseMailbox(PayloadMailbox mail);
         void ResponseSyncMoney(PayloadSyncMoney payload);
         void ResponseStoreItemList(PayloadPayItemList payload);
+        void ResponseStoreItemList(PayloadExchangeItemList payload);
         void ResponseAttendance(PayloadUserMoneyResult result);
         void ResponseAttendanceState(PayloadAttendanceState attendance);
         void ResponseUserBroadcastResult(PayloadUserBroadcastResult result);

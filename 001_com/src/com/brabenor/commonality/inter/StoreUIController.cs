@@ -124,6 +124,13 @@ namespace com.brabenor.commonality.inter
 						}
 				}
 				
+				internal void UpdateStoreItemList (PayloadExchangeItemList payload)
+				{
+						if (taps [select_tap].type == StoreType.Ex) {
+								GetView ().UpdateStoreItemList (payload);
+						}
+				}
+				
 				internal void SyncVIP (PayloadGameInfo.ExtConfig payload)
 				{
 						int current_lv = payload.e8_vip;

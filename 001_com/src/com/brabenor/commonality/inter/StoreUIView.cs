@@ -38,6 +38,9 @@ namespace com.brabenor.commonality.inter
 		private StorePayGift prefab_pay_gift;
 
 		[SerializeField]
+		private StoreExchangeItem prefab_exchange_item;
+
+		[SerializeField]
 		private UIGrid grid_1;
 		[SerializeField]
 		private KeyNavScrollGridView scroll1;
@@ -97,6 +100,7 @@ namespace com.brabenor.commonality.inter
 		private StoreTap[] taps;
 		private ObjectPool<StorePayItem> pool_pay_items;
 		private ObjectPool<StorePayGift> pool_pay_gifts;
+		private ObjectPool<StoreExchangeItem> pool_exchange_items;
 		private ObjectPool<StoreTap> pool_tap;
 
 		private List<StorePayItem> turret_skin_items;
@@ -108,6 +112,7 @@ namespace com.brabenor.commonality.inter
 			pool_tap = new ObjectPool<StoreTap> (5, 10, CreateTap, ActiveTap, DeactiveTap, DestroyTap);
 			pool_pay_items = new ObjectPool<StorePayItem>(10, 20, CreatePayItem,ActivePayItem,DeacitvePayItem,DestroyPayItem);
 			pool_pay_gifts = new ObjectPool<StorePayGift>(10, 20, CreatePayGift,ActivePayGift,DeacitvePayGift,DestroyPayGift);
+			pool_exchange_items = new ObjectPool<StoreExchangeItem>(0, 10, () => (StoreExchangeItem)UnityEngine.Object.Instantiate (prefab_exchange_item), t => {}, t => t.transform.parent = root_unused, t => UnityEngine.Object.Destroy (t.gameObject));
 		}
 
 		private void DestroyPayItem(StorePayItem t)
@@ -381,6 +386,7 @@ namespace com.brabenor.commonality.inter
 			// Same flow as UpdateStoreItemList for the gift grid. It also clears
 			// turret_skin_items, so skin time sync finds nothing while this list is shown.
 			this.pool_pay_gifts.RecycleAll ();
+			this.pool_exchange_items.RecycleAll ();
 
 			scroll1.transform.parent.gameObject.SetActive(false);
 			scroll2.transform.parent.gameObject.SetActive(true);
@@ -465,6 +471,26 @@ namespace com.brabenor.commonality.inter
 		private void OnExchange(PayloadExchangeItemList.ExchangeItem obj)
 		{
 			this.CallEvent (Event.Exchange, obj);
+		}
+
+		/// <summary>
+		/// 显示兑换商品列表
+		/// </summary>
+		internal void UpdateStoreItemList(PayloadExchangeItemList payload)
+		{
+			this.pool_pay_gifts.RecycleAll ();
+			this.pool_exchange_items.RecycleAll ();
+
+			scroll1.transform.parent.gameObject.SetActive(false);
+			scroll2.transform.parent.gameObject.SetActive(true);
+
+			for(int i = 0;i < payload.items.Count;i++)
+			{
+				StoreExchangeItem item = this.pool_exchange_items.Spawn ();
+				item.SetItem (payload.items[i],OnExchange);
+				this.grid_2.AddChild (item.transform,i == payload.items.Count - 1);
+			}
+			Reset();
 		}
 
 		internal void PlayAnim()

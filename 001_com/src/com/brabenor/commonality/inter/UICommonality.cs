@@ -425,6 +425,11 @@ namespace com.brabenor.commonality.inter
             controller_store.UpdateStoreItemList(payload);
         }
 
+        internal void UpdateStoreItemList(PayloadExchangeItemList payload)
+        {
+            controller_store.UpdateStoreItemList(payload);
+        }
+
         /// <summary>
         /// Must run before any method that uses imp, com or ui_util, such as ShowAnnoucement,
         /// HideGiftDaily, ShowTaskList or ResponsePayResult. Those fields stay null until then.

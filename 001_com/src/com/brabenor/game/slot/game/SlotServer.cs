@@ -121,6 +121,7 @@ namespace com.brabenor.game.slot.game
             // listener is null when Start took the early-return path.
             if (listener != null)
             {
+                RequestQuit();
                 listener.Destory();
             }
         }

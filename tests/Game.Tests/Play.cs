@@ -1,0 +1,71 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	[CollectionDefinition("game")]
+	public class GameCollection { }
+
+	// Plays the game as the start does: the server stand-in on an ephemeral loopback port, the game's own data
+	// (config_account pointed at that port), the start's scenes, frames at real time and its typed commands.
+	public static class Play
+	{
+		public static GameServer.Server Server { get; private set; }
+		static bool booted;
+
+		static void Boot()
+		{
+			if (booted) return;
+			booted = true;
+			Server = new GameServer.Server(0);
+			Server.Start();
+			string dir = AppContext.BaseDirectory;
+			while (!File.Exists(Path.Combine(dir, "Game.slnx"))) dir = Path.GetDirectoryName(dir);
+			string from = Path.Combine(dir, "Resources"), to = Path.Combine(Setup.Root, "Resources");
+			foreach (string f in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
+			{
+				string dest = Path.Combine(to, Path.GetRelativePath(from, f));
+				Directory.CreateDirectory(Path.GetDirectoryName(dest));
+				File.Copy(f, dest, true);
+			}
+			string account = Path.Combine(to, "Data", "config_account.txt");
+			File.WriteAllText(account, File.ReadAllText(account).Replace("port=7701", "port=" + Server.Port));
+			Scenes.Register();
+			EngineHost.LoadLevelNow("Boost");
+			Assert.True(Until(() => Application.loadedLevelName == "Menu", 20), "the Menu scene did not load");
+		}
+
+		public static void ToLogin()
+		{
+			Boot();
+		}
+
+		public static void ToLobby()
+		{
+			Boot();
+		}
+
+		public static void Wait(float seconds) { Until(() => false, seconds); }
+
+		public static bool Until(Func<bool> cond, float timeout = 10)
+		{
+			var clock = Stopwatch.StartNew();
+			while (clock.Elapsed.TotalSeconds < timeout)
+			{
+				EngineHost.RunFrame();
+				if (cond()) return true;
+				Thread.Sleep(15);
+			}
+			return cond();
+		}
+
+		public static void Click(string name) { Program.Run("click", name); EngineHost.RunFrame(); }
+		public static void Type(string name, string text) { Program.Run("type", name + " " + text); EngineHost.RunFrame(); }
+		public static void Key(KeyCode key) { EngineHost.PressKey(key); Wait(0.1f); }
+		public static string Screen() { return Program.Screen(); }
+	}
+}
