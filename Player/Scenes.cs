@@ -54,8 +54,8 @@ public static class Scenes
 		EngineHost.RegisterScene(Bootstrap, BuildBootstrap);
 		EngineHost.RegisterScene("Menu", () => Roots(typeof(Menu), typeof(MenuUIManager), typeof(com.brabenor.fish.ui.LobbyEffectManager)));
 		EngineHost.RegisterScene("GameGuide", () => Roots(typeof(GameGuide)));
-		EngineHost.RegisterScene("game", () => Roots(Fish.Prepend(typeof(GameSceneNormal)).ToArray()));
-		EngineHost.RegisterScene("pearl_table", () => Roots(Fish.Prepend(typeof(GameSceneNormal)).Append(typeof(com.brabenor.game.pearltable.PearlTableGame)).ToArray()));
+		EngineHost.RegisterScene("game", () => BuildFish(GameSceneType.Shooting));
+		EngineHost.RegisterScene("pearl_table", () => BuildFish(GameSceneType.PearlTable, typeof(com.brabenor.game.pearltable.PearlTableGame)));
 		EngineHost.RegisterScene("game5", () => Roots(Fish.Prepend(typeof(com.brabenor.game.treasure.TreasureScene)).Append(typeof(com.brabenor.game.treasure.TreasureGame)).ToArray()));
 		EngineHost.RegisterScene("game2", BuildRunning);
 		EngineHost.RegisterScene("game4", BuildBull);
@@ -87,6 +87,25 @@ public static class Scenes
 			return b;
 		}).ToArray());
 		Wake(coin, tiles, bingos, client, Obj("SlotServer", null, typeof(SlotServer)));
+	}
+
+	// A fish table: four seats (views 0-1 at the bottom, 2-3 at the top), a concrete item for the catch effects' pool,
+	// the fish atlas's swim frames (one per sprite prefix in gameconfig).
+	static void BuildFish(GameSceneType type, params Type[] extra)
+	{
+		var roots = Fish.Prepend(typeof(GameSceneNormal)).Concat(extra).Select(t => Obj(t.Name, null, t)).ToArray();
+		roots[0].GetComponent<GameScene>().gamescene_type = type;
+		var seats = roots.Select(r => r.GetComponent<PlayerManager>()).Single(p => p != null);
+		seats.players = Enumerable.Range(0, 4).Select(i => Obj("player" + i, seats.gameObject, typeof(Player)).GetComponent<Player>()).ToArray();
+		for (int i = 0; i < 4; i++) seats.players[i].transform.localPosition = new Vector3(i % 2 == 0 ? 320 : 960, i < 2 ? 40 : 680, 0);
+		Set(roots.Select(r => r.GetComponent<CoinMngr>()).Single(c => c != null), "pre_item", Obj("pre_item", null, typeof(UIGoods)).GetComponent<UIGoods>());
+		var fishes = roots.Select(r => r.GetComponent<FishManager>()).Single(f => f != null);
+		var swim = Obj("fishswim_animation", null, typeof(UISprite), typeof(UISpriteAnimationExtend));
+		swim.GetComponent<UISprite>().atlas = Obj("fish_atlas", swim, typeof(UIAtlas)).GetComponent<UIAtlas>();
+		swim.GetComponent<UISprite>().atlas.spriteList = Enumerable.Range(0, 35).SelectMany(k => Enumerable.Range(0, 4).Select(m => com.brabenor.config.GameConfig.GetFishfig((com.brabenor.cmd_fish.FishKind)k, (GameInfo.Mode)m)))
+			.Where(c => c != null).Select(c => new UISpriteData { name = c.file_name + "1" }).ToList();
+		Set(fishes, "fishswim_animation", swim.GetComponent<UISpriteAnimationExtend>());
+		Wake(roots);
 	}
 
 	// Awake follows the wake order and hierarchy, Start the creation order: GlobalObject, then GlobalUI, wake before the

@@ -145,8 +145,12 @@ public class UIInput : MonoBehaviour
 	// The label's own text, shown while the value is empty.
 	public string defaultText { get { if (mDefaultText == null) mDefaultText = label != null ? label.text : ""; return mDefaultText; } }
 
-	// The label is the one set in the scene, else the first under the input.
-	protected virtual void Awake() { if (label == null) label = GetComponentInChildren<UILabel>(); }
+	// The label is the one set in the scene, else the first under the input, else a new one, as NGUI's input widget carries.
+	protected virtual void Awake()
+	{
+		if (label == null) label = GetComponentInChildren<UILabel>();
+		if (label == null) { var go = new GameObject("Label"); go.transform.SetParent(transform, false); label = go.AddComponent<UILabel>(); }
+	}
 
 	public string value
 	{

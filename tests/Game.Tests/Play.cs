@@ -23,9 +23,7 @@ namespace Game.Tests
 			booted = true;
 			Server = new GameServer.Server(0);
 			Server.Start();
-			string dir = AppContext.BaseDirectory;
-			while (!File.Exists(Path.Combine(dir, "Game.slnx"))) dir = Path.GetDirectoryName(dir);
-			string from = Path.Combine(dir, "Resources"), to = Path.Combine(Setup.Root, "Resources");
+			string from = Path.Combine(AppContext.BaseDirectory, "Resources"), to = Path.Combine(Setup.Root, "Resources");
 			foreach (string f in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
 			{
 				string dest = Path.Combine(to, Path.GetRelativePath(from, f));
@@ -39,14 +37,25 @@ namespace Game.Tests
 			Assert.True(Until(() => Application.loadedLevelName == "Menu", 20), "the Menu scene did not load");
 		}
 
+		public static bool InLobby() { return Application.loadedLevelName == "Menu" && GlobalObject.fish_game_state == com.brabenor.ui.FishGameState.Menu; }
+		public static bool InLogin() { return Application.loadedLevelName == "Menu" && GlobalObject.fish_game_state == com.brabenor.ui.FishGameState.Login; }
+
 		public static void ToLogin()
 		{
 			Boot();
+			if (InLobby()) Click("btn_back_login");
+			Assert.True(Until(InLogin), "not at the login screen");
+			Wait(0.5f);
 		}
 
 		public static void ToLobby()
 		{
 			Boot();
+			if (InLobby()) return;
+			ToLogin();
+			Click("btn_enter_guest");
+			Assert.True(Until(InLobby, 15), "the guest login did not reach the lobby");
+			Wait(1);
 		}
 
 		public static void Wait(float seconds) { Until(() => false, seconds); }
