@@ -1,6 +1,6 @@
 // The start: does the Unity player's part for the game. It registers the scenes, loads the first one, runs the
 // frame loop at about 60 fps and between frames executes the commands typed on standard input:
-//   click <name|path>, type <name|path> <text>, key <KeyCode>, wait <seconds>, show, quit
+//   click <name|path>, type <name|path> <text>, key <KeyCode>, tap <x> <y> (screen pixels, 1280x720, y up), wait <seconds>, show, quit
 // stdout carries only the screen (show); logs and exceptions go to stderr.
 using System;
 using System.Collections.Concurrent;
@@ -56,6 +56,7 @@ public static class Program
 				input.Submit();
 				break;
 			case "key": EngineHost.PressKey(Enum.Parse<KeyCode>(arg, true)); break;
+			case "tap": var xy = arg.Split(' '); EngineHost.Click(float.Parse(xy[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(xy[1], System.Globalization.CultureInfo.InvariantCulture)); break;
 			case "show": Console.Write(Screen()); Console.Out.Flush(); break;
 			default: throw new ArgumentException("unknown command");
 		}
@@ -63,10 +64,12 @@ public static class Program
 
 	static string Path(GameObject go) { return go.transform.parent == null ? go.name : Path(go.transform.parent.gameObject) + "/" + go.name; }
 
-	// The active object with that name, or whose path is or ends with that path.
+	// The active object with that name, or whose path is or ends with that path; "name#2" is the second such object.
 	public static GameObject Find(string name)
 	{
-		var go = EngineHost.AllObjects().FirstOrDefault(g => g.activeInHierarchy && (g.name == name || ("/" + Path(g)).EndsWith("/" + name)));
+		int n = name.Contains('#') ? int.Parse(name.Substring(name.LastIndexOf('#') + 1)) : 1;
+		if (name.Contains('#')) name = name.Substring(0, name.LastIndexOf('#'));
+		var go = EngineHost.AllObjects().Where(g => g.activeInHierarchy && (g.name == name || ("/" + Path(g)).EndsWith("/" + name))).Skip(n - 1).FirstOrDefault();
 		return go ?? throw new ArgumentException("no active object '" + name + "'");
 	}
 

@@ -27,17 +27,78 @@ public static class Scenes
 	static readonly System.Collections.Generic.Dictionary<string, int> Arrays = new System.Collections.Generic.Dictionary<string, int>
 	{
 		{ "TurretRankUIView.postion_turrets", 7 },
+		{ "TurretRankUIView.go_equip", 6 }, { "TurretRankUIView.go_activity", 6 }, { "TurretRankUIView.go_activity2", 6 },
 		{ "UISelectGameButtonView.gbs", 4 },
+		{ "UISelectRaceButtonView.gbs", 3 }, { "UIGameButton.col_sprs", 1 }, { "RewardUIView.reward_lists", 3 }, { "RewardAndButtonUIView.reward_lists", 3 }, { "TopPlayerUIView.topplayer_lists", 3 },
+		{ "MailUIView.sprite_icon", 3 }, { "MailUIView.label_num", 3 }, { "MailUIView.sprite_chip", 3 },
+		{ "TaskUIView.m_BtnBox", 4 }, { "TaskCard.m_spirteStar", 3 }, { "UIVIPBuyPanel.sprite_awards", 2 }, { "UIVIPBuyPanel.label_awards", 2 }, { "GiftReguarUIView.items", 4 },
+		{ "JettonManager.jetton_parents", 4 },
+		{ "DigitalSprite.digitals_", 10 },
+		{ "NumberBase.numbers_", 10 },
 	};
 
 	// Values the scene file gives a view's objects, set once they exist and before they wake.
 	static void SceneValues(MonoBehaviour mb)
 	{
+		// The prompts: each view's widgets under its own object; an entry for each prompt type, of the kind TutorialUIManager shows it as.
+		if (mb is TutorialUIManager)
+		{
+			foreach (var v in new[] { "view_pointto", "view_select", "view_countdown" })
+			{
+				var view = Get(mb, v);
+				var go = ((UIView)view).Go_Init;
+				go.name = v;
+				foreach (var f in view.GetType().GetFields(Fields).Where(f => f.Name != "case_pre"))
+					(f.GetValue(view) is GameObject g ? g.transform : (f.GetValue(view) as Component)?.transform)?.SetParent(go.transform, false);
+			}
+			var select = new[] { TutorialType.GMTM, TutorialType.NBGB, TutorialType.OPRA, TutorialType.NE, TutorialType.VIP_P, TutorialType.ACFM, TutorialType.APFM, TutorialType.NCCCF, TutorialType.IAOD,
+				TutorialType.ExitLobby, TutorialType.ExitLobby2, TutorialType.FunFishMoneyNotEnough, TutorialType.ExitNeverGame, TutorialType.TreasureGameExplain, TutorialType.Knapsack };
+			Set(mb, "selects", select.Select(t =>
+			{
+				var d = (TutorialUIManager.SelectTutorialData)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(TutorialUIManager.SelectTutorialData));
+				d.type = t; d.countdown = new TutorialUIManager.CountDownData();
+				return d;
+			}).ToArray());
+			Set(mb, "pointtos", Enum.GetValues<TutorialType>().Where(t => t != TutorialType.TUTORIAL_TYPE_COUNT && !select.Contains(t)).Select(t => new TutorialUIManager.PointToTutorialData
+				{ type = t, cases = new TutorialUIManager.TurorialCaseData[0], countdown = new TutorialUIManager.CountDownData(), arrow = new TutorialUIManager.ArrowData() }).ToArray());
+		}
+		// The avatar picker: four icons a line, 110 apart; the spare icons parked out of sight.
+		if (mb is ModifyAvatarUIView)
+		{
+			Set(mb, "line_count", 4); Set(mb, "offset", 110);
+			((Transform)Get(mb, "root_unused")).gameObject.SetActive(false);
+		}
+		// A task card's progress bar sits in its slider.
+		if (mb is TaskCard) ((TaskCard)mb).m_spriteSlider.transform.SetParent(((GameObject)Get(mb, "m_slider")).transform, false);
+		// A mail's award slots: each icon with its count and fragment mark in a slot of its own.
+		if (mb.GetType().Name == "MailUIView")
+			for (int i = 0; i < 3; i++)
+			{
+				var slot = Obj("award" + i, (GameObject)Get(Get(mb, "award"), "go")).transform;
+				foreach (var f in new[] { "sprite_icon", "label_num", "sprite_chip" }) ((Component)((Array)Get(Get(mb, "award"), f)).GetValue(i)).transform.SetParent(slot, false);
+			}
+		// The lobby's room and race buttons start hidden; the saved-account rows' two background colours, the pool parking unused rows under a hidden root.
+		if (mb is MenuUIManager m) { m.select_btn.gameObject.SetActive(false); m.race_btns.gameObject.SetActive(false); }
+		if (mb is AccountItem) Set(mb, "colors", new[] { Color.white, Color.gray });
+		if (mb is YJAccountSwitchUIView) ((Transform)Get(mb, "root_unused")).gameObject.SetActive(false);
 		if (mb is com.brabenor.fish.ui.UISelectGameButtonView)
 		{
 			var gbs = (Array)Get(mb, "gbs");
 			for (int i = 0; i < gbs.Length; i++) Set(gbs.GetValue(i), "type", (com.brabenor.fish.ui.UISelectGameButtonView.SelectType)i);
 		}
+		// The web view's object holds the WebView alone; the page's UniWebView is added when a page opens.
+		if (mb is GlobalUI) Set(mb, "web_view", Obj("web_view", mb.gameObject, typeof(WebView)).GetComponent<WebView>());
+		// The race buttons: daily, weekly, VIP.
+		if (mb is com.brabenor.fish.ui.UISelectRaceButtonView)
+			foreach (var (gb, t) in ((Array)Get(mb, "gbs")).Cast<object>().Zip(new[] { "Race_Daily", "Race_Week", "Race_Vip" })) Set(gb, "type", Enum.Parse<com.brabenor.fish.ui.UISelectGameButtonView.SelectType>(t));
+		// The knapsack's tabs: each tab's idle and selected sprite.
+		if (mb is KnapsackTap) Set(mb, "spname_taps", Enumerable.Range(0, 10).Select(i => "knapsack_tap" + (i >> 1) + (i % 2 == 0 ? "" : "_on")).ToArray());
+		// The turret rank's secret turret sprites (unlocked, locked), its upgrade button's two sprites.
+		if (mb is TurretRankUIView) Set(mb, "spname_secret", new[] { "secret_on", "secret_off" });
+		if (mb is TurretRankUIView) foreach (var n in new[] { "Background", "FocusBg" }) Obj(n, (GameObject)Get(mb, "btn_rank_up"), typeof(UISprite));
+		// The pearl table's result: three slots for the pearls won.
+		if (mb is com.brabenor.game.pearltable.UIPearlTableResult)
+			Set(Get(mb, "goods"), "goods", Enumerable.Range(0, 3).Select(i => Obj("goods" + i, ((UIView)Get(mb, "goods")).Go_Init, typeof(com.brabenor.game.treasure.GetGoods)).GetComponent<com.brabenor.game.treasure.GetGoods>()).ToList());
 	}
 
 	public static void Register()
@@ -54,8 +115,8 @@ public static class Scenes
 		EngineHost.RegisterScene(Bootstrap, BuildBootstrap);
 		EngineHost.RegisterScene("Menu", () => Roots(typeof(Menu), typeof(MenuUIManager), typeof(com.brabenor.fish.ui.LobbyEffectManager)));
 		EngineHost.RegisterScene("GameGuide", () => Roots(typeof(GameGuide)));
-		EngineHost.RegisterScene("game", () => BuildFish(GameSceneType.Shooting));
-		EngineHost.RegisterScene("pearl_table", () => BuildFish(GameSceneType.PearlTable, typeof(com.brabenor.game.pearltable.PearlTableGame)));
+		EngineHost.RegisterScene("game", () => BuildFish(GameSceneType.Shooting, typeof(GameSceneNormal)));
+		EngineHost.RegisterScene("pearl_table", () => BuildFish(GameSceneType.PearlTable, typeof(GameSceneNormal), typeof(com.brabenor.game.pearltable.PearlTableGame)));
 		EngineHost.RegisterScene("game5", () => Roots(Fish.Prepend(typeof(com.brabenor.game.treasure.TreasureScene)).Append(typeof(com.brabenor.game.treasure.TreasureGame)).ToArray()));
 		EngineHost.RegisterScene("game2", BuildRunning);
 		EngineHost.RegisterScene("game4", BuildBull);
@@ -91,9 +152,9 @@ public static class Scenes
 
 	// A fish table: four seats (views 0-1 at the bottom, 2-3 at the top), a concrete item for the catch effects' pool,
 	// the fish atlas's swim frames (one per sprite prefix in gameconfig).
-	static void BuildFish(GameSceneType type, params Type[] extra)
+	static void BuildFish(GameSceneType type, Type scene, params Type[] extra)
 	{
-		var roots = Fish.Prepend(typeof(GameSceneNormal)).Concat(extra).Select(t => Obj(t.Name, null, t)).ToArray();
+		var roots = Fish.Prepend(scene).Concat(extra).Select(t => Obj(t.Name, null, t)).ToArray();
 		roots[0].GetComponent<GameScene>().gamescene_type = type;
 		var seats = roots.Select(r => r.GetComponent<PlayerManager>()).Single(p => p != null);
 		seats.players = Enumerable.Range(0, 4).Select(i => Obj("player" + i, seats.gameObject, typeof(Player)).GetComponent<Player>()).ToArray();
@@ -128,12 +189,24 @@ public static class Scenes
 		var socket = Obj("SocketThread", global, typeof(SocketThread)).GetComponent<SocketThread>();
 		Obj("GameSound", global, typeof(GameSound)); Obj("Loading", global, typeof(Loading));
 		Obj("FontPreload", global, typeof(FontPreload)); Obj("LogoTexDown", global, typeof(LogoTexDown));
+		Obj("TutorialUIManager", ui, typeof(TutorialUIManager));
 		global.GetComponent<GlobalObject>().socket = socket;
 		Set(global.GetComponent<GlobalObject>(), "is_test", false);
 		Set(socket, "use_ssl", false); Set(account_socket, "use_ssl", false);
 		Wake(global, ui);
-		// The store's row prefabs' sprite names: each tab's idle and selected sprite; an exchange row's icon and price currencies (money, rmb, coupon).
+		// The trumpet panel is GlobalUI's, which the commonality views share.
+		var commonality = com.GetComponentInChildren<UICommonality>();
+		UnityEngine.Object.DestroyImmediate(((Component)Get(commonality, "view_trumpet")).gameObject);
+		Set(commonality, "view_trumpet", Get(ui.GetComponentInChildren<GlobalUI>(), "view_trumpet"));
+		// The store: each list's grid in its scroll view, in a panel of its own (the tabs switch the panels); the row prefabs' sprite
+		// names: each tab's idle and selected sprite, an exchange row's icon and price currencies (money, rmb, coupon).
 		var store = (StoreUIView)Get(com.GetComponentInChildren<UICommonality>(), "view_store");
+		foreach (var n in new[] { "1", "2" })
+		{
+			var scroll = ((Component)Get(store, "scroll" + n)).transform;
+			scroll.SetParent(Obj("panel_" + n, store.gameObject).transform, false);
+			((Component)Get(store, "grid_" + n)).transform.SetParent(scroll, false);
+		}
 		foreach (var tap in store.GetComponentsInChildren<StoreTap>(true).Append(Get(store, "prefab_tap")))
 			Set(tap, "spname_taps", Enumerable.Range(0, 8).Select(i => "store_tap" + (i >> 1) + (i % 2 == 0 ? "" : "_on")).ToArray());
 		Set(Get(store, "prefab_exchange_item"), "spname_icons", new[] { "StoreItem_0" });
@@ -169,8 +242,9 @@ public static class Scenes
 		Wake(game, ui, coins, Obj("FishRunning", null, typeof(com.brabenor.FishRunning2.FishRunning)));
 	}
 
-	// game4's lists: five chips, four suit areas (idle and lit sprites apart from the area), five hands (banker, then
-	// S,H,C,D) of three cards, three top players; the history marks' sprite names. The UI starts before BullGame uses it.
+	// game4's lists: five chips, four suit areas (their idle and lit sprites apart), five hands (banker, then S,H,C,D) of
+	// three cards and their rank badges, three top players; the banker panel's keyed controls, step-down pair (in a
+	// group of their own) and hidden spare rows; the history marks' sprite names. The UI starts before BullGame uses it.
 	static void BuildBull()
 	{
 		var ui = Obj("ui_bull", null, typeof(com.brabenor.niuniu.game4.BullUIManager));
@@ -194,8 +268,25 @@ public static class Scenes
 				for (int j = 0; j < 3; j++) a.SetValue(t == typeof(Transform) ? Obj(f + j, hand).transform : Obj(f + j, hand, t).GetComponent(t), j);
 				Set(hand.GetComponent<UIPokerGroup>(), f, a);
 			}
+			var res = Obj("m_reslut", hand, typeof(UIPokerResult)).GetComponent<UIPokerResult>();
+			Func<string, GameObject[]> badges = n => Enumerable.Range(0, 7).Select(d =>
+			{
+				var o = Obj(n + d, res.gameObject, typeof(UISprite));
+				o.GetComponent<UISprite>().spriteName = com.brabenor.niuniu.common.PokerGroup.GetDeckSprite((com.brabenor.niuniu.common.PokerGroup.Deck)d);
+				o.SetActive(false);
+				return o;
+			}).ToArray();
+			res.m_BullObject = badges("deck"); res.m_BullObject_player = badges("deck_lose");
+			Set(hand.GetComponent<UIPokerGroup>(), "m_reslut", res);
 			return hand.GetComponent<UIPokerGroup>();
 		}).ToArray());
+		var banker = Obj("view_banker", ui, typeof(UIBaccaratBankerView));
+		foreach (var b in new[] { "thumb", "btn_banker_on", "btn_banker_change_Enable" }) Set(banker.GetComponent<UIBaccaratBankerView>(), b, Obj(b, banker, typeof(FocusableKeyNavigation)));
+		var unused = Obj("root_unused", banker);
+		unused.SetActive(false);
+		Set(banker.GetComponent<UIBaccaratBankerView>(), "root_unused", unused.transform);
+		var off = Obj("xiazhuang", banker);
+		foreach (var b in new[] { "btn_banker_xiazhuang_Enable", "btn_banker_xiazhuang_Disable" }) Set(banker.GetComponent<UIBaccaratBankerView>(), b, Obj(b, off));
 		var result = Obj("view_result", ui, typeof(UIBaccaratResultView));
 		Set(result.GetComponent<UIBaccaratResultView>(), "users", Enumerable.Range(0, 3).Select(i => Obj("user" + i, result, typeof(UserResult)).GetComponent<UserResult>()).ToArray());
 		Wake(ui, Obj("BullGame", null, typeof(com.brabenor.niuniu.game4.BullGame)));

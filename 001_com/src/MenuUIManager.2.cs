@@ -349,6 +349,7 @@ public class MenuUIManager : UIManager, RequestCallback
         GlobalUI.is_receive_relie = true;// 发射小鱼界面 不改变outmap的状态
 
         miraclecard_ing = false;
+        GlobalObject.fish_game_state = FishGameState.Menu;
 
         initbutton_state = true;
 

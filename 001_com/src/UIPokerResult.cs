@@ -40,6 +40,7 @@ public class UIPokerResult : MonoBehaviour
             case PorkerResultType.playerwin:
             case PorkerResultType.none:
             case PorkerResultType.banker:
+            case PorkerResultType.win:
                 m_currentObj = m_BullObject[num];
                 if (m_currentObj != null)
                     m_currentObj.SetActive(true);
@@ -47,6 +48,7 @@ public class UIPokerResult : MonoBehaviour
             // A losing player uses the alternate badge set, so m_BullObject_player must be at
             // least as long as m_BullObject.
             case PorkerResultType.playerlose:
+            case PorkerResultType.loss:
                 m_currentObj = m_BullObject_player[num];
                 if (m_currentObj != null)
                     m_currentObj.SetActive(true);

@@ -1,7 +1,8 @@
 // Stand-in for the game server's fish tables (shared/protocol.md §5.D): FIND_TABLE seats the player alone at a table
 // whose timer spawns fish of the kinds and paths in the game's own Resources/Data/gameconfig.txt; FIRE takes the
 // bullet's cost, and a hit catches the fish with a chance of 1/multiple and pays multiple x cost. Also lock, auto-fire,
-// skills, the horn check (631) and the pearl table (PEA8: the boss "BS" pays pearls, then the "close" notice).
+// skills (3 each, then bought with rmb at the knapsack's price), the horn check (631, takes a knapsack horn) and the
+// pearl table (PEA8: the boss "BS" pays pearls into the knapsack, then the "close" notice).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -34,8 +35,6 @@ namespace GameServer
 		public readonly Dictionary<int, int[]> fish_skills = new Dictionary<int, int[]>();
 		/// Users whose horn check passed and who may sit at the pearl table once, with the round's length in ms.
 		public readonly Dictionary<int, int> pearl_pass = new Dictionary<int, int>();
-		/// Takes one horn from the user's knapsack; false when there is none. Knapsack.cs may set it.
-		public Func<User, bool> take_horn;
 		public Random fish_random = new Random();
 		static Dictionary<int, int[]> fish_kinds;	// kind → {multiple, number of paths}
 		static readonly string[] fish_skill_ids = { "skls", "sklb", "sklk" };
@@ -80,7 +79,7 @@ namespace GameServer
 				JsonObject r = new JsonObject { ["err_code"] = 0, ["err_msg"] = "" };
 				if ((string)p?["cmd"] == "check_horn")
 				{
-					if (s.user != null && (take_horn ?? (u => true))(s.user)) r["time"] = pearl_pass[s.user.id] = 60000;
+					if (s.user != null && Count(BagOf(s.user), "horn") > 0) { Add(BagOf(s.user), "horn", -1); r["time"] = pearl_pass[s.user.id] = 60000; }
 					else { r["err_code"] = 1; r["err_msg"] = "没有号角"; }
 				}
 				s.Send(632, r);
@@ -201,7 +200,9 @@ namespace GameServer
 			t.s.Send(1026, m.ToArray());
 			if (pearl)
 			{
-				t.s.SendText(1134, u.id + "|pea1#" + Math.Max(1, mul * cost / 100) + "#1");
+				int pearls = Math.Max(1, mul * cost / 100);
+				Add(BagOf(u), "pea1", pearls);
+				t.s.SendText(1134, u.id + "|pea1#" + pearls + "#1");
 				t.s.SendText(1140, "close");
 				LeaveFish(t.s);
 			}
@@ -217,7 +218,7 @@ namespace GameServer
 			if (i < 0) return;
 			int[] n = Skills(u);
 			if (n[i] > 0) n[i]--;
-			else if (u.rmb >= 2) u.rmb -= 2;
+			else if (u.rmb >= (int)BagConfig()[item]) u.rmb -= (int)BagConfig()[item];
 			else err = 1;
 			t.s.SendText(1135, string.Join("|", item, err, n[i], u.rmb));
 			if (err == 0 && item == "sklk")

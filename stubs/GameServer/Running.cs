@@ -19,16 +19,13 @@ namespace GameServer
 		public readonly List<string> facc_history = new List<string>();
 		public Random facc_random = new Random();
 		Timer facc_timer;
-		int facc_state;	// 0 while the room is empty
+		public int facc_state;	// 0 while the room is empty, else the phase: 100 bets, 200 the race
 		DateTime facc_end;
 		Dictionary<string, string> facc_config;
 		string[] facc_ids;
 
 		partial void RegistRunning()
 		{
-			FaccConfig();
-			// The room ran before anyone came: the client's history panel shows the last six rounds.
-			while (facc_history.Count < 6) facc_history.Add(facc_ids[facc_random.Next(facc_ids.Length)]);
 			facc_timer = new Timer(o => { lock (sync) FaccNext(); });
 			On(1601, (s, p) =>
 			{
@@ -42,7 +39,7 @@ namespace GameServer
 			On(1603, (s, p) =>
 			{
 				string[] a = (p == null ? "" : p.ToString()).Split('|');
-				int id = Array.IndexOf(facc_ids, a[0]), chip;
+				int id = facc_ids == null ? -1 : Array.IndexOf(facc_ids, a[0]), chip;
 				long[] chips = FaccValue("AMOUNT_MONEY").Split('|').Select(long.Parse).ToArray();
 				if (id < 0 || a.Length < 2 || !int.TryParse(a[1], out chip) || chip < 0 || chip >= chips.Length) return;
 				long amount = chips[chip];
@@ -72,6 +69,8 @@ namespace GameServer
 			string path = roots.Where(r => r != null).Select(r => Path.Combine(r, file)).First(File.Exists);
 			facc_config = File.ReadAllLines(path).Where(l => l.Contains('=')).ToDictionary(l => l.Substring(0, l.IndexOf('=')).Trim(), l => l.Substring(l.IndexOf('=') + 1).Trim());
 			facc_ids = FaccValue("BET_DATA").Split('|').Select(d => d.Split(',')[0].Trim()).ToArray();
+			// The room ran before anyone came: the client's history panel shows the last six rounds.
+			while (facc_history.Count < 6) facc_history.Add(facc_ids[facc_random.Next(facc_ids.Length)]);
 		}
 
 		string FaccValue(string key) { string v; return facc_config.TryGetValue(key, out v) ? v : ""; }

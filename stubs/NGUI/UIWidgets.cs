@@ -88,7 +88,7 @@ public abstract class UIBasicSprite : UIWidget
 public class UISprite : UIBasicSprite
 {
 	[SerializeField] UIAtlas mAtlas;
-	[SerializeField] string mSpriteName;
+	[SerializeField] string mSpriteName = "";
 
 	public UIAtlas atlas { get { return mAtlas; } set { mAtlas = value; } }
 	public string spriteName { get { return mSpriteName; } set { mSpriteName = value; } }

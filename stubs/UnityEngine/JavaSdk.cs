@@ -1,7 +1,7 @@
 // Stand-in for the phone's Java side of the channel SDK (the object PlatformPlugin makes on InitApp): config, pay
 // prepare/pay, user data and sign-in. What the SDK sends back with UnitySendMessage goes to the GameObject named in
 // InitApp's "Gameobject", on a later frame. There is no billing off the phone: a pay answers unpaid (result 5), unless
-// a test sets PayAnswersPaid. Sign-in answers with this device's channel token.
+// a test sets PayAnswersPaid. Sign-in answers with this device's token for the kind of sign-in asked (Login_Type).
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -15,13 +15,14 @@ namespace UnityEngine
 		// What GetConfig returns (JAVA_SDK_CONFIG overrides); AcountType 7 = the game's own accounts plus the channel's sign-in.
 		public static string Config = Environment.GetEnvironmentVariable("JAVA_SDK_CONFIG") ?? "{\"AcountType\":7}";
 		static string s_class, s_go;
-		static readonly List<(int frame, string method, string arg)> s_replies = new List<(int, string, string)>();
+		static readonly List<(int frame, string method, string arg, string to)> s_replies = new List<(int, string, string, string)>();
 		static Pump s_pump;
 
 		internal static object Call(string cls, string method, object[] args)
 		{
 			JsonNode a = args.Length > 0 && args[args.Length - 1] is string s && s.StartsWith("{") ? JsonNode.Parse(s) : null;
 			if (method == "InitApp") { s_class = cls; s_go = (string)a["Gameobject"]; Reply("OnInitOver", "{}"); return null; }
+			if (method == "showChannelExitDialog") { Reply("DoExitGame", "00", "GlobalUI"); return null; } // a channel without its own exit dialog: the game shows its own
 			if (cls != s_class) return null;
 			switch (method)
 			{
@@ -32,15 +33,15 @@ namespace UnityEngine
 					Reply("OnPayOver", (PayAnswersPaid ? new JsonObject { ["result"] = "1", ["msg"] = "paid", ["receipt"] = "YJPay-" + a["Order_ID"] + "-" + a["Product_Price"] }
 						: new JsonObject { ["result"] = "5", ["msg"] = "billing unavailable" }).ToJsonString());
 					break;
-				case "Login": Reply("OnLogin", new JsonObject { ["result"] = "1", ["token"] = "yj-" + SystemInfo.deviceUniqueIdentifier, ["sugg_nick"] = "yj_player" }.ToJsonString()); break;
+				case "Login": Reply("OnLogin", new JsonObject { ["result"] = "1", ["token"] = "yj-" + a?["Login_Type"] + "-" + SystemInfo.deviceUniqueIdentifier, ["sugg_nick"] = "yj_player" }.ToJsonString()); break;
 				case "Logout": Reply("OnLogout", "{}"); break;
 			}
 			return null;
 		}
 
-		static void Reply(string method, string arg)
+		static void Reply(string method, string arg, string to = null)
 		{
-			s_replies.Add((Time.frameCount, method, arg));
+			s_replies.Add((Time.frameCount, method, arg, to ?? s_go));
 			if (s_pump == null)
 			{
 				var go = new GameObject("JavaSdk");
@@ -54,7 +55,7 @@ namespace UnityEngine
 			void Update()
 			{
 				foreach (var r in s_replies.ToArray())
-					if (r.frame < Time.frameCount && s_replies.Remove(r)) GameObject.Find(s_go)?.SendMessage(r.method, r.arg, SendMessageOptions.DontRequireReceiver);
+					if (r.frame < Time.frameCount && s_replies.Remove(r)) GameObject.Find(r.to)?.SendMessage(r.method, r.arg, SendMessageOptions.DontRequireReceiver);
 			}
 		}
 	}

@@ -30,8 +30,8 @@ namespace Game.Tests
 				Directory.CreateDirectory(Path.GetDirectoryName(dest));
 				File.Copy(f, dest, true);
 			}
-			string account = Path.Combine(to, "Data", "config_account.txt");
-			File.WriteAllText(account, File.ReadAllText(account).Replace("port=7701", "port=" + Server.Port));
+			foreach (string config in new[] { "config_account", "config_web", "config_activity" }) // the web side is on WebPort
+				File.WriteAllText(Path.Combine(to, "Data", config + ".txt"), File.ReadAllText(Path.Combine(to, "Data", config + ".txt")).Replace("port=7701", "port=" + Server.Port).Replace(":7702", ":" + Server.WebPort));
 			Scenes.Register();
 			EngineHost.LoadLevelNow("Boost");
 			Assert.True(Until(() => Application.loadedLevelName == "Menu", 20), "the Menu scene did not load");
@@ -43,7 +43,16 @@ namespace Game.Tests
 		public static void ToLogin()
 		{
 			Boot();
-			if (InLobby()) Click("btn_back_login");
+			// The lobby's way back (channel 130, never played): each back press unwinds a layer (room or race buttons), then the
+			// prompts "never played, leave?" (leave) and "leave?" (OK). After a game the button is the channel's exit dialog instead
+			// (quit), so the fixture goes back as a new session would.
+			if (InLobby())
+			{
+				GlobalObject.g_switch.gamed_switch = false;
+				Assert.True(Until(() => { Click("btn_back_login"); return Screen().Contains("view_select/btn_text2"); }, 3), "no leave prompt");
+				Click("view_select/btn_text2");
+				Click("view_select/btn_text1");
+			}
 			Assert.True(Until(InLogin), "not at the login screen");
 			Wait(0.5f);
 		}

@@ -854,6 +854,7 @@ namespace com.brabenor.commonality.inter
         /// </summary>
         public void OnRespoundGetAwardFail(object[] head)
         {
+            listener.Remove((int)SDKCMD_RESP.TASK_APPLY_RESP, OnRespoundGetAwardSuccess);
             imp.RespoundTaskAward(false, null);
         }
 

@@ -56,6 +56,7 @@ namespace com.brabenor.commonality.inter
 			switch(evt){
 			case MiracleCardUIView.Event.Close:
 				GetView().Hide();
+				util.Close(CommonalityAction.Miracle);
 				break;
 			case MiracleCardUIView.Event.SelectCard:
 				Debug.Log("On Select Card:"+state);
