@@ -62,10 +62,11 @@ public static class Scenes
 			Set(mb, "pointtos", Enum.GetValues<TutorialType>().Where(t => t != TutorialType.TUTORIAL_TYPE_COUNT && !select.Contains(t)).Select(t => new TutorialUIManager.PointToTutorialData
 				{ type = t, cases = new TutorialUIManager.TurorialCaseData[0], countdown = new TutorialUIManager.CountDownData(), arrow = new TutorialUIManager.ArrowData() }).ToArray());
 		}
-		// The avatar picker: four icons a line, 110 apart; the spare icons parked out of sight.
+		// The avatar picker: four icons a line, 110 apart, under a titled tab; the spare icons parked out of sight.
 		if (mb is ModifyAvatarUIView)
 		{
 			Set(mb, "line_count", 4); Set(mb, "offset", 110);
+			((GameObject)Get(mb, "prefab_label_tap")).AddComponent<UILabel>();
 			((Transform)Get(mb, "root_unused")).gameObject.SetActive(false);
 		}
 		// A task card's progress bar sits in its slider.
