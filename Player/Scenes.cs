@@ -10,7 +10,9 @@ using com.brabenor.commonality.inter;
 using com.brabenor.game.fish;
 using com.brabenor.game.slot.game;
 using com.brabenor.game.slot.ui;
+using com.brabenor.niuniu.common;
 using com.brabenor.niuniu.common.ui;
+using com.brabenor.niuniu.game4;
 using com.brabenor.platform;
 using com.brabenor.socket;
 using com.brabenor.tool;
@@ -27,6 +29,7 @@ public static class Scenes
 	static readonly System.Collections.Generic.Dictionary<string, int> Arrays = new System.Collections.Generic.Dictionary<string, int>
 	{
 		{ "TurretRankUIView.postion_turrets", 7 },
+		{ "MiracleCardUIView.postion_cards", 5 }, { "MiracleCardUIView.postion_tens", 2 },
 		{ "TurretRankUIView.go_equip", 6 }, { "TurretRankUIView.go_activity", 6 }, { "TurretRankUIView.go_activity2", 6 },
 		{ "UISelectGameButtonView.gbs", 4 },
 		{ "UISelectRaceButtonView.gbs", 3 }, { "UIGameButton.col_sprs", 1 }, { "RewardUIView.reward_lists", 3 }, { "RewardAndButtonUIView.reward_lists", 3 }, { "TopPlayerUIView.topplayer_lists", 3 },
@@ -40,7 +43,8 @@ public static class Scenes
 	// Values the scene file gives a view's objects, set once they exist and before they wake.
 	static void SceneValues(MonoBehaviour mb)
 	{
-		// The prompts: each view's widgets under its own object; an entry for each prompt type, of the kind TutorialUIManager shows it as.
+		// The prompts: each view's widgets under its own object; an entry for each prompt type, of the kind TutorialUIManager shows it as; a choice without buttons
+		// in config_Tutorial (the treasure explanation, ...) goes by itself after a 3-second countdown.
 		if (mb is TutorialUIManager)
 		{
 			foreach (var v in new[] { "view_pointto", "view_select", "view_countdown" })
@@ -53,10 +57,11 @@ public static class Scenes
 			}
 			var select = new[] { TutorialType.GMTM, TutorialType.NBGB, TutorialType.OPRA, TutorialType.NE, TutorialType.VIP_P, TutorialType.ACFM, TutorialType.APFM, TutorialType.NCCCF, TutorialType.IAOD,
 				TutorialType.ExitLobby, TutorialType.ExitLobby2, TutorialType.FunFishMoneyNotEnough, TutorialType.ExitNeverGame, TutorialType.TreasureGameExplain, TutorialType.Knapsack };
+			var buttons = new[] { TutorialType.NE, TutorialType.VIP_P, TutorialType.IAOD, TutorialType.ExitLobby, TutorialType.ExitLobby2, TutorialType.FunFishMoneyNotEnough, TutorialType.ExitNeverGame };
 			Set(mb, "selects", select.Select(t =>
 			{
 				var d = (TutorialUIManager.SelectTutorialData)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(TutorialUIManager.SelectTutorialData));
-				d.type = t; d.countdown = new TutorialUIManager.CountDownData();
+				d.type = t; d.countdown = new TutorialUIManager.CountDownData { enabled = !buttons.Contains(t), time = 3, show_time = true };
 				return d;
 			}).ToArray());
 			Set(mb, "pointtos", Enum.GetValues<TutorialType>().Where(t => t != TutorialType.TUTORIAL_TYPE_COUNT && !select.Contains(t)).Select(t => new TutorialUIManager.PointToTutorialData
@@ -69,6 +74,8 @@ public static class Scenes
 			((GameObject)Get(mb, "prefab_label_tap")).AddComponent<UILabel>();
 			((Transform)Get(mb, "root_unused")).gameObject.SetActive(false);
 		}
+		// The fish-type help's close button is on that panel.
+		if (mb is GlobalUIManger) ((GameObject)Get(mb, "btn_close_fish_help")).transform.SetParent(((Component)Get(mb, "view_fish_help")).transform, false);
 		// A task card's progress bar sits in its slider.
 		if (mb is TaskCard) ((TaskCard)mb).m_spriteSlider.transform.SetParent(((GameObject)Get(mb, "m_slider")).transform, false);
 		// A mail's award slots: each icon with its count and fragment mark in a slot of its own.
@@ -94,11 +101,27 @@ public static class Scenes
 			foreach (var (gb, t) in ((Array)Get(mb, "gbs")).Cast<object>().Zip(new[] { "Race_Daily", "Race_Week", "Race_Vip" })) Set(gb, "type", Enum.Parse<com.brabenor.fish.ui.UISelectGameButtonView.SelectType>(t));
 		// The knapsack's tabs: each tab's idle and selected sprite.
 		if (mb is KnapsackTap) Set(mb, "spname_taps", Enumerable.Range(0, 10).Select(i => "knapsack_tap" + (i >> 1) + (i % 2 == 0 ? "" : "_on")).ToArray());
+		// The knapsack's "go" button (a treasure map opens the treasure game) calls the view's OnGetClick.
+		if (mb is KnapsackUIView knapsack) UIEventListener.Get((GameObject)Get(mb, "btn_get")).onClick = knapsack.OnGetClick;
 		// The turret rank's secret turret sprites (unlocked, locked), its upgrade button's two sprites.
 		if (mb is TurretRankUIView) Set(mb, "spname_secret", new[] { "secret_on", "secret_off" });
 		if (mb is TurretRankUIView) foreach (var n in new[] { "Background", "FocusBg" }) Obj(n, (GameObject)Get(mb, "btn_rank_up"), typeof(UISprite));
-		// The pearl table's result: three slots for the pearls won.
-		if (mb is com.brabenor.game.pearltable.UIPearlTableResult)
+		// The miracle card's animations each play on the object that takes their events, the clips' events (number, time); a
+		// reward's highlight scales.
+		if (mb is MiracleCardUIView)
+		{
+			foreach (var (a, e) in new[] { ("anim", "ae"), ("anim_get", "ae_get"), ("anim_charactor", "ae_charactor") }) Set(mb, e, ((Component)Get(mb, a)).gameObject.AddComponent<AnimEventCallback>());
+			Clip(Get(mb, "ac_charactor_move_in"), 0.5f, 1);
+			Clip(Get(mb, "ac_charactor_move_out"), 0.5f, 2);
+			Clip(Get(mb, "ac_get"), 1f, 4, 0.2f, 5, 0.3f, 3, 1f);
+			Clip(Get(mb, "ac_turn_all"), 1.2f, 1, 0.1f, 1, 0.3f, 1, 0.5f, 1, 0.7f, 2, 1.2f);
+			Clip(Get(mb, "ac_card_turn"), 0.3f, 1, 0.1f);
+			Clip(Get(mb, "ac_card_disapear"), 0.3f, 3);
+		}
+		if (mb is MiracleCard) Set(mb, "ae", ((Component)Get(mb, "animation")).gameObject.AddComponent<AnimEventCallback>());
+		if (mb is MiracleBouns) Set(mb, "tween_award", Obj("tween_award", mb.gameObject, typeof(TweenScale)).GetComponent<TweenScale>());
+		// The pearl table's and the treasure game's results: three slots for the goods won.
+		if (mb is com.brabenor.game.pearltable.UIPearlTableResult || mb is com.brabenor.game.treasure.UITreasureResult)
 			Set(Get(mb, "goods"), "goods", Enumerable.Range(0, 3).Select(i => Obj("goods" + i, ((UIView)Get(mb, "goods")).Go_Init, typeof(com.brabenor.game.treasure.GetGoods)).GetComponent<com.brabenor.game.treasure.GetGoods>()).ToList());
 	}
 
@@ -118,7 +141,7 @@ public static class Scenes
 		EngineHost.RegisterScene("GameGuide", () => Roots(typeof(GameGuide)));
 		EngineHost.RegisterScene("game", () => BuildFish(GameSceneType.Shooting, typeof(GameSceneNormal)));
 		EngineHost.RegisterScene("pearl_table", () => BuildFish(GameSceneType.PearlTable, typeof(GameSceneNormal), typeof(com.brabenor.game.pearltable.PearlTableGame)));
-		EngineHost.RegisterScene("game5", () => Roots(Fish.Prepend(typeof(com.brabenor.game.treasure.TreasureScene)).Append(typeof(com.brabenor.game.treasure.TreasureGame)).ToArray()));
+		EngineHost.RegisterScene("game5", () => BuildFish(GameSceneType.Treasure, typeof(com.brabenor.game.treasure.TreasureScene), typeof(com.brabenor.game.treasure.TreasureGame), typeof(SceneFishManager)));
 		EngineHost.RegisterScene("game2", BuildRunning);
 		EngineHost.RegisterScene("game4", BuildBull);
 		EngineHost.RegisterScene("SlotMachine", BuildSlot);
@@ -195,10 +218,13 @@ public static class Scenes
 		Set(global.GetComponent<GlobalObject>(), "is_test", false);
 		Set(socket, "use_ssl", false); Set(account_socket, "use_ssl", false);
 		Wake(global, ui);
-		// The trumpet panel is GlobalUI's, which the commonality views share.
+		// The trumpet panel is GlobalUI's and the options panel the commonality's: each is one object the other side shares.
 		var commonality = com.GetComponentInChildren<UICommonality>();
+		var help = ui.GetComponentInChildren<GlobalUIManger>(true);
 		UnityEngine.Object.DestroyImmediate(((Component)Get(commonality, "view_trumpet")).gameObject);
 		Set(commonality, "view_trumpet", Get(ui.GetComponentInChildren<GlobalUI>(), "view_trumpet"));
+		UnityEngine.Object.DestroyImmediate(((Component)Get(help, "view_option")).gameObject);
+		Set(help, "view_option", Get(commonality, "view_option"));
 		// The store: each list's grid in its scroll view, in a panel of its own (the tabs switch the panels); the row prefabs' sprite
 		// names: each tab's idle and selected sprite, an exchange row's icon and price currencies (money, rmb, coupon).
 		var store = (StoreUIView)Get(com.GetComponentInChildren<UICommonality>(), "view_store");
@@ -248,7 +274,7 @@ public static class Scenes
 	// group of their own) and hidden spare rows; the history marks' sprite names. The UI starts before BullGame uses it.
 	static void BuildBull()
 	{
-		var ui = Obj("ui_bull", null, typeof(com.brabenor.niuniu.game4.BullUIManager));
+		var ui = Obj("ui_bull", null, typeof(BullUIManager));
 		var bet = Obj("view_bet", ui, typeof(UIBetView));
 		Set(bet.GetComponent<UIBetView>(), "bet_buttons", Parts(typeof(UIBetView).GetNestedType("BetButton", Fields), bet, "chip", 5));
 		var area = Obj("view_bet_area", ui, typeof(UIBaccaratBetAreaView));
@@ -264,7 +290,7 @@ public static class Scenes
 			var hand = Obj("hand" + i, poker, typeof(UIPokerGroup));
 			foreach (var f in new[] { "sprite_pokers", "trans_deal", "trans_orign", "poker_buttons" })
 			{
-				var t = hand.GetComponent<UIPokerGroup>().GetType().GetField(f, Fields).FieldType.GetElementType();
+				var t = typeof(UIPokerGroup).GetField(f, Fields).FieldType.GetElementType();
 				var a = Array.CreateInstance(t, 3);
 				for (int j = 0; j < 3; j++) a.SetValue(t == typeof(Transform) ? Obj(f + j, hand).transform : Obj(f + j, hand, t).GetComponent(t), j);
 				Set(hand.GetComponent<UIPokerGroup>(), f, a);
@@ -273,7 +299,7 @@ public static class Scenes
 			Func<string, GameObject[]> badges = n => Enumerable.Range(0, 7).Select(d =>
 			{
 				var o = Obj(n + d, res.gameObject, typeof(UISprite));
-				o.GetComponent<UISprite>().spriteName = com.brabenor.niuniu.common.PokerGroup.GetDeckSprite((com.brabenor.niuniu.common.PokerGroup.Deck)d);
+				o.GetComponent<UISprite>().spriteName = PokerGroup.GetDeckSprite((PokerGroup.Deck)d);
 				o.SetActive(false);
 				return o;
 			}).ToArray();
@@ -290,10 +316,17 @@ public static class Scenes
 		foreach (var b in new[] { "btn_banker_xiazhuang_Enable", "btn_banker_xiazhuang_Disable" }) Set(banker.GetComponent<UIBaccaratBankerView>(), b, Obj(b, off));
 		var result = Obj("view_result", ui, typeof(UIBaccaratResultView));
 		Set(result.GetComponent<UIBaccaratResultView>(), "users", Enumerable.Range(0, 3).Select(i => Obj("user" + i, result, typeof(UserResult)).GetComponent<UserResult>()).ToArray());
-		Wake(ui, Obj("BullGame", null, typeof(com.brabenor.niuniu.game4.BullGame)));
-		var flag = Get(Get(ui.GetComponent<com.brabenor.niuniu.game4.BullUIManager>(), "view_stat"), "flag_prefab");
+		Wake(ui, Obj("BullGame", null, typeof(BullGame)));
+		var flag = Get(Get(ui.GetComponent<BullUIManager>(), "view_stat"), "flag_prefab");
 		Set(flag, "spname_win", "stat_win"); Set(flag, "spname_lose", "stat_lose"); Set(flag, "spname_none", "stat_none");
 		Set(flag, "sprite_num_strings", new[] { "stat_x2", "stat_x3", "stat_x4", "stat_x5" });
+	}
+
+	// A clip's length and events: OnEvent(number) at each time (the clip's end when no time follows).
+	static void Clip(object clip, float length, params float[] events)
+	{
+		((AnimationClip)clip).length = length;
+		for (int i = 0; i < events.Length; i += 2) ((AnimationClip)clip).AddEvent(new AnimationEvent { functionName = "OnEvent", intParameter = (int)events[i], time = i + 1 < events.Length ? events[i + 1] : length });
 	}
 
 	static Array Parts(Type type, GameObject parent, string name, int n)

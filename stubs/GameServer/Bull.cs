@@ -196,13 +196,14 @@ namespace GameServer
 			return r[0] == 2 && r[1] == 3 && r[2] == 5 && h.Select(c => c / 13).Distinct().Count() == 3 ? 6 : 0;
 		}
 
-		// Kind first, then the values high to low (a pair's value first, the ace high); the 2-3-5 of three suits beats only
-		// three of a kind and is otherwise the plain hand it is.
+		// Kind first, then the values high to low (a pair's value first, the ace high but in A-2-3); the 2-3-5 of three suits
+		// beats only three of a kind and is otherwise the plain hand it is.
 		public static int Strength(int[] h, int[] other)
 		{
 			int k = Kind(h);
 			if (k == 6 && Kind(other) != 5) k = 0;
-			int[] v = h.Select(c => c % 13 == 0 ? 14 : c % 13 + 1).OrderByDescending(x => x).ToArray();
+			bool low = (k == 2 || k == 4) && h.Any(c => c % 13 == 1);
+			int[] v = h.Select(c => c % 13 == 0 && !low ? 14 : c % 13 + 1).OrderByDescending(x => x).ToArray();
 			if (v[1] == v[2]) v = new[] { v[1], v[2], v[0] };
 			return ((k * 15 + v[0]) * 15 + v[1]) * 15 + v[2];
 		}

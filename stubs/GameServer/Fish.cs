@@ -1,8 +1,8 @@
 // Stand-in for the game server's fish tables (shared/protocol.md §5.D): FIND_TABLE seats the player alone at a table
 // whose timer spawns fish of the kinds and paths in the game's own Resources/Data/gameconfig.txt; FIRE takes the
-// bullet's cost, and a hit catches the fish with a chance of 1/multiple and pays multiple x cost. Also lock, auto-fire,
-// skills (3 each, then bought with rmb at the knapsack's price), the horn check (631, takes a knapsack horn) and the
-// pearl table (PEA8: the boss "BS" pays pearls into the knapsack, then the "close" notice).
+// bullet's cost, and a hit catches the fish with a chance of 1/multiple (surely at the multiple-th hit) and pays
+// multiple x cost. Also lock, auto-fire, skills (3 each, then bought with rmb at the knapsack's price), the horn check
+// (631, takes a knapsack horn) and the pearl table (PEA8: the boss "BS" pays pearls into the knapsack, then "close").
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -24,7 +24,7 @@ namespace GameServer
 			public int ticks, next_id, pearl_end;
 			public DateTime rage_until;
 			public Timer timer;
-			/// Live fish: id → {kind, tick of birth}; bullets in flight: id → cost.
+			/// Live fish: id → {kind, tick of birth, hits}; bullets in flight: id → cost.
 			public readonly Dictionary<string, int[]> fish = new Dictionary<string, int[]>();
 			public readonly Dictionary<string, int> bullets = new Dictionary<string, int>();
 			public readonly List<string> respawn = new List<string>();
@@ -111,11 +111,11 @@ namespace GameServer
 			fish_tables[s] = t;
 			int[] n = Skills(u);
 			s.SendText(1120, "0|" + string.Join(",", t.guns) + "|" + string.Join("#", u.id, u.nickname, u.avatar, 0, u.money, u.coupon,
-				u.vip > 0 ? "v" + u.vip : "na", "p0", 1000, n[0], n[1], n[2]));
+				u.vip > 0 ? "v" + u.vip : "na", "p" + BagOf(u).equip, BagOf(u).rank * 1000, n[0], n[1], n[2]));
 			if (room == "PEA8")
 			{
 				t.pearl_end = time / 1000 + 5;
-				t.fish["BS"] = new[] { 33, 0 }; t.fish["D1"] = new[] { 34, 0 }; t.fish["D2"] = new[] { 34, 0 };
+				t.fish["BS"] = new[] { 33, 0, 0 }; t.fish["D1"] = new[] { 34, 0, 0 }; t.fish["D2"] = new[] { 34, 0, 0 };
 			}
 			t.timer = new Timer(_ => FishTick(t), null, 1000, 1000);
 		}
@@ -146,7 +146,7 @@ namespace GameServer
 					int tick = ++t.ticks, phase = tick % 180;
 					if (t.room == "PEA8")
 					{
-						foreach (string id in t.respawn) { t.fish[id] = new[] { 34, tick }; t.s.SendText(1140, "gen_" + id); }
+						foreach (string id in t.respawn) { t.fish[id] = new[] { 34, tick, 0 }; t.s.SendText(1140, "gen_" + id); }
 						t.respawn.Clear();
 						if (tick >= t.pearl_end) { t.s.SendText(1140, "close"); LeaveFish(t.s); }
 						return;
@@ -158,7 +158,7 @@ namespace GameServer
 					{
 						t.fish.Clear();
 						string ids = string.Join("#", new[] { 0, 1, 2, 3, 4, 5, 13, 14, 15, 17, 18, 19, 22 }.Select(k =>
-							string.Join(",", Enumerable.Range(0, 20).Select(i => { string id = NewFishId(t); t.fish[id] = new[] { k, tick + 6 }; return id; })) + "@" + k));
+							string.Join(",", Enumerable.Range(0, 20).Select(i => { string id = NewFishId(t); t.fish[id] = new[] { k, tick + 6, 0 }; return id; })) + "@" + k));
 						t.s.SendText(1040, fish_random.Next(5) + "|" + ids);
 					}
 					else if (phase == 0) t.s.SendText(1041, "");
@@ -170,7 +170,7 @@ namespace GameServer
 							int kind = fish_random.Next(10) < 7 ? fish_random.Next(10) : fish_random.Next(29);
 							if (!kinds.ContainsKey(kind)) continue;
 							string id = NewFishId(t);
-							t.fish[id] = new[] { kind, tick };
+							t.fish[id] = new[] { kind, tick, 0 };
 							m.Write(Encoding.ASCII.GetBytes(id));
 							m.Write(new[] { (byte)kind, (byte)fish_random.Next(Math.Max(1, kinds[kind][1])), (byte)'-' });
 						}
@@ -188,7 +188,7 @@ namespace GameServer
 			if (!t.bullets.Remove(bullet, out cost) || !t.fish.TryGetValue(fish_id, out f)) return;
 			User u = t.s.user;
 			int mul = FishKinds()[f[0]][0];
-			if (fish_random.Next(mul) != 0) return;
+			if (++f[2] < mul && fish_random.Next(mul) != 0) return;
 			t.fish.Remove(fish_id);
 			bool pearl = t.room == "PEA8" && fish_id == "BS";
 			int win = pearl ? 0 : mul * cost;

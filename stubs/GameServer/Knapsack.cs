@@ -129,7 +129,7 @@ namespace GameServer
 			{
 				User to = accounts.Values.FirstOrDefault(u => u.id.ToString() == Arg(p, "user_id"));
 				Kind k = kinds.FirstOrDefault(x => x.type != 100 && x.id == Arg(p, "id"));
-				int n = int.Parse(Arg(p, "num"));
+				int.TryParse(Arg(p, "num"), out int n);
 				Bag b = BagOf(s.user);
 				string err = to == null ? "用户不存在" : to == s.user ? "不能赠送给自己" : k == null || n < 1 || Count(b, k.Key) < n ? "物品数量不足" : null;
 				if (err == null)
@@ -183,7 +183,9 @@ namespace GameServer
 				Kind k = kinds.FirstOrDefault(x => x.opt == "RCH" && x.id == Arg(p, "id"));
 				if (k == null || Count(b, k.id) < 1) { s.Send(2518, Err("物品数量不足")); return; }
 				Add(b, k.id, -1);
-				s.Send(2518, Err(null, new JsonObject { ["rich_due"] = (7 * 86400).ToString() }));
+				Buyer buyer = BuyerOf(s.user);
+				buyer.rich_due = (buyer.rich_due > DateTime.Now ? buyer.rich_due : DateTime.Now).AddDays(7);
+				s.Send(2518, Err(null, new JsonObject { ["rich_due"] = buyer.rich_due.ToString("yyyy-MM-dd") }));
 			});
 			On(2519, (s, p) =>
 			{

@@ -44,7 +44,7 @@ namespace GameServer
 				["guide_state"] = 16,
 				["ext_config"] = new JsonObject
 				{
-					["e8_vip"] = u.vip, ["e8_rich"] = 0, ["e8_rich_bought"] = false, ["e8_rich_due"] = "", ["e8_rich1_price"] = 30, ["e8_rich3_price"] = 68,
+					["e8_vip"] = u.vip, ["e8_rich"] = Rich(u) ? 1 : 0, ["e8_rich_bought"] = buyers.ContainsKey(u.id) && buyers[u.id].rich_due != default, ["e8_rich_due"] = "", ["e8_rich1_price"] = 30, ["e8_rich3_price"] = 68,
 					["e8_pirate"] = 0, ["e8_pirate_pwr"] = 0, ["e8_quick_pay_item"] = PayItem("first_pay", "first gift", 6, 60000), ["e8_g_card"] = 0, ["e8_n_card"] = 0, ["pao_mul"] = BagOf(u).rank * 1000, ["flower_table_least"] = 1000, ["task_gift"] = PanelLiveness(),
 					["e8_vip_list"] = PanelVipList(), ["e8_vip_money"] = 0, ["e8_vip_to_charge"] = 100, ["e8_vip_states"] = PanelVipStates(u),
 					["e8_bagitem"] = BagConfig()

@@ -30,11 +30,11 @@ namespace GameServer
 		static readonly string[] gift_daily = { "money:500", "money:1000", "rmb:1", "money:2000", "coupon:1", "money:3000", "rmb:2" };
 		static readonly string[][] vip_gifts = { new[] { "money:5000", "rmb:5" }, new[] { "money:10000", "rmb:10" }, new[] { "money:20000", "rmb:20" },
 			new[] { "money:50000", "rmb:50" }, new[] { "money:100000", "rmb:100" }, new[] { "money:200000", "rmb:200" } };
-		const int ReliefLine = 1000, ReliefMoney = 3000, ReliefTimes = 3;
+		const int ReliefLine = 1000, ReliefMoney = 3000, ReliefTimes = 3, RichMoney = 5000, RichRmb = 5;	// a noble's daily sign-in extra
 		public static readonly JsonObject annoucement = new JsonObject { ["title"] = "公告", ["content"] = "欢迎来到捕鱼大厅，每日签到、完成任务都有奖励。" };
 		public readonly Dictionary<int, Panel> panels = new Dictionary<int, Panel>();
 		readonly HashSet<Session> players = new HashSet<Session>();
-		public Random verify_random = new Random();
+		readonly Random verify_random = new Random();
 		int next_mail;
 
 		public Panel PanelOf(User u)
@@ -47,7 +47,7 @@ namespace GameServer
 			return b;
 		}
 
-		static long Take(JsonNode p, string key) { return p is JsonObject && p[key] != null ? long.Parse(p[key].ToString()) : 0; }
+		static long Num(JsonNode p, string key) { return p is JsonObject && p[key] != null ? long.Parse(p[key].ToString()) : 0; }
 
 		static void Give(User u, string type, long n)
 		{
@@ -134,11 +134,11 @@ namespace GameServer
 			On(1, (s, p) => { handshake(s, p); if (s.user != null) players.Add(s); });
 
 			// Mail: the count (all, or those in a state: 0 unread), a page, and reading one, which collects its attachment.
-			On(523, (s, p) => s.Send(524, new JsonObject { ["count"] = PanelOf(s.user).mails.Count(m => !(p is JsonObject && p["state"] != null) || (int)m["state"] == Take(p, "state")) }));
-			On(525, (s, p) => s.Send(526, new JsonObject { ["mails"] = new JsonArray(Enumerable.Reverse(PanelOf(s.user).mails).Skip((int)Take(p, "offset")).Take((int)Take(p, "size")).Select(m => m.DeepClone()).ToArray()) }));
+			On(523, (s, p) => s.Send(524, new JsonObject { ["count"] = PanelOf(s.user).mails.Count(m => !(p is JsonObject && p["state"] != null) || (int)m["state"] == Num(p, "state")) }));
+			On(525, (s, p) => s.Send(526, new JsonObject { ["mails"] = new JsonArray(Enumerable.Reverse(PanelOf(s.user).mails).Skip((int)Num(p, "offset")).Take((int)Num(p, "size")).Select(m => m.DeepClone()).ToArray()) }));
 			On(527, (s, p) =>
 			{
-				JsonObject m = PanelOf(s.user).mails.FirstOrDefault(x => (int)x["id"] == Take(p, "id"));
+				JsonObject m = PanelOf(s.user).mails.FirstOrDefault(x => (int)x["id"] == Num(p, "id"));
 				if (m != null && (int)m["state"] == 0)
 				{
 					m["state"] = 1;
@@ -166,7 +166,7 @@ namespace GameServer
 			On(607, (s, p) =>
 			{
 				Panel b = PanelOf(s.user);
-				int i = (int)Take(p, "index");
+				int i = (int)Num(p, "index");
 				bool ok = i >= 0 && i < b.liveness.Length && b.liveness[i] == 0 && b.act >= liveness_gifts[i, 0];
 				if (ok) { b.liveness[i] = 1; s.user.rmb += liveness_gifts[i, 1]; }
 				s.Send(608, ok ? new JsonObject { ["result"] = true, ["user_money"] = Money(s.user) } : new JsonObject { ["result"] = false });
@@ -180,7 +180,7 @@ namespace GameServer
 				{
 					["gift_daily"] = new JsonArray(gift_daily.Select(g => (JsonNode)g).ToArray()), ["pos"] = s.user.signed_days,
 					["patch"] = s.user.vip > 0 ? s.user.vip - PanelOf(s.user).patched : 0, ["rich"] = Rich(s.user) ? 1 : 0, ["sign_in"] = s.user.signed_today ? 1 : 0,
-					["can_patch_num"] = day + 1 - s.user.signed_days, ["rich_daily"] = new JsonObject { ["money"] = 5000, ["rmb"] = 5, ["coupon"] = 0 }
+					["can_patch_num"] = day + 1 - s.user.signed_days, ["rich_daily"] = new JsonObject { ["money"] = RichMoney, ["rmb"] = RichRmb, ["coupon"] = 0 }
 				});
 			});
 			On(616, (s, p) =>
@@ -195,7 +195,7 @@ namespace GameServer
 					string[] g = gift_daily[u.signed_days++].Split(':');
 					Give(u, g[0], long.Parse(g[1]));
 					if (patch) b.patched++;
-					else { b.signed_on = DateTime.Today; u.signed_today = true; if (Rich(u)) { u.money += 5000; u.rmb += 5; } }
+					else { b.signed_on = DateTime.Today; u.signed_today = true; if (Rich(u)) { u.money += RichMoney; u.rmb += RichRmb; } }
 				}
 				s.Send(617, ok ? new JsonObject { ["result"] = true, ["user_money"] = Money(u) } : new JsonObject { ["result"] = false });
 				TaskNotice(s);
@@ -215,7 +215,7 @@ namespace GameServer
 			On(620, (s, p) =>
 			{
 				Panel b = PanelOf(s.user);
-				int i = (int)Take(p, "level");
+				int i = (int)Num(p, "level");
 				bool ok = i >= 0 && i < b.vip_gifts.Length && i < s.user.vip && b.vip_gifts[i] == 0;
 				if (ok) { b.vip_gifts[i] = 1; foreach (string g in vip_gifts[i]) Give(s.user, g.Split(':')[0], long.Parse(g.Split(':')[1])); }
 				JsonObject r = new JsonObject { ["result"] = ok, ["states"] = PanelVipStates(s.user) };

@@ -34,7 +34,6 @@ namespace GameServer
 				s.SendText(1620, facc_state + "|" + FaccLeft() + "|" + facc_room.Count + "|" + string.Join(",", FaccMine(s.user)) + "|" + s.user.money + "|" + s.user.rmb);
 			});
 			On(1602, (s, p) => facc_room.Remove(s));
-			On(1604, (s, p) => { if (!facc_room.Contains(s)) facc_room.Add(s); });
 			On(1606, (s, p) => s.SendText(1624, string.Join("|", facc_history)));
 			On(1603, (s, p) =>
 			{

@@ -17,7 +17,7 @@ namespace GameServer
 	{
 		public int id;
 		public string username, password, nickname, avatar = "1", mobile = "", token, agent_uid;
-		public long money = 10000, rmb, coupon;
+		public long money = 10000, rmb = 100, coupon;
 		public int speakers = 3, vip, signed_days;
 		public bool signed_today;
 	}

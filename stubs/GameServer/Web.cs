@@ -42,7 +42,7 @@ namespace GameServer
 		readonly HttpListener web = new HttpListener();
 		public int WebPort { get; private set; }
 		public readonly List<Race> races = new List<Race>();
-		readonly Dictionary<string, int[]> prize_codes = new Dictionary<string, int[]>(); // scanned QR code -> user, race
+		readonly HashSet<string> scanned = new HashSet<string>(); // the prizes window's QR codes a phone has opened
 		const string png = "iVBORw0KGgoAAAANSUhEUgAAAKAAAABaCAIAAACwpMoFAAAAoklEQVR42u3RAQ0AAAjDsCtBGOqQig9oMgVrqkeHiwWABViABViABViAAQuwAAuwAAuwAAMWYAEWYAEWYAEWYMACLMACLMACLMCABViABViABViAAQuwAAuwAAuwAAswYAEWYAEWYAEWYMACLMACLMACLMCAXQAswAIswAIswAIMWIAFWIAFWIAFGLAAC7AAC7AAC7AAAxZgARZgARZgAf7VAsKbiZSoo16+AAAAAElFTkSuQmCC";
 
 		class WebError : Exception { public readonly int status; public WebError(int status, string code) : base(code) { this.status = status; } }
@@ -87,7 +87,7 @@ namespace GameServer
 			{
 				c.Response.StatusCode = e is WebError ? ((WebError)e).status : 500;
 				type = "text/plain";
-				body = Encoding.UTF8.GetBytes(e is WebError ? e.Message : "200");
+				body = Encoding.UTF8.GetBytes(e is WebError ? e.Message : "200"); // 200: the client's code for a server fault
 			}
 			c.Response.ContentType = type;
 			c.Response.ContentLength64 = body.Length;
@@ -190,23 +190,23 @@ namespace GameServer
 					}
 					return Ok(history);
 				case "prize/qrcode_query":
-					return new JsonObject { ["code"] = prize_codes.ContainsKey(q["qrcode"] ?? "") ? 0 : 1 };
+					return new JsonObject { ["code"] = scanned.Contains(q["qrcode"] ?? "") ? 0 : 1 };
 				case "prize/user_info":
 					race = races.FirstOrDefault(r => r.id == Int(q["raceId"]));
 					RaceEntry claim = race == null ? null : race.entries.GetValueOrDefault(Int(q["userid"]));
 					return Ok(claim == null || claim.address == null ? new JsonArray() : new JsonArray(new JsonObject { ["address"] = claim.address, ["tel"] = claim.tel }));
 				case "m/fish-hunter/userInfo.html": // the page the prizes window's QR code opens on a phone: scanning it, then sending the address
-					int[] who = new[] { Int(q["userid"]), Int(q["raceId"]) };
-					race = races.FirstOrDefault(r => r.id == who[1]);
-					if (race == null || race.Status != 3 || race.PrizeOf(race.RankOf(who[0])) == null) throw new WebError(404, "no prize");
-					prize_codes[q["qrcode"] ?? ""] = who;
+					int winner = Int(q["userid"]);
+					race = races.FirstOrDefault(r => r.id == Int(q["raceId"]));
+					if (race == null || race.Status != 3 || race.PrizeOf(race.RankOf(winner)) == null) throw new WebError(404, "no prize");
+					scanned.Add(q["qrcode"] ?? "");
 					if (post && !string.IsNullOrEmpty(q["address"]) && !string.IsNullOrEmpty(q["tel"]))
 					{
-						race.entries[who[0]].address = q["address"];
-						race.entries[who[0]].tel = q["tel"];
+						race.entries[winner].address = q["address"];
+						race.entries[winner].tel = q["tel"];
 						return "<html><body>已提交</body></html>";
 					}
-					return "<html><body><p>" + HttpUtility.HtmlEncode(race.PrizeOf(race.RankOf(who[0]))) + "</p><form method=\"post\">地址 <input name=\"address\"> 电话 <input name=\"tel\"> <input type=\"submit\"></form></body></html>";
+					return "<html><body><p>" + HttpUtility.HtmlEncode(race.PrizeOf(race.RankOf(winner))) + "</p><form method=\"post\">地址 <input name=\"address\"> 电话 <input name=\"tel\"> <input type=\"submit\"></form></body></html>";
 				case "user/modify_info":
 					u = WebUser(q, true);
 					if ((q["nickname"] ?? "").Length > 12) throw new WebError(400, "12");

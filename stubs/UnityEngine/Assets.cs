@@ -1,6 +1,7 @@
 // Stand-ins for Unity's assets and device/renderer/audio components: they keep their state and draw or play nothing.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 
 namespace UnityEngine
@@ -104,10 +105,14 @@ namespace UnityEngine
 		public float length;
 	}
 
+	public class AnimationEvent { public float time; public string functionName; public int intParameter; }
+
 	public class AnimationClip : Object
 	{
 		public float length;
 		public WrapMode wrapMode;
+		public AnimationEvent[] events = new AnimationEvent[0];
+		public void AddEvent(AnimationEvent e) { events = events.Append(e).OrderBy(x => x.time).ToArray(); }
 	}
 
 	public class Collider : Component { public bool enabled = true; }
@@ -160,17 +165,29 @@ namespace UnityEngine
 		public void PlayOneShot(AudioClip clip, float volumeScale) { }
 	}
 
-	// Animation keeps its clip and which one plays; nothing is sampled.
+	// Animation keeps its clip and which one plays; nothing is sampled, but the playing clip's time runs (EngineHost) and
+	// its events send their function with their int to this object; a clip that does not loop stops at its length.
 	public class Animation : Behaviour
 	{
 		string m_playing;
+		AnimationClip m_clip;
+		float m_time;
+		int m_next;
 		public AnimationClip clip;
 		public WrapMode wrapMode;
 		public bool isPlaying { get { return m_playing != null; } }
 		public bool Play() { return clip != null && Play(clip.name); }
-		public bool Play(string animation) { m_playing = animation; return animation != null; }
+		public bool Play(string animation) { m_playing = animation; m_clip = clip != null && clip.name == animation ? clip : null; m_time = 0; m_next = 0; return animation != null; }
+		internal void Advance(float dt)
+		{
+			var c = m_clip;
+			if (c == null || !enabled || !gameObject.activeInHierarchy) return;
+			m_time += dt;
+			while (m_clip == c && m_next < c.events.Length && c.events[m_next].time <= m_time) { var e = c.events[m_next++]; gameObject.SendMessage(e.functionName, e.intParameter, SendMessageOptions.DontRequireReceiver); }
+			if (m_clip == c && m_time >= c.length && (c.wrapMode != WrapMode.Loop && wrapMode != WrapMode.Loop)) Stop();
+		}
 		public void CrossFade(string animation) { Play(animation); }
-		public void Stop() { m_playing = null; }
+		public void Stop() { m_playing = null; m_clip = null; }
 	}
 
 	public class Camera : Behaviour

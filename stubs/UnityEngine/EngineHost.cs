@@ -83,6 +83,7 @@ namespace UnityEngine
 			var all = Behaviours();
 			foreach (var mb in all) if (Live(mb) && !mb.m_started) { mb.m_started = true; mb.Call("Start"); }
 			foreach (var mb in all) if (Live(mb) && mb.m_started && mb.m_update != null) Guard(mb.m_update);
+			foreach (var go in s_objects.ToArray()) foreach (var c in go.m_components.ToArray()) if (c is Animation a) Guard(() => a.Advance(Time.deltaTime));
 			foreach (var mb in all) if (!mb.m_destroyed && mb.m_invokes.Count > 0) RunInvokes(mb);
 			RunCoroutines(all, 0);
 			foreach (var mb in all) if (Live(mb) && mb.m_started && mb.m_lateUpdate != null) Guard(mb.m_lateUpdate);

@@ -33,12 +33,13 @@ namespace UnityEngine
 		public static string loadedLevelName { get { return EngineHost.LoadedLevelName; } }
 		public static void LoadLevel(string name) { EngineHost.RequestLoad(name); }
 		public static AsyncOperation LoadLevelAsync(string name) { return EngineHost.RequestLoad(name); }
-		// The player stops: every script gets OnApplicationQuit, and the start program sees EngineHost.QuitRequested.
+		// The player stops: every script gets OnApplicationQuit, the scene is torn down (OnDestroy) and the start program sees EngineHost.QuitRequested.
 		public static void Quit()
 		{
 			if (EngineHost.QuitRequested) return;
 			EngineHost.QuitRequested = true;
 			foreach (var go in EngineHost.AllObjects()) Lifecycle.Send(go, "OnApplicationQuit", null);
+			foreach (var go in EngineHost.RootObjects()) EngineHost.DestroyNow(go);
 		}
 	}
 

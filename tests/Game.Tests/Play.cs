@@ -16,6 +16,7 @@ namespace Game.Tests
 	{
 		public static GameServer.Server Server { get; private set; }
 		static bool booted;
+		static Menu lobby;	// the lobby scene of the fixture's last login
 
 		static void Boot()
 		{
@@ -49,21 +50,31 @@ namespace Game.Tests
 			if (InLobby())
 			{
 				GlobalObject.g_switch.gamed_switch = false;
+				com.brabenor.ui.GlobalUI.first_pay_state = com.brabenor.commonality.FirstPayState.None;
 				Assert.True(Until(() => { Click("btn_back_login"); return Screen().Contains("view_select/btn_text2"); }, 3), "no leave prompt");
 				Click("view_select/btn_text2");
 				Click("view_select/btn_text1");
 			}
 			Assert.True(Until(InLogin), "not at the login screen");
+			PlayerMsg.PlayerId = 0;	// on the device the Java side sets it at each login; the game's handshake fills it while 0
 			Wait(0.5f);
 		}
 
 		public static void ToLobby()
 		{
 			Boot();
-			if (InLobby()) return;
+			// A lobby scene reloaded since the login (back from a game) keeps the first-pay slot on the trumpet: the fixture
+			// comes back as a new session would. A box left open is closed as the game does when it returns to the lobby.
+			if (InLobby() && Menu.instance == lobby)
+			{
+				if (com.brabenor.ui.GlobalUI.instance.isMessageBoxShown()) com.brabenor.ui.GlobalUI.instance.CloseAllBox();
+				return;
+			}
 			ToLogin();
-			Click("btn_enter_guest");
-			Assert.True(Until(InLobby, 15), "the guest login did not reach the lobby");
+			// A fresh install enters as a guest; once an account is saved, the front screen enters with it.
+			Click(Screen().Contains("view_yj_new/btn_enter_guest") ? "btn_enter_guest" : "view_yj_new/btn_enter");
+			Assert.True(Until(InLobby, 15), "the login did not reach the lobby");
+			lobby = Menu.instance;
 			Wait(1);
 		}
 

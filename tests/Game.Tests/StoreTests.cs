@@ -15,7 +15,7 @@ namespace Game.Tests
 		{
 			return int.Parse(Object.FindObjectsOfType<UILabel>().First(l => l.name == what && l.text != "" && l.transform.parent.name == "MenuUIManager").text);
 		}
-		static GameServer.User Me() { return Play.Server.accounts.Values.First(u => u.id == PlayerMsg.PlayerId); }
+		static GameServer.User Me() { return Play.Server.accounts.Values.First(u => u.id == GlobalObject.instance.GetCurrentAccount().id); }
 		static GameServer.Server.Order LastOrder() { lock (Play.Server.sync) return Play.Server.orders.Values.LastOrDefault(o => o.user == Me()); }
 		static bool Hint(string text) { return Play.Screen().Contains("view_hint/label label=\"" + text + "\""); }
 		static string OrderCache() { return File.ReadAllText(Path.Combine(Application.persistentDataPath, "order_cache")); }

@@ -257,6 +257,7 @@ namespace com.brabenor.commonality.inter
         /// </summary>
         private void OnClose(GameObject go)
         {
+            CallEvent(Event.Close);
             Hide();            
 
             MenuUIManager.instance.select_btn.reSetFocus();

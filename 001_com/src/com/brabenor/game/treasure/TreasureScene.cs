@@ -115,7 +115,7 @@ namespace com.brabenor.game.treasure {
 
         private void OnCBTTableGotFish(object[] objs) {
             try {
-                // Binary layout: 8 skipped bytes, a 2-byte UTF-8 fish id, then the added score and
+                // Binary layout: 8 skipped bytes, the UTF-8 fish id, then the added score and
                 // the new total as big-endian int32s.
                 byte[] bytesData = objs[1] as byte[];
                 TestTool.LogWarning(tag_gamescene, "-----OnCBTTableGotFish----------str= " + bytesData + "    objs[0] =" + objs[0] + "         objs[1]=" + objs[1]);
@@ -123,7 +123,7 @@ namespace com.brabenor.game.treasure {
                 using (MemoryStream mStream = new MemoryStream(bytesData)) {
                     using (BinaryReader bReader = new BinaryReader(mStream)) {
                         bReader.ReadBytes(8);
-                        byte[] fishIdBytes = bReader.ReadBytes(2);
+                        byte[] fishIdBytes = bReader.ReadBytes(bytesData.Length - 16);
                         string fish_id = Encoding.UTF8.GetString(fishIdBytes);
                         int addscore = IPAddress.NetworkToHostOrder(bReader.ReadInt32());
                         int NewScore = IPAddress.NetworkToHostOrder(bReader.ReadInt32());
