@@ -43,8 +43,7 @@ namespace GameServer
 		static Dictionary<int, int[]> FishKinds()
 		{
 			if (fish_kinds != null) return fish_kinds;
-			string dir = new[] { AppContext.BaseDirectory, Environment.CurrentDirectory }.SelectMany(Ups)
-				.Select(d => Path.Combine(d, "Resources", "Data")).First(d => File.Exists(Path.Combine(d, "gameconfig.txt")));
+			string dir = Path.GetDirectoryName(DataFile("gameconfig.txt"));
 			var kinds = new Dictionary<int, int[]>();
 			foreach (string[] r in File.ReadAllLines(Path.Combine(dir, "gameconfig.txt")).Select(l => l.Split('|')))
 				if ((r[0] == "FISH" || r[0] == "FISHBOSS") && !kinds.ContainsKey(int.Parse(r[1])))
@@ -52,7 +51,6 @@ namespace GameServer
 			return fish_kinds = kinds;
 		}
 
-		static IEnumerable<string> Ups(string d) { for (; !string.IsNullOrEmpty(d); d = Path.GetDirectoryName(d)) yield return d; }
 
 		static string FishText(JsonNode p) { return p == null ? "" : p is JsonValue v && v.TryGetValue(out string t) ? t : p.ToJsonString(); }
 

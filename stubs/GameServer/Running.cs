@@ -61,11 +61,7 @@ namespace GameServer
 
 		void FaccConfig()
 		{
-			string dir = Environment.GetEnvironmentVariable("UNITY_RESOURCES"), file = "Data/config_FishRunning2.txt";
-			IEnumerable<string> roots = new[] { dir };
-			foreach (string start in new[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory() })
-				for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent) roots = roots.Append(Path.Combine(d.FullName, "Resources"));
-			string path = roots.Where(r => r != null).Select(r => Path.Combine(r, file)).First(File.Exists);
+			string path = DataFile("config_FishRunning2.txt");
 			facc_config = File.ReadAllLines(path).Where(l => l.Contains('=')).ToDictionary(l => l.Substring(0, l.IndexOf('=')).Trim(), l => l.Substring(l.IndexOf('=') + 1).Trim());
 			facc_ids = FaccValue("BET_DATA").Split('|').Select(d => d.Split(',')[0].Trim()).ToArray();
 			// The room ran before anyone came: the client's history panel shows the last six rounds.

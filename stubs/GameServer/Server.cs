@@ -5,6 +5,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -206,6 +207,15 @@ namespace GameServer
 			payload["sex"] = 0;
 			payload["mobile"] = u.mobile;
 		}
+
+		/// A data file the game ships (Resources/Data/<name>): the tests' copy, else the one beside the server or above the cwd.
+		public static string DataFile(string name)
+		{
+			return new[] { AppContext.BaseDirectory, Environment.CurrentDirectory }.SelectMany(Ups).Select(d => Path.Combine(d, "Resources"))
+				.Prepend(Environment.GetEnvironmentVariable("UNITY_RESOURCES")).Where(d => d != null).Select(d => Path.Combine(d, "Data", name)).First(File.Exists);
+		}
+
+		static IEnumerable<string> Ups(string d) { for (; !string.IsNullOrEmpty(d); d = Path.GetDirectoryName(d)) yield return d; }
 
 		public User FindByToken(string token)
 		{

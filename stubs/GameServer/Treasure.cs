@@ -27,12 +27,6 @@ namespace GameServer
 		public readonly Dictionary<int, TreasureTable> treasure_tables = new Dictionary<int, TreasureTable>();
 		public Random treasure_random = new Random();
 
-		static string DataFile(string name)
-		{
-			return new[] { AppContext.BaseDirectory, Environment.CurrentDirectory }.SelectMany(Ups).Select(d => Path.Combine(d, "Resources"))
-				.Prepend(Environment.GetEnvironmentVariable("UNITY_RESOURCES")).Where(d => d != null).Select(d => Path.Combine(d, "Data", name)).First(File.Exists);
-		}
-
 		partial void RegistTreasure()
 		{
 			On(2600, (s, p) =>
