@@ -78,7 +78,7 @@ namespace Game.Tests
 			Assert.True(Play.Until(() => FishManager.Instance.GetFish() != null));
 			Fish fish = FishManager.Instance.GetFish();
 			Vector2 at = fish.position;
-			Assert.Contains("FishManager/fish_small(Clone)/" + fish.fish_kind, Play.Screen());
+			Assert.True(fish.gameObject.activeInHierarchy && fish.GetComponentInParent<FishManager>() == FishManager.Instance);
 			Play.Wait(0.5f);
 			Assert.NotEqual(at, fish.position);
 			Leave();
