@@ -118,6 +118,10 @@ public static class Scenes
 			Clip(Get(mb, "ac_card_turn"), 0.3f, 1, 0.1f);
 			Clip(Get(mb, "ac_card_disapear"), 0.3f, 3);
 		}
+		// The miracle card's switch button shows the other deck's sprite.
+		if (mb is MiracleCardUIView) { Set(mb, "spname_gold", "miracle_change_gold"); Set(mb, "spname_normal", "miracle_change_normal"); }
+		// The noble view's one-month and three-month choices are one group; three months is chosen at first.
+		if (mb is GuizuBuyUIView) { ((UIToggle)Get(mb, "toggle1")).group = ((UIToggle)Get(mb, "toggle2")).group = 1; ((UIToggle)Get(mb, "toggle2")).value = true; }
 		if (mb is MiracleCard) Set(mb, "ae", ((Component)Get(mb, "animation")).gameObject.AddComponent<AnimEventCallback>());
 		if (mb is MiracleBouns) Set(mb, "tween_award", Obj("tween_award", mb.gameObject, typeof(TweenScale)).GetComponent<TweenScale>());
 		// The pearl table's and the treasure game's results: three slots for the goods won.

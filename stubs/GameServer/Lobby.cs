@@ -21,7 +21,6 @@ namespace GameServer
 			});
 			On(99, (s, p) => s.Send(99, (JsonNode)null));
 			On(501, (s, p) => s.Send(502, GameInfo(s.user)));
-			On(537, (s, p) => s.Send(538, new JsonObject { ["state"] = 1 }));
 			On(552, (s, p) => s.Send(553, new JsonObject { ["show"] = 0 }));
 			On(531, (s, p) => s.Send(532, new JsonObject { ["user_money"] = Money(s.user) }));
 		}
@@ -42,13 +41,13 @@ namespace GameServer
 				["user_money"] = Money(u), ["newbee"] = 1, ["speakers"] = u.speakers, ["task_state"] = PanelTaskState(u),
 				["ext_avatar"] = "", ["annoucement"] = annoucement.DeepClone(), ["some_config"] = new JsonObject { ["dj_off"] = "0" },
 				["guide_state"] = 16,
-				["ext_config"] = new JsonObject
+				["ext_config"] = VipState(u, new JsonObject
 				{
-					["e8_vip"] = u.vip, ["e8_rich"] = Rich(u) ? 1 : 0, ["e8_rich_bought"] = buyers.ContainsKey(u.id) && buyers[u.id].rich_due != default, ["e8_rich_due"] = "", ["e8_rich1_price"] = 30, ["e8_rich3_price"] = 68,
-					["e8_pirate"] = 0, ["e8_pirate_pwr"] = 0, ["e8_quick_pay_item"] = PayItem("first_pay", "first gift", 6, 60000), ["e8_g_card"] = 0, ["e8_n_card"] = 0, ["pao_mul"] = BagOf(u).rank * 1000, ["flower_table_least"] = 1000, ["task_gift"] = PanelLiveness(),
-					["e8_vip_list"] = PanelVipList(), ["e8_vip_money"] = 0, ["e8_vip_to_charge"] = 100, ["e8_vip_states"] = PanelVipStates(u),
+					["e8_rich_bought"] = buyers.ContainsKey(u.id) && buyers[u.id].rich_due != default, ["e8_rich1_price"] = 30, ["e8_rich3_price"] = 68,
+					["e8_pirate"] = 0, ["e8_pirate_pwr"] = 0, ["e8_quick_pay_item"] = PayItem("first_pay", "first gift", 6, 60000), ["e8_g_card"] = 30, ["e8_n_card"] = 10, ["pao_mul"] = BagOf(u).rank * 1000, ["flower_table_least"] = 1000, ["task_gift"] = PanelLiveness(),
+					["e8_vip_list"] = PanelVipList(), ["e8_vip_states"] = PanelVipStates(u),
 					["e8_bagitem"] = BagConfig()
-				}
+				})
 			};
 		}
 	}

@@ -87,7 +87,7 @@ namespace GameServer
 				s.Send(516, PaidResult(s.user, Grant(s.user, o.goods)));
 			});
 			Goods first = pay_goods.First(g => g.id == "first_pay");
-			On(537, (s, p) => s.Send(538, new JsonObject { ["state"] = BuyerOf(s.user).first_paid ? 2 : 1,
+			On(537, (s, p) => s.Send(538, new JsonObject { ["state"] = BuyerOf(s.user).first_paid ? 2 : 0,
 				["content"] = new JsonObject { ["money"] = first.money, ["rmb"] = first.rmb, ["coupon"] = first.coupon } }));
 			On(554, (s, p) =>
 			{
@@ -130,11 +130,17 @@ namespace GameServer
 		JsonObject PaidResult(User u, Buyer b)
 		{
 			JsonObject r = new JsonObject { ["result"] = true, ["user_money"] = Money(u) };
-			if (b == null) return r;
+			return b == null ? r : VipState(u, r);
+		}
+
+		// The account's VIP level, the charge its next level needs and the rest to charge, its noble state: in game info and a paid result.
+		JsonObject VipState(User u, JsonObject o)
+		{
+			Buyer b = BuyerOf(u);
 			int next = u.vip < vip_levels.Length ? vip_levels[u.vip] : 0;
-			r["e8_vip"] = u.vip; r["e8_vip_money"] = next; r["e8_vip_to_charge"] = next > 0 ? next - b.charged : 0;
-			r["e8_rich"] = b.rich_due > DateTime.Now ? 1 : 0; r["e8_rich_due"] = b.rich_due > DateTime.Now ? b.rich_due.ToString("yyyy-MM-dd") : "";
-			return r;
+			o["e8_vip"] = u.vip; o["e8_vip_money"] = next; o["e8_vip_to_charge"] = next > 0 ? next - b.charged : 0;
+			o["e8_rich"] = Rich(u) ? 1 : 0; o["e8_rich_due"] = Rich(u) ? b.rich_due.ToString("yyyy-MM-dd") : "";
+			return o;
 		}
 	}
 }

@@ -124,17 +124,27 @@ namespace Game.Tests
 			Assert.True(Play.Until(() => !Showing("view_turret/btn_close")));
 		}
 
-		// The miracle card from the arcade panel: the five cards dealt, one picked; the draw (629/630) turns the others and shows
-		// the reward won, which the server added; closing shows the synced money in the lobby.
+		// The miracle card from the arcade panel: with no coupons the normal deck's draw is refused; the gold deck's five cards
+		// dealt, one picked; the draw (629/630) charges its 30 diamonds, turns the others and shows the reward won, which the
+		// server added; closing shows the synced money in the lobby.
 		[Fact]
-		public void MiracleCardDealShowsTheCardsAndTheRewardAndSyncsTheMoney()
+		public void MiracleCardRefusesADrawNotPaidForAndAGoldDrawShowsTheRewardAndSyncsTheMoney()
 		{
 			Play.ToLobby();
 			var me = Me();
-			long[] before = { me.money, me.coupon, me.rmb };
+			lock (Play.Server.sync) { me.coupon = 0; me.rmb = 100; }
+			Play.ToLogin();
+			Play.ToLobby();	// the client takes the balances at login
 			Play.Click("btn_dianwan");
 			Play.Click("btn_miracle");
 			Assert.True(Play.Until(() => Showing("view_miracle/sprite_hint") && Showing("postion_cards4/prefab_card_f(Clone)/btn_click")));
+			Play.Click("postion_cards2/prefab_card(Clone)/btn_click");
+			Assert.True(Play.Until(() => Play.Screen().Contains("singe_prefab(Clone)/label_message label=\"奖券不足\"")), Play.Screen());
+			Play.Click("singe_prefab(Clone)/btn_click");
+			Assert.Equal(0, me.coupon);
+			Play.Click("view_miracle/btn_change");
+			Assert.True(Play.Until(() => Play.Screen().Contains("view_miracle/label_cost label=\"30钻石\"") && Showing("postion_cards4/prefab_card_f(Clone)/btn_click")), Play.Screen());
+			long[] before = { me.money, me.coupon, me.rmb - 30 };
 			Play.Click("postion_cards2/prefab_card(Clone)/btn_click");
 			Assert.True(Play.Until(() => Play.Screen().Contains("transform_card_get/prefab_bouns(Clone)/label_number")));
 			long won = new[] { me.money, me.coupon, me.rmb }.Zip(before, (a, b) => a - b).Single(d => d != 0);

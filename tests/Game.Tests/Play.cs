@@ -50,7 +50,6 @@ namespace Game.Tests
 			if (InLobby())
 			{
 				GlobalObject.g_switch.gamed_switch = false;
-				com.brabenor.ui.GlobalUI.first_pay_state = com.brabenor.commonality.FirstPayState.None;
 				Assert.True(Until(() => { Click("btn_back_login"); return Screen().Contains("view_select/btn_text2"); }, 3), "no leave prompt");
 				Click("view_select/btn_text2");
 				Click("view_select/btn_text1");

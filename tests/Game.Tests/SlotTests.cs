@@ -97,6 +97,11 @@ namespace Game.Tests
 			if (Shown("BtnDefen")) Play.Click("BtnDefen");
 			Leave();
 			Assert.True(Play.Until(() => Play.Server.slot_sessions.Count == 0, 3), "the server did not see the slot left (2002)");
+			// Back from a game, a player who never paid is still offered the first gift, with its pay button.
+			Assert.True(Play.Until(() => Shown("btn_firstpay")), Play.Screen());
+			Play.Click("btn_firstpay");
+			Assert.True(Play.Until(() => Shown("view_first_gift/btn_pay")), Play.Screen());
+			Play.Click("view_first_gift/btn_close");
 		}
 	}
 }

@@ -252,8 +252,8 @@ namespace com.brabenor.commonality.inter
         {
         }
         /// <summary>
-        /// Closing directly here skips the controller's Close event, so the options are not saved
-        /// on this path.
+        /// Closing here sends the controller's Close event, so the options are saved on this path
+        /// too.
         /// </summary>
         private void OnClose(GameObject go)
         {

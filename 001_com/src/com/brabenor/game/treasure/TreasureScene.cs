@@ -130,7 +130,7 @@ namespace com.brabenor.game.treasure {
                         int index = PlayerManager.SwitchView(PlayerManager.instance.MECHAIRID);
                         PlayerManager.instance.players[index].SetPlayerScore(NewScore);
                         TestTool.LogWarning(tag_gamescene, "-----OnCBTTableGotFish----------add_score= " + addscore + "         new_score=" + NewScore + "         fish_id=" + fishIdBytes);
-                        // The fish is matched by the hash of its 2-character id string, so
+                        // The fish is matched by the hash of its id string, so
                         // FishManager must key fish by the same GetHashCode value.
                         FishManager.Instance.CatchFish(PlayerManager.instance.MECHAIRID, fish_id.GetHashCode(), addscore);
                     }
