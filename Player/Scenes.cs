@@ -23,7 +23,7 @@ public static class Scenes
 	public const string Bootstrap = "Global";
 	const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 	static readonly Type[] Fish = { typeof(GameUIManager), typeof(GameMap), typeof(FishManager), typeof(BulletManager), typeof(CoinMngr), typeof(ScoreManager),
-		typeof(JettonManager), typeof(DropGiftManager), typeof(TimerManager), typeof(DantouEffect), typeof(GameGuideManager), typeof(PlayerManager) };
+		typeof(JettonManager), typeof(DropGiftManager), typeof(TimerManager), typeof(DantouEffect), typeof(GameGuideManager), typeof(PlayerManager), typeof(SceneFishManager) };
 
 	// The number of scene objects a view's array holds in the scene file, where the code counts on it.
 	static readonly System.Collections.Generic.Dictionary<string, int> Arrays = new System.Collections.Generic.Dictionary<string, int>
@@ -127,6 +127,16 @@ public static class Scenes
 		// The pearl table's and the treasure game's results: three slots for the goods won.
 		if (mb is com.brabenor.game.pearltable.UIPearlTableResult || mb is com.brabenor.game.treasure.UITreasureResult)
 			Set(Get(mb, "goods"), "goods", Enumerable.Range(0, 3).Select(i => Obj("goods" + i, ((UIView)Get(mb, "goods")).Go_Init, typeof(com.brabenor.game.treasure.GetGoods)).GetComponent<com.brabenor.game.treasure.GetGoods>()).ToList());
+		// A fish table's setting panel opens and closes by animations on GameUIManager's object, whose clips' events tell it
+		// the end (a frame's longest step before the clip's end, where the panel's UIPlayAnimation stops it).
+		if (mb is GameUIManager)
+			foreach (var (a, f) in new[] { ("open_anim", "GameSettingOpenAnimEnd"), ("close_anim", "GameSettingCloseAnimEnd") })
+			{
+				var anim = mb.gameObject.AddComponent<Animation>();
+				anim.clip = new AnimationClip { name = a, length = 0.5f };
+				anim.clip.AddEvent(new AnimationEvent { functionName = f, time = 0.15f });
+				((UIPlayAnimation)Get(Get(mb, "game_setting_veiw"), a)).target = anim;
+			}
 	}
 
 	public static void Register()
@@ -145,7 +155,7 @@ public static class Scenes
 		EngineHost.RegisterScene("GameGuide", () => Roots(typeof(GameGuide)));
 		EngineHost.RegisterScene("game", () => BuildFish(GameSceneType.Shooting, typeof(GameSceneNormal)));
 		EngineHost.RegisterScene("pearl_table", () => BuildFish(GameSceneType.PearlTable, typeof(GameSceneNormal), typeof(com.brabenor.game.pearltable.PearlTableGame)));
-		EngineHost.RegisterScene("game5", () => BuildFish(GameSceneType.Treasure, typeof(com.brabenor.game.treasure.TreasureScene), typeof(com.brabenor.game.treasure.TreasureGame), typeof(SceneFishManager)));
+		EngineHost.RegisterScene("game5", () => BuildFish(GameSceneType.Treasure, typeof(com.brabenor.game.treasure.TreasureScene), typeof(com.brabenor.game.treasure.TreasureGame)));
 		EngineHost.RegisterScene("game2", BuildRunning);
 		EngineHost.RegisterScene("game4", BuildBull);
 		EngineHost.RegisterScene("SlotMachine", BuildSlot);

@@ -127,6 +127,31 @@ namespace Game.Tests
 			Leave();
 		}
 
+		// The server's scene change (its table's 170th tick, brought forward) clears the fish; the formation's fish come under
+		// the ids it sent, and one shot pays.
+		[Fact]
+		public void SceneChangeBringsTheFormation()
+		{
+			Enter("gbs1");
+			Assert.True(Play.Until(() => FishManager.Instance.GetFish() != null));
+			int old = FishManager.Instance.GetFish().fish_id_hash, low = Money();
+			GameServer.Server.FishTable table;
+			lock (Play.Server.sync) { table = Play.Server.fish_tables.Values.Single(t => t.s.user == Me()); table.ticks = 169; }
+			Assert.True(Play.Until(() => { lock (Play.Server.sync) return table.ticks >= 170; }, 3));
+			string[] ids;
+			lock (Play.Server.sync) ids = table.fish.Keys.ToArray();
+			Func<Fish> formation = () => ids.Select(id => FishManager.Instance.GetFish(id.GetHashCode())).FirstOrDefault(f => f != null && MyMath.InsideScreen(f.position) && f.status == Fish.Status.ACTIVE);
+			Assert.True(Play.Until(() => formation() != null, 20), "no formation fish");
+			Assert.Null(FishManager.Instance.GetFish(old));
+			for (int i = 0; i < 200 && Money() <= low; i++)
+			{
+				low = Math.Min(low, Money());
+				if (formation() != null) Tap(formation().transform.localPosition); else Play.Wait(0.25f);
+			}
+			Assert.True(Money() > low, "no formation fish paid");
+			Leave();
+		}
+
 		[Fact]
 		public void LeaveSyncsMoney()
 		{
