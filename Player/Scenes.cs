@@ -44,7 +44,7 @@ public static class Scenes
 	static void SceneValues(MonoBehaviour mb)
 	{
 		// The prompts: each view's widgets under its own object; an entry for each prompt type, of the kind TutorialUIManager shows it as; a choice without buttons
-		// in config_Tutorial (the treasure explanation, ...) goes by itself after a 3-second countdown.
+		// in config_Tutorial (the treasure explanation, ...) goes by itself after a 3-second countdown, and so does the guide's lock prompt (never shown) after one.
 		if (mb is TutorialUIManager)
 		{
 			foreach (var v in new[] { "view_pointto", "view_select", "view_countdown" })
@@ -65,7 +65,7 @@ public static class Scenes
 				return d;
 			}).ToArray());
 			Set(mb, "pointtos", Enum.GetValues<TutorialType>().Where(t => t != TutorialType.TUTORIAL_TYPE_COUNT && !select.Contains(t)).Select(t => new TutorialUIManager.PointToTutorialData
-				{ type = t, cases = new TutorialUIManager.TurorialCaseData[0], countdown = new TutorialUIManager.CountDownData(), arrow = new TutorialUIManager.ArrowData() }).ToArray());
+				{ type = t, cases = new TutorialUIManager.TurorialCaseData[0], countdown = new TutorialUIManager.CountDownData { enabled = t == TutorialType.Lock, time = 1 }, arrow = new TutorialUIManager.ArrowData() }).ToArray());
 		}
 		// The avatar picker: four icons a line, 110 apart, under a titled tab; the spare icons parked out of sight.
 		if (mb is ModifyAvatarUIView)

@@ -2,7 +2,8 @@
 // whose timer spawns fish of the kinds and paths in the game's own Resources/Data/gameconfig.txt; FIRE takes the
 // bullet's cost, and a hit catches the fish with a chance of 1/multiple (surely at the multiple-th hit) and pays
 // multiple x cost. Also lock, auto-fire, skills (3 each, then bought with rmb at the knapsack's price), the horn check
-// (631, takes a knapsack horn) and the pearl table (PEA8: the boss "BS" pays pearls into the knapsack, then "close").
+// (631, takes a knapsack horn), the guide's state (631 newbee, kept per account) and the pearl table (PEA8: the boss
+// "BS" pays pearls into the knapsack, then "close").
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -72,6 +73,7 @@ namespace GameServer
 			On(1010, (s, p) => FishTable_(s, t => s.SendText(1036, s.user.id.ToString())));
 			On(1008, (s, p) => FishTable_(s, t => s.SendText(1037, string.Join("|", s.user.money, s.user.coupon, s.user.rmb, string.Join("|", Skills(s.user))))));
 			On(1107, (s, p) => FishTable_(s, t => UseSkill(t, FishText(p))));
+			On(1108, (s, p) => FishTable_(s, t => s.user.money += int.Parse(FishText(p).Split('|')[1])));	// a guide fish's reward, "step|money"
 			On(631, (s, p) =>
 			{
 				JsonObject r = new JsonObject { ["err_code"] = 0, ["err_msg"] = "" };
@@ -80,6 +82,7 @@ namespace GameServer
 					if (s.user != null && Count(BagOf(s.user), "horn") > 0) { Add(BagOf(s.user), "horn", -1); r["time"] = pearl_pass[s.user.id] = 60000; }
 					else { r["err_code"] = 1; r["err_msg"] = "没有号角"; }
 				}
+				else if ((string)p?["cmd"] == "newbee" && s.user != null) s.user.guide_state = (int)p["value"];
 				s.Send(632, r);
 			});
 		}

@@ -38,9 +38,9 @@ namespace GameServer
 		{
 			return new JsonObject
 			{
-				["user_money"] = Money(u), ["newbee"] = 1, ["speakers"] = u.speakers, ["task_state"] = PanelTaskState(u),
+				["user_money"] = Money(u), ["newbee"] = (u.guide_state & 0xFF) == 16 ? 1 : 0, ["speakers"] = u.speakers, ["task_state"] = PanelTaskState(u),
 				["ext_avatar"] = "", ["annoucement"] = annoucement.DeepClone(), ["some_config"] = new JsonObject { ["dj_off"] = "0" },
-				["guide_state"] = 16,
+				["guide_state"] = u.guide_state,
 				["ext_config"] = VipState(u, new JsonObject
 				{
 					["e8_rich_bought"] = buyers.ContainsKey(u.id) && buyers[u.id].rich_due != default, ["e8_rich1_price"] = 30, ["e8_rich3_price"] = 68,

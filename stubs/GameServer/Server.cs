@@ -20,6 +20,9 @@ namespace GameServer
 		public string username, password, nickname, avatar = "1", mobile = "", token, agent_uid;
 		public long money = 10000, rmb = 100, coupon;
 		public int speakers = 3, vip, signed_days;
+		/// The guide as the client packs it (PayloadGameInfo.GetFlag): the NewBeeState in the low byte, from PractisepStart (1)
+		/// to NewBeeEnd (16, when the player stops being new), and the arrow guides shown in the bits above.
+		public int guide_state = 1;
 		public bool signed_today;
 	}
 

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using com.brabenor.commonality;
+using com.brabenor.game.fish;
 using com.brabenor.ui;
 using UnityEngine;
 using Xunit;
@@ -16,8 +17,8 @@ namespace Game.Tests
 		static bool Shows(string text) { return Play.Screen().Contains("label=\"" + text + "\""); }
 		static string Label(string path) { return Program.Find(path).GetComponent<UILabel>().text; }
 
-		// A fresh guest: the saved accounts deleted on the switch screen, then entering makes one.
-		static void NewGuest()
+		// A fresh guest: the saved accounts deleted on the switch screen, then entering makes one; past the guide unless it is wanted.
+		static void NewGuest(bool guide = false)
 		{
 			Play.ToLogin();
 			Play.Click("btn_switch");
@@ -30,6 +31,7 @@ namespace Game.Tests
 			Play.Click("view_switch/btn_close");
 			Play.Click(Has("btn_enter_guest") ? "btn_enter_guest" : "btn_enter");
 			Assert.True(Play.Until(Play.InLobby, 15));
+			if (!guide) Play.EndGuide();
 			Play.Wait(1);
 		}
 
@@ -272,6 +274,38 @@ namespace Game.Tests
 			go.transform.SetParent(root, false);
 			go.AddComponent<com.brabenor.commonality.inter.TutorialUIManager>();
 			Assert.True(com.brabenor.commonality.inter.TutorialUIManager.NE_TipOff);
+		}
+
+		// A new player's guide from its start: the lobby's prompts lead into the practice room, where the guide's fish is locked
+		// in rage and shot for the player; the server keeps the step, so the next session's guide goes on with the normal room.
+		[Fact]
+		public void NewPlayersGuideLeadsThroughThePracticeRoomAndGoesOnNextTime()
+		{
+			NewGuest(true);
+			foreach (string prompt in new[] { "经典场", "欢迎来到捕鱼世界" })
+			{
+				Assert.True(Play.Until(() => Shows(prompt)), prompt);
+				Play.Click("view_pointto/btn_close");
+			}
+			Assert.True(Play.Until(() => Application.loadedLevelName == "GameGuide"));
+			Play.Key(KeyCode.Space);
+			Assert.True(Play.Until(() => Shows("点击狂暴"), 20), "no guide fish");
+			var fish = UnityEngine.Object.FindObjectsOfType<Fish>().Single(f => f.guide_fish != GuideType.None);
+			Assert.Equal(GameInfo.Mode.ROOM_TYPE_PRACTISE, GlobalObject.instance.GameMode);
+			Play.Click("view_pointto/btn_close");
+			var me = PlayerManager.instance.CurrPlayer();
+			Assert.True(Play.Until(() => Shows("使用狂暴") && me.IsLock() && me.IsRage()));
+			Play.Click("view_pointto/btn_close");
+			Assert.True(Play.Until(() => fish.status != Fish.Status.ACTIVE && Me().guide_state == (int)com.brabenor.commonality.protocol.PayloadGameInfo.NewBeeState.RageFishEnd), "the guide fish was not caught");
+			Play.Click("GameUIManager/btn_open_setting");
+			Play.Click("GameUIManager/btn_back");
+			Play.Click("select_prefab(Clone)/btn_ok");
+			Assert.True(Play.Until(Play.InLobby));
+			Play.ToLogin();
+			Play.Click("btn_enter");
+			Assert.True(Play.Until(() => Shows("经典场")));
+			Play.Click("view_pointto/btn_close");
+			Assert.True(Play.Until(() => Shows("点击开炮")), "the guide did not go on with the normal room");
 		}
 	}
 }

@@ -4,6 +4,7 @@ using System.IO;
 using System.Threading;
 using UnityEngine;
 using Xunit;
+using NewBeeState = com.brabenor.commonality.protocol.PayloadGameInfo.NewBeeState;
 
 namespace Game.Tests
 {
@@ -73,8 +74,21 @@ namespace Game.Tests
 			// A fresh install enters as a guest; once an account is saved, the front screen enters with it.
 			Click(Screen().Contains("view_yj_new/btn_enter_guest") ? "btn_enter_guest" : "view_yj_new/btn_enter");
 			Assert.True(Until(InLobby, 15), "the login did not reach the lobby");
+			EndGuide();
 			lobby = Menu.instance;
 			Wait(1);
+		}
+
+		// A new account's guide ended as the game saves it (631 newbee), then the lobby entered again as a new session would.
+		public static void EndGuide()
+		{
+			if (com.brabenor.ui.GlobalUI.instance.NewbeeState == NewBeeState.NewBeeEnd) return;
+			com.brabenor.ui.GlobalUI.instance.NewbeeState = NewBeeState.NewBeeEnd;
+			com.brabenor.ui.GlobalUI.instance.InGameRequestNewbee();
+			Assert.True(Until(() => Server.FindByToken(GlobalObject.instance.GetCurrentAccount().token).guide_state == 16), "the guide's end was not saved");
+			ToLogin();
+			Click("view_yj_new/btn_enter");
+			Assert.True(Until(InLobby, 15), "the login did not reach the lobby");
 		}
 
 		public static void Wait(float seconds) { Until(() => false, seconds); }
