@@ -40,6 +40,16 @@ namespace GameServer
 		static Dictionary<int, int[]> fish_kinds;	// kind → {multiple, number of paths}
 		static readonly string[] fish_skill_ids = { "skls", "sklb", "sklk" };
 		const string FishIdChars = "abcdefghijklmnopqrstuvwxyz0123456789";
+		/// Scenes 0..4 of 1040 (the client's SceneKind): the (kind, number) of fish its formation takes ids for, in the order
+		/// SceneFishManager.BuildSceneFish1..5 spawns them with their own kinds.
+		static readonly (int kind, int count)[][] scene_fish =
+		{
+			new[] { (17, 1), (18, 1), (1, 25 + 35), (2, 25), (3, 30 + 30), (0, 35) },
+			new[] { (1, 4 * 16), (4, 10 + 10 + 3 + 3), (17, 2), (5, 4 + 4), (19, 1) },
+			new[] { (18, 1), (4, 10), (3, 18), (2, 30), (1, 30) },
+			new[] { (19, 1), (3, 10), (4, 18), (2, 30), (1, 30) },
+			new[] { (0, 50 + 50), (13, 5), (14, 5), (15, 5) },
+		};
 
 		static Dictionary<int, int[]> FishKinds()
 		{
@@ -158,9 +168,10 @@ namespace GameServer
 					if (phase == 170)
 					{
 						t.fish.Clear();
-						string ids = string.Join("#", new[] { 0, 1, 2, 3, 4, 5, 13, 14, 15, 17, 18, 19, 22 }.Select(k =>
-							string.Join(",", Enumerable.Range(0, 20).Select(i => { string id = NewFishId(t); t.fish[id] = new[] { k, tick + 6, 0 }; return id; })) + "@" + k));
-						t.s.SendText(1040, fish_random.Next(5) + "|" + ids);
+						int scene = fish_random.Next(scene_fish.Length);
+						string ids = string.Join("#", scene_fish[scene].Select(k =>
+							string.Join(",", Enumerable.Range(0, k.count).Select(i => { string id = NewFishId(t); t.fish[id] = new[] { k.kind, tick + 6, 0 }; return id; })) + "@" + k.kind));
+						t.s.SendText(1040, scene + "|" + ids);
 					}
 					else if (phase == 0) t.s.SendText(1041, "");
 					else if (phase < 170 && tick % 2 == 1)

@@ -127,8 +127,8 @@ namespace Game.Tests
 			Leave();
 		}
 
-		// The server's scene change (its table's 170th tick, brought forward) clears the fish; the formation's fish come under
-		// the ids it sent, and one shot pays.
+		// The server's scene change (its table's 170th tick, brought forward) clears the fish; the formation's fish all come
+		// under the ids it sent, and one shot pays.
 		[Fact]
 		public void SceneChangeBringsTheFormation()
 		{
@@ -140,6 +140,8 @@ namespace Game.Tests
 			Assert.True(Play.Until(() => { lock (Play.Server.sync) return table.ticks >= 170; }, 3));
 			string[] ids;
 			lock (Play.Server.sync) ids = table.fish.Keys.ToArray();
+			Assert.True(Play.Until(() => ids.Any(id => FishManager.Instance.GetFish(id.GetHashCode()) != null)), "no formation");
+			Assert.Equal(FishManager.Instance.GetFishNum(), ids.Count(id => FishManager.Instance.GetFish(id.GetHashCode()) != null));
 			Func<Fish> formation = () => ids.Select(id => FishManager.Instance.GetFish(id.GetHashCode())).FirstOrDefault(f => f != null && MyMath.InsideScreen(f.position) && f.status == Fish.Status.ACTIVE);
 			Assert.True(Play.Until(() => formation() != null, 20), "no formation fish");
 			Assert.Null(FishManager.Instance.GetFish(old));
