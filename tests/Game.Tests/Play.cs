@@ -85,7 +85,7 @@ namespace Game.Tests
 			if (com.brabenor.ui.GlobalUI.instance.NewbeeState == NewBeeState.NewBeeEnd) return;
 			com.brabenor.ui.GlobalUI.instance.NewbeeState = NewBeeState.NewBeeEnd;
 			com.brabenor.ui.GlobalUI.instance.InGameRequestNewbee();
-			Assert.True(Until(() => Server.FindByToken(GlobalObject.instance.GetCurrentAccount().token).guide_state == 16), "the guide's end was not saved");
+			Assert.True(Until(() => { lock (Server.sync) return Server.FindByToken(GlobalObject.instance.GetCurrentAccount().token).guide_state == (int)NewBeeState.NewBeeEnd; }), "the guide's end was not saved");
 			ToLogin();
 			Click("view_yj_new/btn_enter");
 			Assert.True(Until(InLobby, 15), "the login did not reach the lobby");
