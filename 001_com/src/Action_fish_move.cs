@@ -554,11 +554,11 @@ public class ActionFishMoveBezier : ActionFishMove
       int delta = angle1 - angle0;
       if (delta > 2880)
       {
-        delta = 5760 - delta;
+        delta = delta - 5760;
       }
       else if (delta < -2880)
       {
-        delta = -(5760 + delta);
+        delta = delta + 5760;
       }
       angle1 = angle0 + delta;
       angle_ = MathFix.Lerp(angle0, angle1, t_sz);
