@@ -39,7 +39,7 @@ public class GameTimeHelper
         // The same server offset is added in CountDown, so the shown countdown matches this phase
         // check.
         long nTime = GetTimeStamp() + MenuUIManager.instance.difference;//加上时间差
-        long fTimesp = DateTimeToUnixTimestamp(Convert.ToDateTime(fTime));
+        long fTimesp = string.IsNullOrEmpty(fTime) ? 0 : DateTimeToUnixTimestamp(Convert.ToDateTime(fTime));
         // An equal start time counts as started, not before.
         if (dTime > nTime)
         {//还没开始比赛
@@ -123,7 +123,7 @@ public class GameTimeHelper
 
     public static long GetTimeStamp()
     {
-        return long.Parse(((int)(Convert.ToInt64((DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, 0)).TotalMilliseconds) * 0.001f)).ToString());
+        return long.Parse(((int)(Convert.ToInt64((DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, 0)).TotalMilliseconds) / 1000)).ToString());
     }
 
 
