@@ -845,7 +845,7 @@ public class GameUIManager : com.brabenor.ui.UIManager, RequestCallback, TimeCal
 						ulong total_money =  ArenaDataManager.getInstance().getCatchFishMoney();
 						Debug.LogWarning ("total_money:"+total_money);
 						if (b) {
-							if (GameTimeHelper.currstates == GameTimeHelper.State.Started || GameTimeHelper.currstates == GameTimeHelper.State.GAMEREPORT ) {
+							if (!match_reported && (GameTimeHelper.currstates == GameTimeHelper.State.Started || GameTimeHelper.currstates == GameTimeHelper.State.GAMEREPORT )) {
 								Debug.LogWarning("数据上传成功!!");
 								Dictionary<string,object> dataMap = new Dictionary<string, object>() ;
 								dataMap.Add("user_id",PlayerMsg.PlayerId);
@@ -903,6 +903,7 @@ public class GameUIManager : com.brabenor.ui.UIManager, RequestCallback, TimeCal
 		//倒计时结束，自动上报
 		if (state == GameTimeHelper.State.GAMEREPORT && isInGame) {
 			Debug.LogWarning("比赛时间到,赛事自动上报!!");
+			match_reported = true;
 			ulong total_money =  ArenaDataManager.getInstance().getCatchFishMoney();
 			Dictionary<string,object> dataMap = new Dictionary<string, object>() ;
 			dataMap.Add("user_id",PlayerMsg.PlayerId);
@@ -928,6 +929,8 @@ public class GameUIManager : com.brabenor.ui.UIManager, RequestCallback, TimeCal
 	{
 		Debug.LogWarning("cmd_id:"+cmd_id +"status:"+status + "error:" + error);
 	}
+
+	private bool match_reported = false;
 
 	Int64 lastMills = 0;
 	Int64 nowTime = 0;
