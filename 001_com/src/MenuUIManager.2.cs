@@ -76,7 +76,7 @@ public class MenuUIManager : UIManager, RequestCallback
     /// The last seen VIP type is stored as its enum name in plain text; IsFirstUpToVip compares
     /// against it.
     /// </summary>
-    private static string VIPDATAPATH = Application.persistentDataPath + "/VipData.txt";
+    private static string VIPDATAPATH = null;
 
     public static MenuUIManager instance;
     /// <summary>
@@ -1377,6 +1377,8 @@ internal void SelectButton(UISelectGameButtonView.SelectType type)
     /// </summary>
     public bool IsFirstUpToVip(VIPType currtype)
     {
+        if (VIPDATAPATH == null)
+            VIPDATAPATH = Application.persistentDataPath + "/VipData.txt";
         String readstring = RWFileTools.ReadStringFromFile(VIPDATAPATH);
         if (readstring == null)
         {
