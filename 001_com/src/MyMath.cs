@@ -274,7 +274,7 @@ public class MyMath
         if (Angle < 0)
             newAngle = 360f + round * 360f - Mathf.Abs(Angle);
         else if (Angle >= 360)
-            newAngle = Mathf.Abs(Angle) - round * 360f;
+            newAngle = Angle - Mathf.FloorToInt(Angle / 360f) * 360f;
         return newAngle;
     }
 
@@ -395,11 +395,10 @@ public class MyMath
             Vector2 v1 = Vector2.zero;
             Vector2 v2 = Vector2.zero;
             v1.x = (-B + Mathf.Sqrt(B * B - 4 * A * C)) / (2 * A);
-            // Only the upper root (+b side) is taken for y, so intersections below the centre get
-            // the wrong y.
-            v1.y = Mathf.Sqrt(r * r - (v1.x - a) * (v1.x - a)) + b;
+            // Each y is taken from the line equation at its root x.
+            v1.y = linear.EquationK * v1.x + linear.EquationC;
             v2.x = (-B - Mathf.Sqrt(B * B - 4 * A * C)) / (2 * A);
-            v2.y = Mathf.Sqrt(r * r - (v2.x - a) * (v2.x - a)) + b;
+            v2.y = linear.EquationK * v2.x + linear.EquationC;
             // Returns whichever of the two intersections lies closer to pos.
             return Vector2.Distance(pos, v1) < Vector2.Distance(pos, v2) ? v1 : v2;
         }
