@@ -7,7 +7,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Editor for one saved path at a time: each group in path_data_ holds 2 to 4 points, and every
-/// group after the first reuses the previous group's last point as its own first point, so
+/// group after the first reuses the previous group's end point as its own first point, so
 /// consecutive groups join up.
 /// </summary>
 public class PathOption : MonoBehaviour
@@ -239,7 +239,7 @@ public class PathOption : MonoBehaviour
                     if (j == 0)
                     {
                         // Only the very first group creates its own start point; later groups take
-                        // the last point of the group before, so moving a joint moves both
+                        // the end point of the group before, so moving a joint moves both
                         // segments.
                         if (i == 0)
                         {
@@ -250,7 +250,7 @@ public class PathOption : MonoBehaviour
                         else
                         {
                             PathPointData path_point = path_data_.point_list[i - 1];
-                            point_data.point_list.Add(path_point.point_list[path_point.point_list.Count - 1]);
+                            point_data.point_list.Add(path_point.point_list[1]);
                         }
                     }
                     else
@@ -443,6 +443,7 @@ public class PathOption : MonoBehaviour
                     }
                     // Returns straight away because NewPath saves and reloads the data this method
                     // is drawing.
+                    GUI.EndScrollView();
                     return;
                 }
                 rect.x += rect.width;
@@ -463,6 +464,7 @@ public class PathOption : MonoBehaviour
                 {
                     AddPointGrounp();
                     // The group list has just changed size, so drawing stops for this frame.
+                    GUI.EndScrollView();
                     return;
                 }
                 index += 2;
@@ -505,6 +507,7 @@ public class PathOption : MonoBehaviour
                         if (GUI.Button(btn_rect, "delete_group"))
                         {
                             DisposePoint(data);
+                            GUI.EndScrollView();
                             return;
                         }
                     }
@@ -575,7 +578,7 @@ public class PathOption : MonoBehaviour
                             basic_rect.x += basic_rect.width;
                             // Only control points can be deleted; start and end are kept, so a
                             // group never drops below 2 points.
-                            if (k != 0 && k != data.point_list.Count - 1 && data.point_list.Count > 2)
+                            if (k > 1 && data.point_list.Count > 2)
                             {
                                 if (GUI.Button(basic_rect, "delete"))
                                 {
@@ -583,6 +586,7 @@ public class PathOption : MonoBehaviour
                                     data.point_list.Remove(point);
                                     // The group's point list has just changed, so drawing stops
                                     // for this frame.
+                                    GUI.EndScrollView();
                                     return;
                                 }
                             }
@@ -715,14 +719,14 @@ public class PathOption : MonoBehaviour
         return new Vector2(Screen.width / screen.x, Screen.height / screen.y);
     }
     /// <summary>
-    /// Needs at least one group. The new group starts at the previous group's last point and gets
+    /// Needs at least one group. The new group starts at the previous group's end point and gets
     /// the next numeric id, so group ids must parse as integers.
     /// </summary>
     void AddPointGrounp()
     {
         int count = path_data_.point_list.Count;
         int last = path_data_.point_list[count - 1].point_list.Count;
-        PathPoint point = path_data_.point_list[count - 1].point_list[last - 1];
+        PathPoint point = path_data_.point_list[count - 1].point_list[1];
         Vector2 point_pos = point.transform.localPosition;
         PathPointData data = new PathPointData();
         data.id = (int.Parse(path_data_.point_list[count - 1].id) + 1).ToString();
