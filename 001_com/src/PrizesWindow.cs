@@ -61,6 +61,7 @@ public class PrizesWindow : UIViewM , RequestCallback
 
 	private void init (int raceid) {
 		this.raceid = raceid;
+		qrcode_flag = STATUS_OK;
 		StringBuilder sb = new StringBuilder (url);
 		sb.Append ("?");
 		sb.Append ("userid=" + PlayerMsg.PlayerId + "&");
