@@ -215,7 +215,7 @@ public class RecordWin : com.brabenor.ui.UIViewM
 				// back to close, the last points down to itself, and left and right stay put.
 				activeItemList.Clear ();
 				for (int i = 0; i < ItemList.Count; i++) {
-						if (ItemList [i].Awardbtn.gameObject.activeSelf) {
+						if (ItemList [i].gameObject.activeSelf && ItemList [i].Awardbtn.gameObject.activeSelf) {
 								activeItemList.Add (ItemList [i]);
 						}
 						
