@@ -143,6 +143,8 @@ public class ResultAndButtonUIView : UIViewM
 								this.race_award.SetActive (true);
 								if (is_received == 0) {
 										this.bg_award.spriteName = "btn_received_150x78_4";
+										this.btn_foucus_bg.enabled = true;
+										race_award.GetComponent<Collider2D> ().enabled = true;
 								} else {
 										Debug.LogError ("已领取已领取已领取已领取");
 										this.bg_award.spriteName = "btn_has_received_150x78_2";
