@@ -54,8 +54,8 @@ public class RoundIdManager
 
 				//03 读取数据
 				string str = RWFileTools.ReadStringFromFile (default_path);
-				// When the file cannot be read (null) nothing is written, so the counter never
-				// starts from a missing file; GetRaceShowgFlag creates one in that case.
+				// When the file cannot be read (null) a new map is written, so the counter
+				// starts from a missing file as GetRaceShowgFlag does for its own file.
 				if (str != null) {
 						Dictionary<int,int> dic = JsonConvert.DeserializeObject<Dictionary<int,int>> (str);
 						if (dic != null) {
@@ -73,6 +73,10 @@ public class RoundIdManager
 								dic2.Add (raceID, 0);
 								RWFileTools.WriteStringToFile (default_path, JsonConvert.SerializeObject (dic2));
 						} 
+				} else {
+						Dictionary<int,int> dic3 = new Dictionary<int, int> ();
+						dic3.Add (raceID, 0);
+						RWFileTools.WriteStringToFile (default_path, JsonConvert.SerializeObject (dic3));
 				}
 		}
 
