@@ -55,11 +55,14 @@ public class UniWebViewEdgeInsets {
 	static public bool operator == (UniWebViewEdgeInsets inset1, UniWebViewEdgeInsets inset2)
 	{
 		// Compares the four inset values through Equals, not references.
+		if (object.ReferenceEquals(inset1, null)) {
+			return object.ReferenceEquals(inset2, null);
+		}
 		return inset1.Equals(inset2);
 	}
 
 	static public bool operator != (UniWebViewEdgeInsets inset1, UniWebViewEdgeInsets inset2)
 	{
-		return !inset1.Equals(inset2);
+		return !(inset1 == inset2);
 	}
 }
