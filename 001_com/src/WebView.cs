@@ -90,7 +90,7 @@ public class WebView : MonoBehaviour {
 		string str = c.text;
 		StringReader sr = new StringReader(str);
 		string line ;
-		while(!string.IsNullOrEmpty(line = sr.ReadLine())){
+		while((line = sr.ReadLine()) != null){
 			html_loading.Add(line);
 		}
 		sr.Close();
@@ -245,7 +245,7 @@ public class WebView : MonoBehaviour {
 	/// <param name="value"></param>
 	/// <returns></returns>
     public static bool IsNumeric(string value) {
-        return Regex.IsMatch(value, @"^[+-]?\d*[.]?\d*$");
+        return Regex.IsMatch(value, @"^[+-]?(\d+[.]?\d*|[.]\d+)$");
     }
 
 	/// <summary>
