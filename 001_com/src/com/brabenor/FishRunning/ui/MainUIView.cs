@@ -175,7 +175,7 @@ namespace com.brabenor.FishRunning.ui{
 			public void setNavigation(List<List<RateData>> rate_data){
 				if(rate_data == null)return;
 				int count = rate_data.Count;
-				ab_list = new List<AmountButton>();
+				if(ab_list == null) ab_list = new List<AmountButton>();
 				NavTargetInfo nav_target_info = new NavTargetInfo(null);
 				for(int i = 0;i < count;i++){
 					List<RateData> rdata = rate_data[i];
