@@ -53,7 +53,7 @@ namespace com.brabenor.FishRunning2.ui
         }
 
         /// <summary>
-        /// Adds new ids, keeps the last six, and stores them newest-first. With stored "a|b" and
+        /// Adds new ids, keeps the last six, and stores them newest-first. With stored "b|a" and
         /// new "c" the result is "c|b|a"; with seven entries the oldest one is dropped.
         /// </summary>
         internal void SetLineData(string ids)
@@ -66,9 +66,11 @@ namespace com.brabenor.FishRunning2.ui
                 }
                 else
                 {
-                    // Appending to a newest-first string mixes the order. E.g. stored "c|b|a" plus
-                    // "d" gives "d|a|b|c", because the reversal happens after trimming.
-                    history_group_ids = history_group_ids + unicode + ids;
+                    // The stored string is newest-first, so it is put back in oldest-first order
+                    // before the new ids are appended. E.g. stored "c|b|a" plus "d" gives "d|c|b|a".
+                    string[] stored = history_group_ids.Split(unicode);
+                    Array.Reverse(stored);
+                    history_group_ids = string.Join(unicode.ToString(), stored) + unicode + ids;
                 }
                 string[] line = history_group_ids.Split(unicode);
                 int count = line.Length;
