@@ -79,6 +79,11 @@ namespace Game.Tests
 			Play.Click("view_account/btn_login");
 			Assert.True(Play.Until(Play.InLobby, 15));
 			Assert.Equal("bob", Name());
+			// A password with a comma is read back whole from the saved accounts, as the next start reads them.
+			Play.ToLogin();
+			Register("cat", "a,b");
+			Account saved = new AccountClient(new TestAccountServer()).GetLastAccount();
+			Assert.Equal("cat a,b", saved.GetUserName() + " " + saved.GetPWD());
 		}
 
 		[Fact]

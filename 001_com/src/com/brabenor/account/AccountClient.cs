@@ -55,13 +55,14 @@ namespace com.brabenor.account
             for (int i = 0; i < strs.Length; i++)
             {
                 string[] str = strs[i].Split(',');
-                if (str.Length > 2)
+                int type;
+                if (str.Length > 2 && int.TryParse(str[str.Length - 1], out type))
                 {
-                    list_account.Add(new Account(str[0], str[1], (Account.AccountType)int.Parse(str[2])));
+                    list_account.Add(new Account(str[0], string.Join(",", str, 1, str.Length - 2), (Account.AccountType)type));
                 }
                 else
                 {
-                    list_account.Add(new Account(str[0], str[1], Account.AccountType.Reg));
+                    list_account.Add(new Account(str[0], string.Join(",", str, 1, str.Length - 1), Account.AccountType.Reg));
                 }
             }
         }
