@@ -54,11 +54,14 @@ namespace com.brabenor.commonality.inter
         }
         public void SetSprite(UIAtlas atlas, string spritename)
         {
-            // The sprite name is changed only together with an atlas change; if the atlas already
-            // matches, the name stays as it is.
-            if (this.sprite && atlas && this.sprite.atlas != atlas)
+            // The atlas is assigned only when it differs; the sprite name is then set whenever it
+            // differs, whether or not the atlas changed.
+            if (this.sprite && atlas)
             {
-                this.sprite.atlas = atlas;
+                if (this.sprite.atlas != atlas)
+                {
+                    this.sprite.atlas = atlas;
+                }
                 if (!string.IsNullOrEmpty(spritename) && !this.sprite.spriteName.Equals(spritename))
                 {
                     this.sprite.spriteName = spritename;
