@@ -1634,7 +1634,7 @@ namespace com.brabenor.commonality.inter
             /// </summary>
             public void OnFirstPayOver(bool b, PayloadPayItemBuyResult result, Payorder order)
             {
-                Debug.Log("ResponseFirstPay:"+b+ "  "+result.result+ first_pay_state.state);
+                Debug.Log("ResponseFirstPay:"+b+ "  "+(result != null ? result.result.ToString() : "null")+ first_pay_state.state);
                 if (b && result.result)
                 {
                     first_pay_state.state = 2;
