@@ -148,8 +148,8 @@ namespace com.brabenor.commonality.inter
         }
 
         /// <summary>
-        /// Counts down only while not ready; TimerUpdate sets is_ready once the time reaches zero,
-        /// which stops the polling.
+        /// Counts down only while not ready; TimerUpdate sets is_ready once the time reaches zero
+        /// on a list that has not ended, which stops the polling.
         /// </summary>
         void Update()
         {
@@ -199,8 +199,7 @@ namespace com.brabenor.commonality.inter
                 this.SetIsShowQRCode(this.isShield);
 
             }
-            // This runs even when end is true; if next_at is 0 or less, TimerUpdate still shows
-            // the claim buttons.
+            // This runs even when end is true; TimerUpdate then only updates the time text.
             TimerUpdate(reguar_info_temp.next_at);
             SetExplainLabel();
         }
@@ -246,8 +245,11 @@ namespace com.brabenor.commonality.inter
                 {
                     timer_text.text = "00:00";
                 }
-                SetGetButton(this.isGuizu);
-                is_ready = true;
+                if (reguar_info_temp == null || reguar_info_temp.end == false)
+                {
+                    SetGetButton(this.isGuizu);
+                    is_ready = true;
+                }
             }
             else
             {
