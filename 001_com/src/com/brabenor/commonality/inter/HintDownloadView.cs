@@ -29,7 +29,7 @@ namespace com.brabenor.commonality.inter
 
         private void Start()
         {
-            UITool.RegistClickFun(btn_ok, OnClose);
+            UITool.RegistClickFun(btn_ok, OnClickOK);
             UITool.RegistClickFun(btn_close, OnClose);
         }
 
