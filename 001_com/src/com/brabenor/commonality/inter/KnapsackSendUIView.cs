@@ -79,6 +79,7 @@ namespace com.brabenor.commonality.inter
         {
             UITool.RegistClickFun(btn_close,OnCloseClick);
             UITool.RegistClickFun(btn_send, OnSendClick);
+            UITool.RegistClickFun(btn_query, go => OnUserIDChange());
             UITool.RegistClickFun(btn_add.gameObject, OnNumberAdd);
             UITool.RegistClickFun(btn_sub.gameObject, OnSubClick);
             btn_add.SetRepeatdDelegate(OnNumberAddRepeate);
