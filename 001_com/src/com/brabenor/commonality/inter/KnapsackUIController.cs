@@ -675,12 +675,13 @@ namespace com.brabenor.commonality.inter
 			GetView().UpdateKnapsackItemList(GetItems(select_tap),has_more_coupond,reset?string.Empty:select_iteminfo.id);
 
 			// Runs the action-specific continuation only after item_manager holds the refreshed
-			// list, so hints and counts read post-action data. on_flash_over is not cleared here,
-			// so it runs again on every later list response until ShowKnapsack or another
-			// RequestFlashKnapsack replaces it.
+			// list, so hints and counts read post-action data. on_flash_over is cleared before it
+			// runs, so each RequestFlashKnapsack continuation runs only once.
 			if(on_flash_over != null)
 			{
-				on_flash_over(this.objs_flash_over);
+				OnFlashKnapsackOver over = on_flash_over;
+				on_flash_over = null;
+				over(this.objs_flash_over);
 			}
 		}
 
@@ -954,8 +955,7 @@ namespace com.brabenor.commonality.inter
 			PayloadDictionary payload = (PayloadDictionary)objs[0];
 			Dictionary<string,object> dic = payload.Serialize();
 			
-			// last_compound is set when the compound request is sent. It is cleared at the end, so
-			// a second continuation run reaches a null.
+			// last_compound is set when the compound request is sent. It is cleared at the end.
 			MyItem_Chip compound = last_compound;
 			
 			Debug.Log("item_compound:"+compound+"  "+compound.id);
@@ -1075,14 +1075,13 @@ namespace com.brabenor.commonality.inter
 			MyItem[] shittreasures = new MyItem[results_value.Length];
 			
 			
-			// result and r_count are parallel comma lists and must be the same length. Each found
-			// fragment adds to the stored count, while the displayed copy holds only the amount
-			// gained. For example, having 3 and gaining 2 stores 5 and displays 2.
+			// result and r_count are parallel comma lists and must be the same length. The
+			// refreshed list already holds the stored count, while the displayed copy holds only
+			// the amount gained. For example, having 3 and gaining 2 stores 5 and displays 2.
 			for(int i = 0;i < results_value.Length;i++)
 			{
 				MyItem fragment = item_manager.GetItem(results_value[i],true);
 				int num = int.Parse(count_value[i]);
-				fragment.num += num;
 				shittreasures[i] = fragment.Clone();
 				shittreasures[i].num = num;
 			}
