@@ -64,8 +64,8 @@ namespace com.brabenor.commonality.inter
             label_title.text = mail.title;
             label_send_at.text = mail.send_at;
             label_sender.text = mail.sender;
-            // A state of 1 shows the marker; the read and get buttons appear only when state is 0.
-            go_no_read.SetActive(mail.state == 1);
+            // A state of 0 shows the marker; the read and get buttons appear only when state is 0.
+            go_no_read.SetActive(mail.state == 0);
 
             // A message gets a read button and a gift gets a get button; each shows only while
             // state is 0.
