@@ -119,7 +119,7 @@ namespace com.brabenor.commonality.inter
             {
                 // Up from the first row moves focus to the page buttons, preferring prev when both
                 // are visible. Their links are set so that pressing down returns to the first row.
-                if (UICamera.hoveredObject == grid_mail.GetChild(0).gameObject)
+                if (grid_mail.GetChildList().Count > 0 && UICamera.hoveredObject == grid_mail.GetChild(0).gameObject)
                 {
                     if (btn_next.gameObject.activeSelf)
                     {
@@ -225,7 +225,7 @@ namespace com.brabenor.commonality.inter
             // refreshed, so its read state updates without rebuilding the list.
             if (!gameObject.activeSelf)
             {
-                if (this.mails.Length > Mail.current_index)
+                if (this.mails.Length > Mail.current_index && mails.Length > Mail.current_index)
                 {
                     this.mails[Mail.current_index].SetMail(mails[Mail.current_index], OnRead);
                 }
