@@ -441,8 +441,8 @@ namespace com.brabenor.commonality.inter
                 case State.CollectChange:
                 case State.CollectGetTen: {
                         // Only cards above the clamped deal_index have started collecting. The
-                        // loop walks from 4 down to them. Collection counts as finished when card
-                        // 0's tween reports over.
+                        // loop walks from 4 down to them. Collection counts as finished when the
+                        // lowest unselected card's tween reports over.
                         for (int i = 4; i > Mathf.Clamp(deal_index,-1,4); i--) {
                             if (!tween_deal[i].IsOver()) {
                                 float t = tween_deal[i].Update(Time.deltaTime);
@@ -451,10 +451,10 @@ namespace com.brabenor.commonality.inter
                                 cards[i].transform.localEulerAngles = new Vector3(0, 0, Mathf.Lerp(360, 0, t));
                             }
                             else {
-                                // Card 0 is the last one collected, so its finished tween ends the
-                                // collect phase. When card 0 was the selected card it was never
-                                // tweened, and its tween state is whatever it was left at.
-                                if (i == 0) {
+                                // The lowest unselected card is the last one collected, so its
+                                // finished tween ends the collect phase. When card 0 was the
+                                // selected card it was never tweened, so card 1 ends it instead.
+                                if (i == (select_index == 0 ? 1 : 0)) {
                                     OnCollectOver();
                                 }
                             }
