@@ -341,8 +341,10 @@ namespace com.brabenor.commonality.inter
 				}
 			}
 			// Grids are repositioned before the navigation links below, which read
-			// grid_1.GetChild(0); an empty list would fail there.
+			// grid_1.GetChild(0); an empty list leaves the links unset.
 			Reset();
+			if(this.grid_1.GetChildList().Count == 0)
+				return;
 
 			// setting keynav for up / down
 			FocusableKeyNavigation btn_repair_nav = this.btn_repair.GetComponent<FocusableKeyNavigation>();
@@ -411,6 +413,8 @@ namespace com.brabenor.commonality.inter
 			}
 
 			Reset();
+			if(this.grid_2.GetChildList().Count == 0)
+				return;
 
 			// setting keynav for up / down
 			FocusableKeyNavigation btn_repair_nav = this.btn_repair.GetComponent<FocusableKeyNavigation>();
