@@ -143,7 +143,8 @@ namespace com.brabenor.commonality.inter
 			// 60 of 100.
 			for (int i = 0; i < m_BtnBox.Length; i++)
             {
-				m_BtnBox[i].SetState(list.p_act >= this.bonus[i].liveness);
+				if (i < this.bonus.Count)
+					m_BtnBox[i].SetState(list.p_act >= this.bonus[i].liveness);
 			}
 
 			// Recomputed because the anchors may have moved since Awake.
