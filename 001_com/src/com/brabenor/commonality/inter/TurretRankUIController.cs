@@ -446,6 +446,10 @@ namespace com.brabenor.commonality.inter
             {
                 string key = turrets[i].key;
                 turrets[i].SetTurret(turret_level[key], target_price[key], payload.skill_param[i], power[key]);
+                if (payload.curr_equip == key)
+                {
+                    curr_equip = i;
+                }
             }
             data_rank_up = new DataRankUp(payload_rank);
 
