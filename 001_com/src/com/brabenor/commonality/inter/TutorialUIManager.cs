@@ -270,21 +270,22 @@ namespace com.brabenor.commonality.inter
                         // only this showing. For example, a cached text "need money" with
                         // vip_need_money 300 becomes "need 300" here and stays "need money" in
                         // select_dic for the next call.
-                        SelectTutorialData data = new SelectTutorialData(GetSelectTutorialData(type));
+                        SelectTutorialData template = GetSelectTutorialData(type);
+                        SelectTutorialData data = template == null ? null : new SelectTutorialData(template);
                         if (type == TutorialType.NE)
                         {
                             // The time of the NE prompt is saved so its flag expires on the next
                             // calendar day (see InitCurrAccountTutorialState).
                             guizu_pre_date = System.DateTime.Now;
                         }
-                        else if (type == TutorialType.VIP_P)
+                        else if (type == TutorialType.VIP_P && data != null)
                         {
                             // The literal word "money" in the configured text is the placeholder.
                             // VipUpqradeMoney must be called before this type is shown, or 0 is
                             // inserted.
                             data.explain = data.explain.Replace("money", vip_need_money.ToString());
                         }
-                        else if (type == TutorialType.APFM)
+                        else if (type == TutorialType.APFM && data != null)
                         {
                             // The literal word "fight" is the placeholder for the static
                             // PirateFight value.
@@ -888,7 +889,8 @@ namespace com.brabenor.commonality.inter
                             case TutorialType.FunFishMoneyNotEnough:
                             case TutorialType.TreasureGameExplain:
                             case TutorialType.Knapsack:
-                                SelectTutorialData data = new SelectTutorialData(GetSelectTutorialData(curr_type));
+                                SelectTutorialData template = GetSelectTutorialData(curr_type);
+                                SelectTutorialData data = template == null ? null : new SelectTutorialData(template);
                                 view_select.ShowView(null,data);
                                 break;
                         }
@@ -1289,7 +1291,7 @@ namespace com.brabenor.commonality.inter
 
                         if (explain_text1)
                         {
-                            explain_text2.transform.localPosition = new Vector3(20, 70, 0);
+                            explain_text1.transform.localPosition = new Vector3(20, 70, 0);
                         }
                     }
                     else
@@ -1300,9 +1302,9 @@ namespace com.brabenor.commonality.inter
                         }
                         mermaid_spr1.transform.localPosition = Vector3.zero;
 
-                        if (explain_text2)
+                        if (explain_text1)
                         {
-                            explain_text2.transform.localPosition = new Vector3(110, 70, 0);
+                            explain_text1.transform.localPosition = new Vector3(110, 70, 0);
                         }
                     }
                 }
