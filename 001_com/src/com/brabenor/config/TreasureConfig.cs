@@ -412,11 +412,10 @@ namespace com.brabenor.config
                 XmlElement xmlName = xmlDoc.CreateElement("Name");
                 XmlElement xmlGameTime = xmlDoc.CreateElement("GameTime");
 
-                // Ids are rewritten as list positions 0, 1, 2 and so on, and the GameData id is
-                // written into Name. On reload, the name comes from there and the id is the
-                // position.
-                element1.SetAttribute("id", i.ToString());
-                xmlName.SetAttribute("name", game_one.id);
+                // The GameData id and name are written back as they are, so a reload gives the
+                // same ids and names.
+                element1.SetAttribute("id", game_one.id);
+                xmlName.SetAttribute("name", game_one.name);
                 // ToString uses the current culture, which must match the culture that float.Parse
                 // uses when reading back.
                 xmlGameTime.SetAttribute("time", game_one.game_time.ToString());
@@ -585,9 +584,11 @@ namespace com.brabenor.config
         private static string GetFilePath(string file_path)
         {
             string filepath = Application.dataPath + "/StreamingAssets/" + file_path;
-            // The StreamingAssets path above is discarded. The returned path is always the
-            // jar:file form built from dataPath, with the file placed under assets.
+            // On an Android device the StreamingAssets path above is replaced by the jar:file
+            // form built from dataPath, with the file placed under assets.
+#if UNITY_ANDROID && !UNITY_EDITOR
             filepath = "jar:file://" + Application.dataPath + "!/assets/" + file_path;
+#endif
             return filepath;
         }
 
