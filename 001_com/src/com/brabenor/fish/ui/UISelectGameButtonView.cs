@@ -212,12 +212,17 @@ namespace com.brabenor.fish.ui
 
         /// <summary>
         /// Only the button whose ID matches the current type is coloured, activated and animated;
-        /// the others are not reset here.
+        /// the others get the unselected colour and their children are deactivated.
         /// </summary>
         private void SetChildrenState()
         {
             foreach (var item in gbs)
             {
+                if (item && type != item.ID)
+                {
+                    item.SetChildrenColor(col_unselect);
+                    item.SetChildrensActive(false);
+                }
                 if (item && type == item.ID)
                 {
                     item.SetChildrenColor(col_select);
