@@ -52,9 +52,9 @@ namespace com.brabenor.game
         {
             char[] arr = score.ToCharArray();
             int total = arr.Length;
-            // A string as long as numbers_ or longer is rejected and the sprites already shown
-            // stay as they are. The last slot is never used.
-            if (total >= numbers_.Length)
+            // A string longer than numbers_ is rejected and the sprites already shown
+            // stay as they are.
+            if (total > numbers_.Length)
             {
                 TestTool.LogWarning("DigitalSprite.cs---SetDigitals()   error:Array index is out of range");
                 return;
