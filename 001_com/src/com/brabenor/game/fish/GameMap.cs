@@ -34,7 +34,7 @@ namespace com.brabenor.game.fish
 		{
 			curr_info_.Clear ();
 			current_map_index_ = 0;
-			curr_info_ = GameMapData.GetMapTypes (mode);
+			curr_info_ = new List<BackGrourdType> (GameMapData.GetMapTypes (mode));
 			var base_info = GetType (current_map_index_);
             var texture = GameMapData.GetTexture(base_info);
 			if (texture) {
