@@ -32,6 +32,7 @@ namespace com.brabenor.game.fish
         private bool is_releasepower;
         private MyTimer release_timer;
         private Action fun_release;
+        private Coroutine release_coroutine;
         public void Init(PlayerManager player_manager, Action fun_release, Action<PowerData> fun, Action<int> finalfull)
         {
             this.fun_release = fun_release;
@@ -63,7 +64,7 @@ namespace com.brabenor.game.fish
                 StartCoroutine(PlayFinalFire());
                 // If the shot has not started 18 seconds after filling, the charge drains by
                 // itself.
-                StartCoroutine(ReleasePower());
+                release_coroutine = StartCoroutine(ReleasePower());
             }
         }
         /// <summary>
@@ -112,6 +113,11 @@ namespace com.brabenor.game.fish
             powerSprite.fillAmount = fillAmount_min;
             powerSprite_fg.gameObject.SetActive(false);
             release_timer.TimerEnabled = false;
+            if (release_coroutine != null)
+            {
+                StopCoroutine(release_coroutine);
+                release_coroutine = null;
+            }
         }
         public void BeginFire(float t, bool atonce_play)//时间，是否立刻播放特效
         {
