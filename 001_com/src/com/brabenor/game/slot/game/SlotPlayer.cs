@@ -74,7 +74,7 @@ namespace com.brabenor.game.slot.game
         }
         internal string GetIcon()
         {
-            return icon.ToString();
+            return icon;
         }
 
         internal bool IsPlaying()
