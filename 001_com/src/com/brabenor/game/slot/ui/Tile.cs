@@ -159,7 +159,8 @@ namespace com.brabenor.game.slot.ui
 
         void ShowOrHide(TileState state)
         {
-            sprite_anim.gameObject.SetActive(state == TileState.play_anim1 || state == TileState.play_anim2);
+            if (sprite_anim)
+                sprite_anim.gameObject.SetActive(state == TileState.play_anim1 || state == TileState.play_anim2);
             roll_texture.gameObject.SetActive(state == TileState.rolling);
             sprite.gameObject.SetActive(state == TileState.show_type);
             sprite_gray.gameObject.SetActive(state == TileState.show_gray);
