@@ -700,10 +700,9 @@ namespace com.brabenor.game.treasure
                                 goods[i].SetSpriteChipName(chip_name);
                             }
                             goods[i].SetGoodsNum(item_id[1]);
-                            // Only the last entry passes callback. If there are more ids than
-                            // slots, that entry is skipped, so callback is never called and the
-                            // chain stops before the pearl part.
-                            goods[i].Play(duration, delay, i == ids_count - 1 ? callback : null);
+                            // Only the last shown entry passes callback. If there are more ids
+                            // than slots, the last filled slot passes it.
+                            goods[i].Play(duration, delay, i == Math.Min(ids_count, goods_count) - 1 ? callback : null);
                         }
                     }
                 }
