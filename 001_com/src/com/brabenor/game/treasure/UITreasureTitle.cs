@@ -33,6 +33,8 @@ namespace com.brabenor.game.treasure
         private TweenScale tween_scale;
         private TweenColor tween_color;
         private TweenPosition tween_pos;
+        private float scale1_duration;
+        private float scale1_delay;
 
         private EventDelegate.Callback callback;
 
@@ -41,6 +43,8 @@ namespace com.brabenor.game.treasure
             // The label must carry TweenScale, TweenColor and TweenPosition components, because
             // Play uses all three without checking.
             tween_scale = label.GetComponent<TweenScale>();
+            scale1_duration = tween_scale.duration;
+            scale1_delay = tween_scale.delay;
             tween_color = label.GetComponent<TweenColor>();
             tween_pos = label.GetComponent<TweenPosition>(); 
             MarkActive(false);
@@ -57,6 +61,8 @@ namespace com.brabenor.game.treasure
             // ScaleAnimEnd then goes from scale1_to to scale2_to (3 to 1).
             tween_scale.from = Vector3.one*scale1_from;
             tween_scale.to = Vector3.one*scale1_to;
+            tween_scale.duration = scale1_duration;
+            tween_scale.delay = scale1_delay;
 
             TweenAnimControl.TweenColorPlay(tween_color,
                 tween_color.from, tween_color.to,
@@ -72,8 +78,8 @@ namespace com.brabenor.game.treasure
         }
 
         /// <summary>
-        /// This rewrites the shared tween_scale, so calling Play again resets from and to. It does
-        /// not reset duration or delay, which keep the second-stage values.
+        /// This rewrites the shared tween_scale, so calling Play again resets from, to, duration
+        /// and delay to the first-stage values.
         /// </summary>
         void ScaleAnimEnd()
         {
