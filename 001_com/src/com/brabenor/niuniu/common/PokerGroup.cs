@@ -22,6 +22,7 @@ namespace com.brabenor.niuniu.common {
 
 		public void SetPoker(Poker[] poker) {
 			this.poker = poker;
+			is_sorted = false;
 		}
 
 		//恢复sortmanual的操作
