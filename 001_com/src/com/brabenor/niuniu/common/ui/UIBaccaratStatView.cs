@@ -106,6 +106,10 @@ namespace com.brabenor.niuniu.common.ui
                 {
                     flags[index + i][j].SetStat(fs[i][j].win, fs[i][j].str);
                 }
+                for (int j = fs[i].Length; j < count_row; j++)
+                {
+                    flags[index + i][j].SetNostat();
+                }
             }
             for (int i = 0; i < index; i++)
             {
