@@ -231,6 +231,14 @@ namespace com.brabenor.niuniu.common.ui
 				{
 					sprite_pokers[arr[i]].spriteName = Poker.GetPokerSprite(pg.GetPocker(arr[i]));
 				}
+				Action over_cb = over_flop;
+				over_flop = null;
+				this.pg = null;
+				arr_flop = null;
+				if (over_cb != null)
+				{
+					over_cb();
+				}
 			}
 		}
 
