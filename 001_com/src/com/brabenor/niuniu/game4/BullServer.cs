@@ -296,11 +296,10 @@ namespace com.brabenor.niuniu.game4
                 PayloadHead head = objs[0] as PayloadHead;
                 PayloadStringN r = objs[1] as PayloadStringN;
                 // When there is no '^', s[0] is the whole payload and must parse as an int, and
-                // the whole string is also read as the queue. The queue then parses only if it is
-                // empty.
+                // the queue is empty.
                 string[] s=r.p.Split('^');
                 int coin = int.Parse(s[0]);
-                DataNameCoinAvatar[] queue = GetDataCoinAvatar(s.Length > 1 ? s[1] : r.p);
+                DataNameCoinAvatar[] queue = GetDataCoinAvatar(s.Length > 1 ? s[1] : null);
                 client.ResponseBankerOn(coin, queue);
             
         }
