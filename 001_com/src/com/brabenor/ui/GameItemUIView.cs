@@ -221,14 +221,19 @@ namespace com.brabenor.ui
             SetLockSkillItemUsable();
             SetFrozenSkillItemUsable();
             SetRageSkillItemUsable();
-            // Unlike the other items, the horn is not checked for null here, so a prefab without a
-            // horn fails at this line.
-            SetHornSkillItemUsable();
+            // Unlike the other items, the horn is optional, so it is checked before use.
+            if (horn_item)
+            {
+                SetHornSkillItemUsable();
+            }
 
             SetLockSkillTime(30);
             SetFrozenSkillTime(8);
             SetRageSkillTime(30);
-            SetHornSkillTime(0);
+            if (horn_item)
+            {
+                SetHornSkillTime(0);
+            }
         }
         internal void SetLockSkillTime(float time)
         {
