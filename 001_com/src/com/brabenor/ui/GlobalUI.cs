@@ -517,14 +517,14 @@ namespace com.brabenor.ui
             { //MM显示退出框 
                 if (com != null)
                 {
-                    com.DoIsExitGame(new CallbackSelect(CloseBox, objs),true);
+                    com.DoIsExitGame(new CallbackSelect(CloseBox, new Action<bool>(Exit)),true);
                 }
             }
             else if ("10".Equals(resultExit))
             { //不显示退出框    
                 if (com != null)
                 {
-                    com.DoIsExitGame(new CallbackSelect(CloseBox, objs), false);
+                    com.DoIsExitGame(new CallbackSelect(CloseBox, new Action<bool>(Exit)), false);
                 }
             }
             else if ("00".Equals(resultExit))
