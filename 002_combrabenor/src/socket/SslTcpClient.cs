@@ -99,7 +99,7 @@ namespace com.brabenor.socket
 			try
 			{
 				TestTool.Log(SocketThread.tag_socket, "Authenticate Start: ");
-				sslStream.BeginAuthenticateAsClient(machineName, new AsyncCallback(AuthenticateCallback), sslStream);
+				sslStream.BeginAuthenticateAsClient(string.IsNullOrEmpty(serverName) ? machineName : serverName, new AsyncCallback(AuthenticateCallback), sslStream);
 				TestTool.Log(SocketThread.tag_socket, "Authenticate Over: ");
 			}
 			catch (AuthenticationException e)
@@ -115,7 +115,7 @@ namespace com.brabenor.socket
 			try
 			{
 				TestTool.Log(SocketThread.tag_socket, "Authenticate Start: ");
-				sslStream.BeginAuthenticateAsClient(machineName, new AsyncCallback(AuthenticateCallback), sslStream);
+				sslStream.BeginAuthenticateAsClient(string.IsNullOrEmpty(serverName) ? machineName : serverName, new AsyncCallback(AuthenticateCallback), sslStream);
 				TestTool.Log(SocketThread.tag_socket, "Authenticate Over: ");
 			}
 			catch (AuthenticationException e)
