@@ -23,16 +23,22 @@ namespace com.brabenor.tool
 			}
 			public void Excute(object[] objs)
 			{
-				// Walks backwards so RemoveAt on once-listeners does not skip the next entry;
-				// listeners added during Excute are appended past i and not called this round.
-				for(int i=list.Count-1;i>=0;i--)
+				// Walks a snapshot backwards; entries removed during Excute are skipped and
+				// listeners added during Excute are not in the snapshot, so not called this round.
+				Method[] snapshot=list.ToArray();
+				for(int i=snapshot.Length-1;i>=0;i--)
 				{
+					Method m=snapshot[i];
+					if(!list.Contains(m))
+					{
+						continue;
+					}
 					// A listener that throws stops the remaining ones and leaves its once entry
 					// registered.
-					list[i].fun(objs);
-                    if (list[i].once)
+					m.fun(objs);
+                    if (m.once)
                     {
-                        list.RemoveAt(i);
+                        list.Remove(m);
                         continue;
                     }
                 }
