@@ -120,6 +120,9 @@ public class RankingUIView : UIViewM
 			}
 			
 		} else if (player_list.Count < play_list.Count) {
+			for (int i = 0; i < player_list.Count; i++) {
+				play_list [i].gameObject.SetActive (true);
+			}
 			for (int i = player_list.Count; i < play_list.Count; i++) {
 		
 				play_list [i].gameObject.SetActive (false);
