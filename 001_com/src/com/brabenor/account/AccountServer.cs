@@ -399,8 +399,9 @@ public partial class TestAccountServer:IAccountServer{
     }
 
     /// <summary>
-    /// Reading stops at the first empty line or at the first line without exactly three
-    /// comma-separated fields. A non-numeric id makes int.Parse throw.
+    /// Reading stops at the first empty line or at the first line with fewer than three
+    /// comma-separated fields; the id is the last field and the password what lies between.
+    /// A non-numeric id makes int.Parse throw.
     /// </summary>
     void ReadServer()
     {
@@ -410,17 +411,17 @@ public partial class TestAccountServer:IAccountServer{
         while (!string.IsNullOrEmpty(line = reader.ReadLine()))
         {
             string[] dic = line.Split(',');
-            if (dic.Length != 3)
+            if (dic.Length < 3)
             {
                 break;
             }
-            this.list_account.Add(new DataAccount(dic[0], dic[1],int.Parse(dic[2])));
+            this.list_account.Add(new DataAccount(dic[0], string.Join(",", dic, 1, dic.Length - 2),int.Parse(dic[dic.Length - 1])));
         }
     }
 
     /// <summary>
     /// Rewrites the whole file, joining lines with "\n" and adding no trailing newline. Usernames
-    /// or passwords containing commas will not read back.
+    /// containing commas will not read back.
     /// </summary>
     void SaveServer()
     {
