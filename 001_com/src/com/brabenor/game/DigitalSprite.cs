@@ -78,9 +78,8 @@ namespace com.brabenor.game
            
             char[] arr = score.ToCharArray();
             int total = arr.Length;
-            // The last sprite slot is never filled, so a score needs fewer characters than
-            // digitals_ has. Longer scores leave every digit hidden.
-            if (total >= digitals_.Length)
+            // A score longer than digitals_ leaves every digit hidden.
+            if (total > digitals_.Length)
             {
                 TestTool.LogWarning("DigitalSprite.cs---SetDigitals()   error:Array index is out of range");
                 return;
