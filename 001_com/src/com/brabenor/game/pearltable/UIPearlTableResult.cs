@@ -277,7 +277,7 @@ namespace com.brabenor.game.pearltable
                 else
                 {
                     // Only as many entries are shown as there are GetGoods slots. Each slot starts
-                    // later by its index, and only the last entry fires the callback that shows
+                    // later by its index, and only the last shown entry fires the callback that shows
                     // the exit button.
                     string[] items = ids.Split(',');
                     int length = items.Length;
@@ -302,7 +302,7 @@ namespace com.brabenor.game.pearltable
                             }
 
                             goods[i].SetGoodsNum(args[1]);
-                            goods[i].Play(delay, duration, i == length - 1 ? callback : null);
+                            goods[i].Play(delay, duration, i == Math.Min(length, count) - 1 ? callback : null);
                         }
                     }
 
