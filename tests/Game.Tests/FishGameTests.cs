@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// The fish shooting game (issue 10) played through the lobby, the real scenes and the server stand-in's tables.
+	// The fish shooting game played through the lobby, the real scenes and the server stand-in's tables.
 	[Collection("game")]
 	public class FishGameTests
 	{

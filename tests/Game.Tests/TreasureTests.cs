@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// The treasure game (issue 11): a treasure map from the knapsack opens the server stand-in's treasure table ("game5").
+	// The treasure game: a treasure map from the knapsack opens the server stand-in's treasure table ("game5").
 	[Collection("game")]
 	public class TreasureTests
 	{

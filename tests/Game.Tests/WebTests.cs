@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// The game's HTTP side (issue 9): races, prizes, rankings, notice, phone/TV QR codes and web views against the web stand-in.
+	// The game's HTTP side: races, prizes, rankings, notice, phone/TV QR codes and web views against the web stand-in.
 	[Collection("game")]
 	public class WebTests : IDisposable
 	{
