@@ -1,4 +1,4 @@
-// Stand-in for the game server's bull table (M4, shared/protocol.md §3, §5.E): one table whose timer runs wait 2061,
+// Stand-in for the game server's bull table (M4): one table whose timer runs wait 2061,
 // bet 2062 and result 2063 while someone sits at it. Three-card hands are dealt from a shuffled deck, classed as the
 // client's PokerGroup.GetDeck classes them, compared with the banker's and paid at the client's rate for the kinds.
 using System;

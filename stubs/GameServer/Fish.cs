@@ -1,4 +1,4 @@
-// Stand-in for the game server's fish tables (shared/protocol.md §5.D): FIND_TABLE seats the player alone at a table
+// Stand-in for the game server's fish tables: FIND_TABLE seats the player alone at a table
 // whose timer spawns fish of the kinds and paths in the game's own Resources/Data/gameconfig.txt; FIRE takes the
 // bullet's cost, and a hit catches the fish with a chance of 1/multiple (surely at the multiple-th hit) and pays
 // multiple x cost. Also lock, auto-fire, skills (3 each, then bought with rmb at the knapsack's price), the horn check

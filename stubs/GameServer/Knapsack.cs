@@ -1,4 +1,4 @@
-// Stand-in for the game server's knapsack, turrets and miracle card (shared/protocol.md §2-3): each user's bag of items with
+// Stand-in for the game server's knapsack, turrets and miracle card: each user's bag of items with
 // counts (627); the gift of items to another user (2501/2503, the receiver told by 2530); boxes, pearls, weapon and noble
 // tickets, identifying and compounding, items bought with diamonds (2509-2521, 2527); turrets p1-p7 bought, upgraded and
 // equipped (612/613, 623-626); the turret rank, its needs and its upgrade (2523/2525); miracle card draws (629/630).

@@ -1,4 +1,4 @@
-// Stand-in for the game server: handshake and the lobby's requests (shared/protocol.md §2, §5.B–C).
+// Stand-in for the game server: handshake and the lobby's requests.
 using System.Text.Json.Nodes;
 
 namespace GameServer

@@ -1,4 +1,4 @@
-// Stand-in for the game server's lobby panels (shared/protocol.md §2-3, shared/scenes-and-jobs.md §3): each user's mailbox
+// Stand-in for the game server's lobby panels: each user's mailbox
 // (a welcome mail with an attachment), tasks with their liveness gifts and done notices, the daily sign-in with VIP patches,
 // the timed regular gift, VIP gifts, relief for the broke, trumpet broadcasts to every player, profile, password and mobile.
 using System;

@@ -1,4 +1,4 @@
-// Stand-in for the game server's fish race betting room ("game2", FACC; shared/protocol.md §3, §5.E). While someone is
+// Stand-in for the game server's fish race betting room ("game2", FACC). While someone is
 // in the room, rounds run on a timer: a bet phase, then the race, whose winner is drawn at random and whose bets are
 // paid by their rate, in diamonds (rmb). Times, chips and rates come from the game's own Data/config_FishRunning2.
 using System;

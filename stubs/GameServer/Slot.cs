@@ -1,4 +1,4 @@
-// Stand-in for the game server's slot machine (shared/protocol.md §3 Slot): 633 {"mul": bet index} draws 15 tiles
+// Stand-in for the game server's slot machine: 633 {"mul": bet index} draws 15 tiles
 // column by column and pays the 9 lines by the client's SlotData tables (lines, bets, multipliers; 8 is the wild).
 using System;
 using System.Collections.Generic;

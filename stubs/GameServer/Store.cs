@@ -1,4 +1,4 @@
-// Stand-in for the game server's store and payments (shared/protocol.md §2, shared/platform.md §2): pay items by category
+// Stand-in for the game server's store and payments: pay items by category
 // (511), exchange items for coupons (543/545), orders prepared (513) and settled (515) only when the client reports them paid
 // with the billing receipt for that order and amount, the mall (517-521), the first gift's state (537) and order repair (554).
 using System;

@@ -1,4 +1,4 @@
-// Stand-in for the game server's treasure table ("game5"; shared/protocol.md §5.E): a treasure map the user holds in the
+// Stand-in for the game server's treasure table ("game5"): a treasure map the user holds in the
 // knapsack (opt CBT, info "level#money") opens a table, and the map is used up; the table plays the map's level from the
 // game's own Resources/Data/treasure_data.xml. Shots are free; a hit catches a fish with a chance of 1/multiple and pays
 // multiple x (the map's money / 100) at once; the box pays pearls into the knapsack; the finish reports what was won.
