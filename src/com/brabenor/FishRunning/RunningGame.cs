@@ -132,7 +132,7 @@ namespace com.brabenor.FishRunning
         {
             fish_times = times;
             game_state = RunningGameState.Ready;
-            my_timer.ResumeTimer();
+            my_timer.StopTimer();
             ResumeFish();
             // A zero duration with no forward play just resets the prompt to its start pose.
             PromptAnimPlay(false, 0);

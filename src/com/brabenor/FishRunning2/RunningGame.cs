@@ -118,7 +118,7 @@ namespace com.brabenor.FishRunning2
             this.stop_time = stop_time;
             fish_times = times;
             game_state = RunningGameState.Ready;
-            my_timer.ResumeTimer();
+            my_timer.StopTimer();
             ResumeFish();
             PromptAnimPlay(false,0);
             SetCameraPos(Vector3.zero);

@@ -234,16 +234,16 @@ namespace com.brabenor.config
             // and int.Parse use the current culture.
             string doc = Resources.Load(file_path).ToString();
 
-            JsonToXml(doc);
+            ParseXml(doc);
         }
 
 
 
         /// <summary>
-        /// Despite its name, this parses XML text with Mono's SecurityParser. It reads the same
+        /// Parses XML text with Mono's SecurityParser. It reads the same
         /// layout as LoadFishPathXml and works on the document's root children.
         /// </summary>
-        public static void JsonToXml(string xml_data)
+        public static void ParseXml(string xml_data)
         {
             SecurityParser parser = new SecurityParser();
             parser.LoadXml(xml_data);

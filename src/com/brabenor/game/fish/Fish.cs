@@ -438,8 +438,8 @@ namespace com.brabenor.game.fish
             SetItemCouponActive(false);
 			// Clears any red flash left over from before this object was reused.
 			ColorChangeEnd();
-            boss_soundstart_timer.ResumeTimer();
-            boss_shound_timer.ResumeTimer();
+            boss_soundstart_timer.StopTimer();
+            boss_shound_timer.StopTimer();
             curr_unattck_num = 0;
             dead_unattack_num = 0;
             normal_fish = true;
@@ -1160,8 +1160,8 @@ namespace com.brabenor.game.fish
                             {
                                 // Stops the boss roar timers when the boss dies, so a dead boss
                                 // never roars again.
-                                boss_soundstart_timer.ResumeTimer();
-                                boss_shound_timer.ResumeTimer();
+                                boss_soundstart_timer.StopTimer();
+                                boss_shound_timer.StopTimer();
 								GlobalObject.instance.PlaySound(SoundGroupType.V2_Normal, 17);
 								GlobalObject.instance.PlaySound(SoundGroupType.V2_Normal, 18);
                             }

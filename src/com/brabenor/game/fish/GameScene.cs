@@ -228,7 +228,7 @@ public abstract class GameScene : MonoBehaviour, ICommonalityCallback
 	void SendLineMessage ()
 	{
 		SendData (string.Empty, (ushort)CMD.LINE);
-		timer.ResumeTimer ();
+		timer.StopTimer ();
 		timer.TimerEnabled = true;
 	}
 	

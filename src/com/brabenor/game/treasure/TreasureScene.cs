@@ -63,7 +63,7 @@ namespace com.brabenor.game.treasure {
             // The config list is cleared before parsing, so a repeated 2610 replaces the old data
             // instead of adding to it.
             TreasureConfig.ClearConfigList();
-            TreasureConfig.JsonToXml(strs[2]);
+            TreasureConfig.ParseXml(strs[2]);
             List<TreasureGame.GameData> datas = TreasureConfig.GetTreasureGameAllData();
             // Only the first GameData is used. With an empty list the player, UI and loading
             // screen are left untouched.

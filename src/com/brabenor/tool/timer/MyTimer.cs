@@ -31,14 +31,14 @@ namespace com.brabenor.tool.timer
         {
             SetTimerType(time_type);
 
-            ResumeTimer();
+            StopTimer();
         }
         public MyTimer(Action fun, float second, TimerType time_type = TimerType.Normal)
         {
             this.fun = fun;
             this.second = second;
             SetTimerType(time_type);
-            ResumeTimer();
+            StopTimer();
         }
         public MyTimer(Action<int> fun_id, float second, int id, TimerType time_type = TimerType.Normal)
         {
@@ -46,7 +46,7 @@ namespace com.brabenor.tool.timer
             this.second = second;
             this.id = id;
             SetTimerType(time_type);
-            ResumeTimer();
+            StopTimer();
         }
         public void OnUpdate()
         {
@@ -70,9 +70,9 @@ namespace com.brabenor.tool.timer
             }
         }
         /// <summary>
-        /// Disables the timer and restarts the count; despite the name it does not enable it.
+        /// Disables the timer and restarts the count.
         /// </summary>
-        public void ResumeTimer()
+        public void StopTimer()
         {
             timer_enabled = false;
             ReSetTime();
@@ -92,7 +92,7 @@ namespace com.brabenor.tool.timer
             {
                 this.fun = fun;
                 this.second = second;
-                ResumeTimer();
+                StopTimer();
                 timer_enabled = true;
             }
         }
@@ -104,7 +104,7 @@ namespace com.brabenor.tool.timer
                 this.fun_id = fun_id;
                 this.second = second;
                 this.id = id;
-                ResumeTimer();
+                StopTimer();
                 timer_enabled = true;
             }
         }
@@ -130,7 +130,7 @@ namespace com.brabenor.tool.timer
         }
         public void ResumeTimerEnabled()
         {
-            ResumeTimer();
+            StopTimer();
             timer_enabled = true;
         }
         public bool DebugEndabled
