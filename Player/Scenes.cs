@@ -167,10 +167,10 @@ public static class Scenes
 	{
 		var coin = Obj("SlotCoinUI", null, typeof(SlotCoinUI));
 		var tiles = Obj("TilesManager", null, typeof(TilesManager));
-		tiles.GetComponent<TilesManager>().columns = Enumerable.Range(0, 5).Select(c =>
+		tiles.GetComponent<TilesManager>().columns = Enumerable.Range(0, SlotData.column).Select(c =>
 		{
 			var col = Obj("column" + c, tiles, typeof(Column)).GetComponent<Column>();
-			col.tiles = Enumerable.Range(0, 3).Select(r => Obj("tile" + r, col.gameObject, typeof(Tile)).GetComponent<Tile>()).ToArray();
+			col.tiles = Enumerable.Range(0, SlotData.line).Select(r => Obj("tile" + r, col.gameObject, typeof(Tile)).GetComponent<Tile>()).ToArray();
 			return col;
 		}).ToArray();
 		var bingos = Obj("BingosManager", null, typeof(BingosManager));
@@ -201,7 +201,7 @@ public static class Scenes
 		var fishes = roots.Select(r => r.GetComponent<FishManager>()).Single(f => f != null);
 		var swim = Obj("fishswim_animation", null, typeof(UISprite), typeof(UISpriteAnimationExtend));
 		swim.GetComponent<UISprite>().atlas = Obj("fish_atlas", swim, typeof(UIAtlas)).GetComponent<UIAtlas>();
-		swim.GetComponent<UISprite>().atlas.spriteList = Enumerable.Range(0, 35).SelectMany(k => Enumerable.Range(0, 4).Select(m => com.brabenor.config.GameConfig.GetFishfig((com.brabenor.cmd_fish.FishKind)k, (GameInfo.Mode)m)))
+		swim.GetComponent<UISprite>().atlas.spriteList = Enumerable.Range(0, (int)com.brabenor.cmd_fish.FishKind.FISH_KIND_COUNT).SelectMany(k => Enumerable.Range(0, 4).Select(m => com.brabenor.config.GameConfig.GetFishfig((com.brabenor.cmd_fish.FishKind)k, (GameInfo.Mode)m)))
 			.Where(c => c != null).Select(c => new UISpriteData { name = c.file_name + "1" }).ToList();
 		Set(fishes, "fishswim_animation", swim.GetComponent<UISpriteAnimationExtend>());
 		Wake(roots);
