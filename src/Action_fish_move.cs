@@ -537,7 +537,7 @@ public class ActionFishMoveBezier : ActionFishMove
     // within it. time 1 lands on the last point.
     float index_amount = time * move_points_.Count;
     int index = Mathf.FloorToInt(index_amount);
-    float t_sz = index_amount - (float)index;
+    float t_sz = index_amount - index;
     // The list must be non-empty. An empty list leaves index at -1 and the read below throws.
     if (index >= move_points_.Count)
     {
@@ -548,8 +548,8 @@ public class ActionFishMoveBezier : ActionFishMove
       var p0 = move_points_[index];
       var p1 = move_points_[index + 1];
       position_ = Vector2.Lerp(p0.position_, p1.position_, t_sz);
-      int angle0 = (int)p0.angle_;
-      int angle1 = (int)p1.angle_;
+      int angle0 = p0.angle_;
+      int angle1 = p1.angle_;
 
       int delta = angle1 - angle0;
       if (delta > 2880)
@@ -575,7 +575,7 @@ public class ActionFishMoveBezier : ActionFishMove
     float time = Mathf.Min(1.0f, (elapsed_ + elapsed) / duration_);
     float index_amount = time * move_points_.Count;
     int index = Mathf.FloorToInt(index_amount);
-    float t_sz = index_amount - (float)index;
+    float t_sz = index_amount - index;
     if (index >= move_points_.Count)
     {
       index = move_points_.Count - 1;

@@ -8,11 +8,11 @@ internal sealed class DefineMaths
     /// </summary>
     public static Color ARGB_TO_UnityColor(uint col)
     {
-        float A = GETA(col) / 255f;
-        float B = GETR(col) / 255f;
-        float C = GETG(col) / 255f;
-        float D = GETB(col) / 255f;
-        return new Color(B, C, D, A);
+        float a = GETA(col) / 255f;
+        float r = GETR(col) / 255f;
+        float g = GETG(col) / 255f;
+        float b = GETB(col) / 255f;
+        return new Color(r, g, b, a);
     }
 
     /// <summary>

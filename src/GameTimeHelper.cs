@@ -116,14 +116,13 @@ public class GameTimeHelper
         DateTime start = new DateTime(1970, 1, 1);
         // Ticks are 100 ns, so dividing by 10,000,000 gives seconds; a UTC time of 1970-01-01
         // 00:01:00 gives 60.
-        long unixTimeStamp = (dateTime.ToUniversalTime().Ticks - start.Ticks) / 10000000;
-        return unixTimeStamp;
+        return (dateTime.ToUniversalTime().Ticks - start.Ticks) / 10000000;
     }
 
 
     public static long GetTimeStamp()
     {
-        return long.Parse(((int)(Convert.ToInt64((DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, 0)).TotalMilliseconds) / 1000)).ToString());
+        return (int)(Convert.ToInt64((DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, 0)).TotalMilliseconds) / 1000);
     }
 
 
@@ -131,8 +130,7 @@ public class GameTimeHelper
     {
         // The result is local time because the epoch is shifted to the local zone first.
         var start = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
-        var date = start.AddSeconds(timestamp);
-        return date;
+        return start.AddSeconds(timestamp);
     }
 
 
@@ -157,8 +155,7 @@ public class GameTimeHelper
         {
             S = "0" + S;
         }
-        string str = H + ":" + M + ":" + S;
-        return str;
+        return H + ":" + M + ":" + S;
     }
 
     TimeCallback cback;

@@ -352,7 +352,7 @@ public class GameUIManager : com.brabenor.ui.UIManager, RequestCallback, TimeCal
 				break;
 
 			case GameUIBtnType.OpenSettingView: {
-				   bool b = game_setting_veiw.OpenView();
+				   game_setting_veiw.OpenView();
 				break;
 			}
 
@@ -519,10 +519,10 @@ public class GameUIManager : com.brabenor.ui.UIManager, RequestCallback, TimeCal
 	}
 
 	/// <summary>
-	/// objs[0] carries a StoreTag passed through the message box; it is cast through int.
+	/// objs[0] carries a StoreTag passed through the message box.
 	/// </summary>
 	private void OpenStoreCallback(MessageBox box, object[] objs) {
-		StoreTag tag = (StoreTag) (int) objs[0];
+		StoreTag tag = (StoreTag) objs[0];
 		GlobalUI.instance.OpenCommonalityStore(tag);
 		box.Destroy();
 	}

@@ -49,7 +49,7 @@ public class MyItem
         // below never throws here.
         if (Enum.IsDefined(typeof(OPT), knapsackItem.opt))
         {
-            opt = (OPT)(int)Enum.Parse(typeof(OPT), knapsackItem.opt);
+            opt = (OPT)Enum.Parse(typeof(OPT), knapsackItem.opt);
         }
         else
         {
@@ -95,8 +95,7 @@ public class MyItem
     /// </summary>
     public virtual MyItem Clone()
     {
-        MyItem ret = new MyItem(this);
-        return ret;
+        return new MyItem(this);
     }
 
     public string id;
@@ -123,8 +122,7 @@ public class MyItem_Usage : MyItem
     public MyItem_Usage(MyItem_Usage item) : base(item) { }
     public override MyItem Clone()
     {
-        MyItem ret = new MyItem_Usage(this);
-        return ret;
+        return new MyItem_Usage(this);
     }
 }
 
@@ -142,8 +140,7 @@ public class MyItem_Treasure : MyItem
     }
     public override MyItem Clone()
     {
-        MyItem ret = new MyItem_Treasure(this);
-        return ret;
+        return new MyItem_Treasure(this);
     }
 
 }
@@ -171,8 +168,7 @@ public class MyItem_Chip : MyItem
     }
     public override MyItem Clone()
     {
-        MyItem ret = new MyItem_Chip(this);
-        return ret;
+        return new MyItem_Chip(this);
     }
 }
 

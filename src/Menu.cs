@@ -13,6 +13,7 @@ using com.brabenor.tool.timer;
 using System;
 using com.brabenor.fish.ui;
 using com.brabenor.commonality.inter;
+using com.brabenor.protocol.fish;
 public class Menu : MonoBehaviour, com.brabenor.commonality.ICommonalityCallback
 {
 	public const string tag_menu = "menu_tag";
@@ -58,9 +59,9 @@ public class Menu : MonoBehaviour, com.brabenor.commonality.ICommonalityCallback
 		// it while the connect indicator is shown, and BackLogin and OnGameInfo stop it.
 		login_timer = new MyTimer(OnHankShakeFail,autoback_login_time, MyTimer.TimerType.Normal);
 		client = new MenuClient(this,GlobalObject.instance.socket);
-		client.Regist(553, ActivityGifiNottce,false);
-        client.Regist(2609, OnCbTTableOpneOk, false);
-        client.Regist(2620, OnCBTTableOpenErr, false);
+		client.Regist((int)SDKCMD_RESP.ACTIVITY_GIFT_NOTICE_RESP, ActivityGifiNottce,false);
+        client.Regist((int)S2CCMD_FISH.CBTTABLE_OPEN_OK, OnCbTTableOpneOk, false);
+        client.Regist((int)S2CCMD_FISH.CBTTABLE_OPEN_ERR, OnCBTTableOpenErr, false);
 		GlobalObject.instance.PlayGameBgMusic(BackGrourdType.Lobby);
 		GlobalUI.instance.com.RegistCallback(this);
 		Debug.Log("menu start :"+GlobalObject.isStartGame);
@@ -199,7 +200,7 @@ public class Menu : MonoBehaviour, com.brabenor.commonality.ICommonalityCallback
 		if (GlobalUI.flag_switch.switch_exercise) {
 		GameAccount account = GlobalObject.instance.GetCurrentAccount ();
 		GameConfig game_config = AccountManager.instance.game_config;
-		PayloadHead ph = new PayloadHead (account.id, GlobalObject.instance.Game_ID, (ushort)552);
+		PayloadHead ph = new PayloadHead (account.id, GlobalObject.instance.Game_ID, (ushort)SDKCMD_REQ.ACTIVITY_GIFT_NOTICE_REQ);
 		PayloadExercise pl_active = new PayloadExercise();
 		pl_active.agent = game_config.agent;
 		pl_active.client_version =game_config.ClientVersion;
@@ -276,12 +277,12 @@ public class Menu : MonoBehaviour, com.brabenor.commonality.ICommonalityCallback
 		GlobalUI.instance.com.RegistCallback(null);
 		client.Destroy();
 	}
-	internal void OnLogin (GameAccount arg1, int arg2, string arg3)
+	internal void OnLogin (GameAccount account, int error, string msg)
 	{
-		TestTool.Log (tag_menu, "----OnLogin----------arg1=" + arg1);
-		if(arg1!=null)
+		TestTool.Log (tag_menu, "----OnLogin----------account=" + account);
+		if(account!=null)
 		{
-		OnStartLogin (arg1);
+		OnStartLogin (account);
 		}
 	}
 	internal void OnStartLogin(GameAccount account)

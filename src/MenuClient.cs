@@ -107,7 +107,7 @@ public class MenuClient : ISocketLisenterProcess
         {
             // Only a frame longer than 8 bytes carries a payload; a bare header leaves ret[1]
             // null.
-            if (data.Length > 8)
+            if (data.Length > PayloadHead.PayloadHeadSize)
             {
                 ret[1] = ParsePayload(cmd, data);
             }

@@ -6,6 +6,7 @@ using com.brabenor.account;
 using com.brabenor.config;
 using com.brabenor.game.fish;
 using com.brabenor.lobby;
+using com.brabenor.protocol.fish;
 using com.brabenor.ui;
 using Newtonsoft.Json;
 using System;
@@ -834,7 +835,7 @@ internal void SelectButton(UISelectGameButtonView.SelectType type)
                 break;
             case GameInfo.Mode.ROOM_TYPE_TREASURE:
                 if (!string.IsNullOrEmpty(GlobalObject.instance.curr_treasure_id))
-                    Menu.instance.SendData(GlobalObject.instance.curr_treasure_id, 2600);
+                    Menu.instance.SendData(GlobalObject.instance.curr_treasure_id, (ushort)C2SCMD_FISH.CBTTABLE_OPEN);
                 break;
             case GameInfo.Mode.ROOM_TYPE_PEARL_TABLE:
                 Menu.instance.SetGameMode(mode);
@@ -888,8 +889,7 @@ internal void SelectButton(UISelectGameButtonView.SelectType type)
     }
 
     /// <summary>
-    /// objs must hold {bool, StoreTag, GameInfo.Mode}, each cast directly. StoreTag and Mode are
-    /// unboxed through int, so both enums must have int as their underlying type.
+    /// objs must hold {bool, StoreTag, GameInfo.Mode}, each cast directly.
     /// </summary>
     private void NotIntoHome(MessageBox box, object[] objs)
     {
@@ -897,8 +897,8 @@ internal void SelectButton(UISelectGameButtonView.SelectType type)
         if (objs != null)
         {
             bool open_store = (bool)objs[0];
-            StoreTag stag = (StoreTag)((int)objs[1]);
-            GameInfo.Mode mode = (GameInfo.Mode)((int)objs[2]);
+            StoreTag stag = (StoreTag)objs[1];
+            GameInfo.Mode mode = (GameInfo.Mode)objs[2];
             if (mode == GameInfo.Mode.ROOM_TYPE_PRACTISE)
             {
                 GameObject btn = select_btn.getButtonByMode(mode);
@@ -1084,21 +1084,21 @@ internal void SelectButton(UISelectGameButtonView.SelectType type)
     public int VipType2Int(VIPType type)
     {
         // None maps to 0 and VipN maps to N; any other value also maps to 0.
-        int browsable_ip_index = 0;
+        int vip_level = 0;
 
         switch (type)
         {
-            case VIPType.None: browsable_ip_index = 0; break;
-            case VIPType.Vip1: browsable_ip_index = 1; break;
-            case VIPType.Vip2: browsable_ip_index = 2; break;
-            case VIPType.Vip3: browsable_ip_index = 3; break;
-            case VIPType.Vip4: browsable_ip_index = 4; break;
-            case VIPType.Vip5: browsable_ip_index = 5; break;
-            case VIPType.Vip6: browsable_ip_index = 6; break;
-            case VIPType.Vip7: browsable_ip_index = 7; break;
+            case VIPType.None: vip_level = 0; break;
+            case VIPType.Vip1: vip_level = 1; break;
+            case VIPType.Vip2: vip_level = 2; break;
+            case VIPType.Vip3: vip_level = 3; break;
+            case VIPType.Vip4: vip_level = 4; break;
+            case VIPType.Vip5: vip_level = 5; break;
+            case VIPType.Vip6: vip_level = 6; break;
+            case VIPType.Vip7: vip_level = 7; break;
         }
 
-        return browsable_ip_index;
+        return vip_level;
     }
 
     /// <summary>
@@ -1321,7 +1321,7 @@ internal void SelectButton(UISelectGameButtonView.SelectType type)
                 create_font = true;
                 // The font is created once, scaled from a 1280-wide reference at size 32. For
                 // example, a 1920-wide screen gives ceil(1.5 * 32) = 48.
-                GUI.skin.font = Font.CreateDynamicFontFromOSFont("test", Mathf.CeilToInt(((float)Screen.width / 1280f) * 32));
+                GUI.skin.font = Font.CreateDynamicFontFromOSFont("test", Mathf.CeilToInt((Screen.width / 1280f) * 32));
             }
 
             // Each button is 10% of the screen in both directions and is stacked below the last

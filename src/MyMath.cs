@@ -63,8 +63,8 @@ public class MyMath
     {
         // Scales pixel coordinates to a 1280x720 design space, e.g. x 960 on a 1920-wide screen
         // becomes 640.
-        float fWidthRate = 1280f / (UICamera.currentCamera.pixelWidth * 1f);
-        float fHeightRate = 720f / (UICamera.currentCamera.pixelHeight * 1f);
+        float fWidthRate = 1280f / UICamera.currentCamera.pixelWidth;
+        float fHeightRate = 720f / UICamera.currentCamera.pixelHeight;
 
         Vector3 vect3 = new Vector3(vect2.x, vect2.y, 0);
         vect3.x *= fWidthRate;
@@ -77,8 +77,8 @@ public class MyMath
     //将Mouse坐标转化为NGUI坐标
     public static Vector2 MouseToNGUIPos(Vector3 vect3)
     {
-        float fWidthRate = 1280f / (UICamera.currentCamera.pixelWidth * 1f);
-        float fHeightRate = 720f / (UICamera.currentCamera.pixelHeight * 1f);
+        float fWidthRate = 1280f / UICamera.currentCamera.pixelWidth;
+        float fHeightRate = 720f / UICamera.currentCamera.pixelHeight;
         vect3.x *= fWidthRate;
         vect3.y *= fHeightRate;
         vect3.y = 720f - vect3.y;
@@ -201,9 +201,7 @@ public class MyMath
         float y = ativepoint.y - fixedpoint.y;
         float x = ativepoint.x - fixedpoint.x;
         // Result is in degrees from -180 to 180, with 0 pointing along +x.
-        float angle = Mathf.Atan2(y, x) * 180 / Mathf.PI;
-
-        return angle;
+        return Mathf.Atan2(y, x) * 180 / Mathf.PI;
     }
 
     /// <summary>
@@ -232,11 +230,11 @@ public class MyMath
         if (y1 < y2)
         {
             // big y is angle(1,pi * 2)
-            angle = (float)(Mathf.PI - angle + Mathf.PI);
+            angle = Mathf.PI - angle + Mathf.PI;
         }
         // Shifts the result by a quarter turn so 0 points along a different axis; the result is in
         // radians and can reach 2.5pi.
-        angle = angle + ((float)Mathf.PI / 2f);
+        angle = angle + (Mathf.PI / 2f);
         return angle;
     }
     /// <summary>

@@ -282,23 +282,23 @@ public class PathOption : MonoBehaviour
                 // constructor overloads; a group with any other count is left out of the curve.
                 if (data.point_list.Count == 2)
                 {
-                    start =(Vector2) BuildPathPoint.ConvertToUI((Vector2)data.point_list[0].transform.localPosition);
-                    end = (Vector2)BuildPathPoint.ConvertToUI((Vector2)data.point_list[1].transform.localPosition);
+                    start = BuildPathPoint.ConvertToUI((Vector2)data.point_list[0].transform.localPosition);
+                    end = BuildPathPoint.ConvertToUI((Vector2)data.point_list[1].transform.localPosition);
                     bpd = new BuildPathPoint.BezierPointData(0, 0, data.speed, start, end);
                 }
                 else if (data.point_list.Count == 3)
                 {
-                    start = (Vector2)BuildPathPoint.ConvertToUI((Vector2)data.point_list[0].transform.localPosition);
-                    end = (Vector2)BuildPathPoint.ConvertToUI((Vector2)data.point_list[1].transform.localPosition);
-                    lerp1 = (Vector2)BuildPathPoint.ConvertToUI((Vector2)data.point_list[2].transform.localPosition);
+                    start = BuildPathPoint.ConvertToUI((Vector2)data.point_list[0].transform.localPosition);
+                    end = BuildPathPoint.ConvertToUI((Vector2)data.point_list[1].transform.localPosition);
+                    lerp1 = BuildPathPoint.ConvertToUI((Vector2)data.point_list[2].transform.localPosition);
                     bpd = new BuildPathPoint.BezierPointData(0, 0, data.speed, start, end, lerp1);
                 }
                 else if (data.point_list.Count == 4)
                 {
-                    start = (Vector2)BuildPathPoint.ConvertToUI((Vector2)data.point_list[0].transform.localPosition);
-                    end = (Vector2)BuildPathPoint.ConvertToUI((Vector2)data.point_list[1].transform.localPosition);
-                    lerp1 = (Vector2)BuildPathPoint.ConvertToUI((Vector2)data.point_list[2].transform.localPosition);
-                    lerp2 = (Vector2)BuildPathPoint.ConvertToUI((Vector2)data.point_list[3].transform.localPosition);
+                    start = BuildPathPoint.ConvertToUI((Vector2)data.point_list[0].transform.localPosition);
+                    end = BuildPathPoint.ConvertToUI((Vector2)data.point_list[1].transform.localPosition);
+                    lerp1 = BuildPathPoint.ConvertToUI((Vector2)data.point_list[2].transform.localPosition);
+                    lerp2 = BuildPathPoint.ConvertToUI((Vector2)data.point_list[3].transform.localPosition);
                     bpd = new BuildPathPoint.BezierPointData(0, 0, data.speed, start, end, lerp1, lerp2);
                 }
                 if (bpd != null)
@@ -521,19 +521,19 @@ public class PathOption : MonoBehaviour
                             // Speed is edited as a whole percentage of normal_speed; e.g. speed
                             // equal to 0.7 times normal_speed shows as 70 and is stored back the
                             // same way.
-                            string xx = Mathf.FloorToInt(data.speed / BuildPathPoint.PathConfig.normal_speed * 100).ToString();
+                            string speed_str = Mathf.FloorToInt(data.speed / BuildPathPoint.PathConfig.normal_speed * 100).ToString();
                             index += 1;
                             pos_btn.y = btn_rect_size.y * index;
                             Rect rect1 = new Rect(child_x, pos_btn.y, btn_rect_size.x, btn_rect_size.y);
                             GUI.Box(new Rect(child_x, pos_btn.y, screen.x * ScreenRate().x, btn_rect_size.y), string.Empty);
                             GUI.Label(rect1, "speed：");
                             rect1.x += rect1.width;
-                            xx = GUI.TextField(rect1, xx, 25);
+                            speed_str = GUI.TextField(rect1, speed_str, 25);
                             rect1.x = rect1.x + rect1.width;
                             GUI.Label(rect1, "%");
                             // Any parse failure leaves the speed as it was and shows the number
                             // prompt.
-                            data.speed = int.Parse(xx) * BuildPathPoint.PathConfig.normal_speed / 100.0f;
+                            data.speed = int.Parse(speed_str) * BuildPathPoint.PathConfig.normal_speed / 100.0f;
                         }
                         catch (System.Exception ex)
                         {
@@ -650,7 +650,7 @@ public class PathOption : MonoBehaviour
             }
             // The last flag is true only for the first segment, so only that call starts a new
             // sampled curve; later segments are appended.
-            BuildPathPoint.BuildBezier2(points_init, bpd.count, ref this.move_points_, bpd.fish_speed * 0.033333335f * 10f, 10f, 0, 0f, 0f, i == 0);
+            BuildPathPoint.BuildBezier2(points_init, bpd.count, ref this.move_points_, bpd.fish_speed * 0.033333335f * Action_fish_move.Bezier_Fix2, Action_fish_move.Bezier_Fix2, 0, 0f, 0f, i == 0);
         }
     }
 
@@ -763,14 +763,14 @@ public class PathOption : MonoBehaviour
                             data.id = point_data.id;
                             data.speed = point_data.speed;
                             data.points_count = point_data.point_list.Count;
-                            data.points[0] = (Vector2)BuildPathPoint.ConvertToUI((Vector2)point_data.point_list[0].transform.localPosition);
-                            data.points[1] = (Vector2)BuildPathPoint.ConvertToUI((Vector2)point_data.point_list[1].transform.localPosition);
+                            data.points[0] = BuildPathPoint.ConvertToUI((Vector2)point_data.point_list[0].transform.localPosition);
+                            data.points[1] = BuildPathPoint.ConvertToUI((Vector2)point_data.point_list[1].transform.localPosition);
                             if (point_data.point_list.Count >= 3)
                             {
-                                data.points[2] = (Vector2)BuildPathPoint.ConvertToUI((Vector2)point_data.point_list[2].transform.localPosition);
+                                data.points[2] = BuildPathPoint.ConvertToUI((Vector2)point_data.point_list[2].transform.localPosition);
                                 if (point_data.point_list.Count == 4)
                                 {
-                                    data.points[3] = (Vector2)BuildPathPoint.ConvertToUI((Vector2)point_data.point_list[3].transform.localPosition);
+                                    data.points[3] = BuildPathPoint.ConvertToUI((Vector2)point_data.point_list[3].transform.localPosition);
                                 }
                             }
                             paths[i].data.Add(data);

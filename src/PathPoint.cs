@@ -64,7 +64,7 @@ public class PathPoint : MonoBehaviour
                 {
                     this.status_ = Status.DESTROY;
                     this.gameObject.SetActive(false);
-                    if ((object)this.fun != null)
+                    if (this.fun != null)
                         this.fun();
                 }
                 this.Render();

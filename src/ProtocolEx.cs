@@ -26,8 +26,7 @@ public static class ProtocolEx
         var userid = ReadInt(data, 0);
         var gameid = ReadUint16(data, 4);
         var cmd = ReadUint16(data, 6);
-        var message = new PayloadHead(userid, gameid, cmd);
-        return message;
+        return new PayloadHead(userid, gameid, cmd);
     }
     public static byte ReadByte(byte[] data, int offset)
     {
@@ -43,8 +42,7 @@ public static class ProtocolEx
         {
             Array.Reverse(temp_int);
         }
-        var result = System.BitConverter.ToInt32(temp_int, 0);
-        return result;
+        return System.BitConverter.ToInt32(temp_int, 0);
     }
     public static ushort ReadUint16(byte[] data, int offset)
     {
@@ -54,8 +52,7 @@ public static class ProtocolEx
         {
             Array.Reverse(temp_short);
         }
-        var result = System.BitConverter.ToUInt16(temp_short, 0);
-        return result;
+        return System.BitConverter.ToUInt16(temp_short, 0);
     }
     private static void ResetData(byte[] data)
     {
@@ -70,7 +67,7 @@ public static class ProtocolEx
     {
         // Skips the 8-byte head; data shorter than 8 bytes makes the count negative and GetString
         // throws.
-        var payload_str = encoding.GetString(data, 8, data.Length - 8);
+        var payload_str = encoding.GetString(data, PayloadHead.PayloadHeadSize, data.Length - PayloadHead.PayloadHeadSize);
         TestTool.Log(tag_protocolex, "Parse Payload:" + typeof(T) + "   " + payload_str);
         return JsonConvert.Deserialize<T>(payload_str);
     }
@@ -78,9 +75,8 @@ public static class ProtocolEx
     // data 会包含头，取payload需要offset 8
     public static PayloadString ParsePayloadString(byte[] data)
     {
-        var payload_str = encoding.GetString(data, 8, data.Length - 8);
-        var common = new PayloadString(MiniJSON.Json.Deserialize(payload_str) as string);
-        return common;
+        var payload_str = encoding.GetString(data, PayloadHead.PayloadHeadSize, data.Length - PayloadHead.PayloadHeadSize);
+        return new PayloadString(MiniJSON.Json.Deserialize(payload_str) as string);
     }
 
     // send string typed payload
@@ -88,7 +84,7 @@ public static class ProtocolEx
     {
         // The length field counts the head plus payload bytes but not its own 2 bytes, e.g. a
         // 20-byte payload gives 28 and a 30-byte array.
-        ushort length = 8;
+        ushort length = PayloadHead.PayloadHeadSize;
         string payload_str = null;
         if (payload != null)
         {
@@ -118,7 +114,7 @@ public static class ProtocolEx
     // send string typed payload
     public static byte[] GetData(PayloadHead message, PayloadString payload)
     {
-        ushort length = 8;
+        ushort length = PayloadHead.PayloadHeadSize;
         string payload_str = null;
         if (payload != null)
         {
@@ -141,7 +137,7 @@ public static class ProtocolEx
     }
     public static byte[] GetData(PayloadHead message, byte[] payload = null)
     {
-        ushort length = 8;
+        ushort length = PayloadHead.PayloadHeadSize;
         if (payload != null)
         {
             ushort byte_payload_length = (ushort)payload.Length;

@@ -102,7 +102,7 @@ public class RaceUIController : UIController<RaceUIView, MenuUIManager> {
 	}
 
 	public AccountInfoView GetAccountViewInfo(){
-		return (AccountInfoView)GetView().GetAccountInfo ();
+		return GetView().GetAccountInfo ();
 	}
     
 	public void ShowRace(UISelectGameButtonView.SelectType type, PlayerState state)

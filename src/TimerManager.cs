@@ -94,8 +94,7 @@ public class TimerManager : MonoBehaviour
         // Ticks count from Awake, not from system start, so values stay small;
         // Environment.TickCount is in milliseconds and wraps, and the subtraction wraps along with
         // it.
-        int ret = sys_cur_time - sys_start_time;
-        return ret;
+        return sys_cur_time - sys_start_time;
     }
 
     public static int SysCurrTime

@@ -3,22 +3,22 @@ using System.Security.Cryptography;
 
 
 public class UserID {
-    private int t;
+    private int value;
 
-    public UserID(int t) {
-        this.t = t;
+    public UserID(int value) {
+        this.value = value;
     }
 
     public override bool Equals(object obj) {
         UserID userId = obj as UserID;
         if (userId != null) {
-            return userId.t == this.t;
+            return userId.value == this.value;
         }
         return false;
     }
 
     public override int GetHashCode() {
-        return this.t.GetHashCode();
+        return this.value.GetHashCode();
     }
 
     /// <summary>
@@ -28,24 +28,24 @@ public class UserID {
         if (user_id == null) {
             return true;
         }
-        return user_id.t == 0;
+        return user_id.value == 0;
     }
 
     internal int GetValue() {
-        return this.t;
+        return this.value;
     }
 
     public override string ToString() {
-        return base.ToString() + "  value:" + this.t;
+        return base.ToString() + "  value:" + this.value;
     }
 
     public static bool operator ==(UserID l, UserID r) {
-        // Casting to object makes the null checks compare references; testing l against null
-        // directly would re-enter this operator and recurse forever.
-        object o_l = (object)l;
-        object o_r = (object)r;
+        // Held as object, the null checks compare references; testing l against null directly
+        // would re-enter this operator and recurse forever.
+        object o_l = l;
+        object o_r = r;
         if (o_l != null && o_r != null) {
-            return l.t == r.t;
+            return l.value == r.value;
         } else if (o_l == null && o_r == null) {
             return true;
         }
