@@ -177,7 +177,6 @@ namespace com.brabenor.commonality.inter
 
 		public void UpdateBouns()
 		{
-			int signed_data = this.signed_data;
 			PayloadGameInfo.ExtConfig ext_config = GetManager ().GetRequest().GetGameInfo ().ext_config;
 			// The label shows the one-based day, so index 0 is displayed as day 1.
 			string key = string.Format (GetManager().GetUIUtil().GetText("Attendance_Cumulative"), signed_data + 1);

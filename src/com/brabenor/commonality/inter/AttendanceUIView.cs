@@ -485,19 +485,17 @@ namespace com.brabenor.commonality.inter
         /// </summary>
         public string GetKey(string type)
         {
-            string text = type;
-            string text2 = text;
-            if (text2 != null)
+            if (type != null)
             {
-                if (text2 == "rmb")
+                if (type == "rmb")
                 {
                     return "icon_diamond_attention";
                 }
-                if (text2 == "coupon")
+                if (type == "coupon")
                 {
                     return "icon_coupon_attention";
                 }
-                if (text2 == "money")
+                if (type == "money")
                 {
                     return "icon_coin_attention";
                 }

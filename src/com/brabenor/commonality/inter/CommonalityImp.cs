@@ -1743,10 +1743,10 @@ namespace com.brabenor.commonality.inter
                 Dictionary<string, object> map = payload.Serialize();
                 if (CheckPayload(map))
                 {
-                    int rmb = (int)map["money"];
+                    int money = (int)map["money"];
                     GameAssets assets = this.com.GetGameAssets();
                     GameMoneyS money_inter = assets.GetGameMoneyInter();
-                    money_inter.AddMoney(rmb);
+                    money_inter.AddMoney(money);
                     if (callback != null)
                     {
                         callback.OnSyncMoney(assets.GetGameMoney(), SyncType.CBT);
@@ -2253,7 +2253,6 @@ namespace com.brabenor.commonality.inter
                 server.Destroy();
             }
             server = new CommonalityServer(response, socket, platform);
-            ComminalityRequest request = this.request;
             request.SetServer(server);
             server.RequestHandShake(account, game_config);
         }

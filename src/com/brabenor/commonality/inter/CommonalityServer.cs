@@ -164,8 +164,7 @@ namespace com.brabenor.commonality.inter
                     case SDKCMD_RESP.GAME_INFO_RESP:
                         {
 
-                            PayloadGameInfo payload = ProtocolEx.ParsePayload<PayloadGameInfo>(data);
-                            return payload;
+                            return ProtocolEx.ParsePayload<PayloadGameInfo>(data);
                         }
                     case SDKCMD_RESP.GIFT_CDKEY_RESP:
                         return ProtocolEx.ParsePayload<PayloadResult>(data);

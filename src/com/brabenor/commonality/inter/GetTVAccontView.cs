@@ -152,8 +152,7 @@ namespace com.brabenor.commonality.inter
             {
                 return null;
             }
-            MatchVSUser u = KOWebRequest.Deserialize<MatchVSUser>(jsonStr);
-            return u;
+            return KOWebRequest.Deserialize<MatchVSUser>(jsonStr);
         }
     }
 }

@@ -136,8 +136,8 @@ namespace com.brabenor.commonality.inter
             identify_objs = new IdentifyObject[items.Length];
 
             // Items are laid out in rows of up to five, centred horizontally.
-            int rows = items.Length > 5 ? 5 : items.Length;
-            int column = (items.Length - 1) / 5 + 1;
+            int columns = items.Length > 5 ? 5 : items.Length;
+            int rows = (items.Length - 1) / 5 + 1;
             for (int i = 0; i < items.Length; i++)
             {
                 items[i].transform.parent = trans_center;
@@ -148,7 +148,7 @@ namespace com.brabenor.commonality.inter
                 // This gives the centred slot offset, with an arithmetic shift that floors. For 5
                 // per row it gives -2..2; for 4 it gives -2,-1,0,1, so even counts sit half a slot
                 // left.
-                tmp_x = (tmp_x * 2 + 1 - rows) >> 1;
+                tmp_x = (tmp_x * 2 + 1 - columns) >> 1;
                 Vector3 vec = new Vector3(offset_x * tmp_x, -tmp_y * offset_y, 0);
                 identify_objs[i] = new IdentifyObject(items[i].transform, tmp_pos_start, vec, 0);
             }

@@ -119,7 +119,6 @@ namespace com.brabenor.commonality.inter
             {
                 sprite_select.gameObject.SetActive(false);
             }
-            int tmp_icon = item.icon;
             // Icon numbers above ItemManager.Max_Icon fall back to a placeholder sprite, because
             // no atlas entry exists for them.
             if (item.icon > ItemManager.Max_Icon)

@@ -149,8 +149,7 @@ namespace com.brabenor.commonality.inter
 					return;
 				}
 				//一次性正面时指定index
-				int id = tmp_index ;
-				GetView().TurnFace(tmp_index , miracle_deal.deck[id],type == CardType.Gold,miracle_deal.raities[id]);
+				GetView().TurnFace(tmp_index , miracle_deal.deck[tmp_index],type == CardType.Gold,miracle_deal.raities[tmp_index]);
 				break;
 			case MiracleCardUIView.Event.SelectCardDisapear:
 				//选中的卡片翻完了
@@ -196,7 +195,7 @@ namespace com.brabenor.commonality.inter
 
 			// The gold-card tutorial follows a normal draw only when gold cards are enabled; in
 			// every other case only the tutorial state is recorded.
-			if(((int)type==(int)CardType.Normal)&&(GlobalObject.g_switch.gold_card_switch)){
+			if((type==CardType.Normal)&&(GlobalObject.g_switch.gold_card_switch)){
 				TutorialUIManager.ShowTutorialBack(TutorialCallBack,TutorialType.GCT);
 			}else{
 				TutorialUIManager.TutorialTypeState(TutorialType.GCT);

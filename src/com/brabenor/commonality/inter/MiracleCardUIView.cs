@@ -259,7 +259,7 @@ namespace com.brabenor.commonality.inter
             cards[index].gameObject.SetActive(true);
             cards[index].transform.localScale = Vector3.zero;
             deal_index = index + 1;
-            tween_deal[index].SetParam(0, 1, ITweenFunction.EaseType.easeOutBack, 0.3f);
+            tween_deal[index].SetParam(0, 1, ITweenFunction.EaseType.easeOutBack, deal_card_time);
         }
 
         /// <summary>
@@ -278,7 +278,7 @@ namespace com.brabenor.commonality.inter
             // Update stops calling this because deal_index < 0.
             if (index >= 0) {
                 GlobalObject.instance.sound.PlaySound(SoundGroupType.V2_Normal, 33, false);
-                tween_deal[index].SetParam(1, 0, ITweenFunction.EaseType.easeOutBack, 0.3f);
+                tween_deal[index].SetParam(1, 0, ITweenFunction.EaseType.easeOutBack, deal_card_time);
             }
         }
 
@@ -519,18 +519,17 @@ namespace com.brabenor.commonality.inter
         {
             bouns_get_index = p;
 
-            tween_move.SetParam(0, 1, ITweenFunction.EaseType.EaseOutExpo, 0.3f);
+            tween_move.SetParam(0, 1, ITweenFunction.EaseType.EaseOutExpo, get_ten_duration);
             GlobalObject.instance.sound.PlaySound(SoundGroupType.V2_Normal, 35, false);
         }
 
         /// <summary>
-        /// The pause before the ten rewards move into the strip. It is a literal 3 seconds here
-        /// rather than get_ten_wait_duration.
+        /// The pause of get_ten_wait_duration seconds before the ten rewards move into the strip.
         /// </summary>
         private void OnDealBounsOver()
         {
             state = State.GetTen_Wait;
-            deal_clock = 3;
+            deal_clock = get_ten_wait_duration;
         }
 
         /// <summary>
@@ -1193,7 +1192,7 @@ namespace com.brabenor.commonality.inter
                 GlobalObject.instance.sound.PlaySound(SoundGroupType.V2_Normal, 36, false);
             }
 
-            tween_deal[index].SetParam(0f, 1f, ITweenFunction.EaseType.easeOutBack, 0.3f);
+            tween_deal[index].SetParam(0f, 1f, ITweenFunction.EaseType.easeOutBack, deal_card_time);
 
             // deal_index is set after the tween starts so that Update's loop includes this reward
             // from the next frame on.
@@ -1225,11 +1224,11 @@ namespace com.brabenor.commonality.inter
                 // The focus map treats cards 0 to 2 as the top row and 3 to 4 as the bottom row.
                 // The change button is on the left and the ten button is on the right. Edges that
                 // point at the card itself keep focus in place.
-                FocusableKeyNavigation pop10filn = btn_ten.GetComponent<FocusableKeyNavigation>();
-                pop10filn.onLeft = cards[4].gameObject;
+                FocusableKeyNavigation fkn_ten = btn_ten.GetComponent<FocusableKeyNavigation>();
+                fkn_ten.onLeft = cards[4].gameObject;
 
-                FocusableKeyNavigation gmidcfn = btn_change.GetComponent<FocusableKeyNavigation>();
-                gmidcfn.onRight = cards[0].gameObject;
+                FocusableKeyNavigation fkn_change = btn_change.GetComponent<FocusableKeyNavigation>();
+                fkn_change.onRight = cards[0].gameObject;
 
                 FocusableKeyNavigation fknfmc0 = cards[0].gameObject.GetComponent<FocusableKeyNavigation>();
                 fknfmc0.onLeft = btn_change;

@@ -20,15 +20,15 @@ namespace com.brabenor.commonality.inter
             {
                 float final_y = Random.Range(pos_y_min, pos_y_max);
                 float scale = Random.Range(scale_min, scale_max);
-                // Speed is the travel distance divided by a random factor, so a larger speed_min
-                // or speed_max gives a smaller value; with pos_x_move 100 and a factor of 2 the
-                // value is 50.
-                float speed = pos_x_move / Random.Range(speed_min, speed_max);
+                // The duration is the travel distance divided by a random speed, so a larger
+                // speed_min or speed_max gives a shorter duration; with pos_x_move 100 and a speed
+                // of 2 it is 50.
+                float duration = pos_x_move / Random.Range(speed_min, speed_max);
                 bubble.SetLocalScale(new Vector3(scale, scale, scale));
                 bubble.SetLocalEulerAngles(Vector3.zero);
                 // Every bubble moves horizontally from x 0 to pos_x_move at one random height, so
                 // its path stays level.
-                bubble.Move(new Vector3(0, final_y, 0), new Vector3(pos_x_move, final_y, 0), speed);
+                bubble.Move(new Vector3(0, final_y, 0), new Vector3(pos_x_move, final_y, 0), duration);
             }
 
         }

@@ -104,7 +104,6 @@ public class TaskCard : MonoBehaviour
 			Vector3 pos_label = m_labelAward.transform.localPosition;
 			
 			float a_interval = 2 ;
-			float oInterval = trs.localScale.x;
 
 			// Centres the icon plus gap plus amount on x = 0. For example, an icon 40 wide at
 			// scale 1 with an amount 30 wide puts the icon at -36 and the amount at 6.

@@ -385,8 +385,7 @@ namespace com.brabenor.commonality.inter
 
         private string GetRank(int rank)
         {
-            string rank_text = "Rank_Title_" + rank;
-            return rank_text;
+            return "Rank_Title_" + rank;
         }
         public void ShowTurret(PayloadQueryWeapon payload, PayloadDictionary payload_rank)
         {
@@ -513,7 +512,7 @@ namespace com.brabenor.commonality.inter
                     pea_str, diamond_cost);
 
                 string mul_text = GetManager().GetUIUtil().GetText("Rank_Turret_Mul_1");
-                mul_text = string.Format(mul_text, data_rank_up.rank_curr == 0 ? 900 : data_rank_up.rank_curr * DataRankUp.Tueert_Mul_Rank,
+                mul_text = string.Format(mul_text, data_rank_up.rank_curr == 0 ? DataRankUp.Turret_Mul_Base : data_rank_up.rank_curr * DataRankUp.Tueert_Mul_Rank,
                     (data_rank_up.rank_curr + 1) * DataRankUp.Tueert_Mul_Rank);
                 GetView().UpdateTurrentMul(mul_text);
 

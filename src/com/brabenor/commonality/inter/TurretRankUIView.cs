@@ -705,7 +705,7 @@ namespace com.brabenor.commonality.inter
             label_rank_material2.text = material2;
             label_rank_material3.text = material3;
             label_diamond_use.text = diamond;
-            lable_pea_use.text = pea.ToString();
+            lable_pea_use.text = pea;
             btn_rank_up.SetActive(true);
             btn_rank_full.SetActive(false);
             UITool.SetButtonState(btn_rank_up, p);

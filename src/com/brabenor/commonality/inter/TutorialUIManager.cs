@@ -852,7 +852,7 @@ namespace com.brabenor.commonality.inter
                 // This debug-only panel casts the indexes 0 through 28 straight to TutorialType,
                 // so it assumes the enum values are contiguous from 0. Only select types are
                 // actually shown.
-                for (int i = 0; i < 29; i++)
+                for (int i = 0; i < (int)TutorialType.TUTORIAL_TYPE_COUNT; i++)
                 {
                     TutorialType curr_type = (TutorialType)i;
                     string btn_str = "show_" + curr_type.ToString();

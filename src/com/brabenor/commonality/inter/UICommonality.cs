@@ -869,7 +869,7 @@ namespace com.brabenor.commonality.inter
     public void SleepTimeToShow()
     {
         Dictionary<string, string> lParam2 = new Dictionary<string, string>();
-        lParam2.Add("userid", data.GetGameAccount().id.ToString() + "");
+        lParam2.Add("userid", data.GetGameAccount().id.ToString());
         Debug.LogWarning("userid" + data.GetGameAccount().id.ToString());
         KOWebRequest.instance.requestKoServer(KOWebRequest.TEST_BIND_QUERY, lParam2, this);
     }
