@@ -32,11 +32,11 @@ namespace com.brabenor.game.fish
 
 		private Bullet OnCreate()
 		{
-			GameObject new_player = GameObject.Instantiate(bullet_Pre.gameObject) as GameObject;
-			new_player.transform.parent = this.transform;
-			new_player.transform.localPosition = (Vector3)Vector2.zero;
-			new_player.transform.localScale = Vector3.one;
-			Bullet bullet = new_player.GetComponent<Bullet>();
+			GameObject new_bullet = GameObject.Instantiate(bullet_Pre.gameObject) as GameObject;
+			new_bullet.transform.parent = this.transform;
+			new_bullet.transform.localPosition = (Vector3)Vector2.zero;
+			new_bullet.transform.localScale = Vector3.one;
+			Bullet bullet = new_bullet.GetComponent<Bullet>();
 
 			return bullet;
 		}
@@ -115,18 +115,18 @@ namespace com.brabenor.game.fish
 		{
 			Bullet bullet = null;
 			List<Bullet>.Enumerator it = bullets_vector_.GetEnumerator();
-			List<Bullet> length_list = new List<Bullet>();
+			List<Bullet> player_bullets = new List<Bullet>();
 			while (it.MoveNext())
 			{
 				bullet = it.Current;
 				if(bullet.player_id == player_id)
 				{
-					length_list.Add(bullet);
+					player_bullets.Add(bullet);
 				}
 			}
-			foreach(Bullet len in length_list)
+			foreach(Bullet player_bullet in player_bullets)
 			{
-				FreeBullet(len);
+				FreeBullet(player_bullet);
 			}
 		}
 
@@ -212,15 +212,15 @@ namespace com.brabenor.game.fish
 				if ((new_end_pos.x >= 0) && (new_end_pos.x <= 1280) && (new_end_pos.y >= 0) && (new_end_pos.y <= 720)) {
 					// After reaching the target point the sequence calls CancelLock, releasing the
 					// lock.
-					ActionFunc action_pos = new ActionFunc((ActionFunc.SlotFunc)bullet.CancelLock);
+					ActionFunc action_pos = new ActionFunc(bullet.CancelLock);
 					action_pos.set_position(new_end_pos);
 					action_pos.set_angle(angle);
-					action_bullet_move = new ActionSequence(new ActionBulletMoveTo(fire_pos, new_end_pos, angle, bullet_speed), action_pos, (int)0);
+					action_bullet_move = new ActionSequence(new ActionBulletMoveTo(fire_pos, new_end_pos, angle, bullet_speed), action_pos, 0);
 				} else if ((end_pos.x >= 0) && (end_pos.x <= 1280) && (end_pos.y >= 0) && (end_pos.y <= 720)) {
-					ActionFunc action_pos = new ActionFunc((ActionFunc.SlotFunc)bullet.CancelLock);
+					ActionFunc action_pos = new ActionFunc(bullet.CancelLock);
 					action_pos.set_position(end_pos);
 					action_pos.set_angle(angle);
-					action_bullet_move = new ActionSequence(new ActionBulletMoveTo(fire_pos, end_pos, angle, bullet_speed), action_pos, (int)0);
+					action_bullet_move = new ActionSequence(new ActionBulletMoveTo(fire_pos, end_pos, angle, bullet_speed), action_pos, 0);
 				} else {
 					lock_fish_id = string.Empty;
 					action_bullet_move = new ActionBulletMove(fire_pos, angle, bullet_speed);

@@ -177,8 +177,6 @@ namespace com.brabenor.game.fish
             if (string.IsNullOrEmpty(items))
                 return;
 
-            float sweek_pos = 100;
-
             // The incoming position is ignored. Items always start from screen point (640, 400).
             position = new Vector3(640, 450);
             position.y -= 50;

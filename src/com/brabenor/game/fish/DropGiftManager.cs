@@ -25,7 +25,7 @@ namespace com.brabenor.game.fish
 		{
 			Instance = this;
 			// Pool starts with 1 drop animation and holds up to 4.
-			gift_bag_pool = new ObjectPool<DropGift>(1, 4, OnCreate, OnActive, OnDeactive, ScoreDestroy);
+			gift_bag_pool = new ObjectPool<DropGift>(1, 4, OnCreate, OnActive, OnDeactive, GiftDestroy);
 		}
 
 		private DropGift OnCreate()
@@ -62,7 +62,7 @@ namespace com.brabenor.game.fish
 			gift_bag_pool.DestroyPool();
 		}
 
-		private void ScoreDestroy(DropGift gift)
+		private void GiftDestroy(DropGift gift)
 		{
 			if (gift != null) {
 				GameObject.Destroy(gift.gameObject);

@@ -648,10 +648,9 @@ namespace com.brabenor.game.fish
             FishKind fish_kind = (FishKind)int.Parse(yf_s[1]);
             FishConfig fish_config = GameConfig.GetFishfig(fish_kind, GameScene.game_mode_);
             int path_id = int.Parse(yf_s[2]);
-            string[] array = yf_ss;
-            for (int i = 0; i < array.Length; i++)
+            for (int i = 0; i < yf_ss.Length; i++)
             {
-                string fish_id = array[i];
+                string fish_id = yf_ss[i];
                 // The gap between members is their length divided by speed, so each fish spawns
                 // one body-length behind the last. Example: radius 20, count 3, speed 60 gives 2
                 // s. A speed of 0 gives an infinite wait.
@@ -727,11 +726,11 @@ namespace com.brabenor.game.fish
         private static bool miss_coupon_show;
 
         /// <summary>
-        /// Despite the name, the parameter is a fish id hash, as GetFish expects.
+        /// The parameter is a fish id hash, as GetFish expects.
         /// </summary>
-        public void FishMissShow(int fish_id)
+        public void FishMissShow(int fish_id_hash)
         {
-            Fish fish = this.GetFish(fish_id);
+            Fish fish = this.GetFish(fish_id_hash);
             if (fish != null)
             {
                 fish.MissEnabled();
@@ -759,9 +758,9 @@ namespace com.brabenor.game.fish
             }
         }
 
-        public void FishSeckillNotify(int fish_id)
+        public void FishSeckillNotify(int fish_id_hash)
         {
-            Fish fish = this.GetFish(fish_id);
+            Fish fish = this.GetFish(fish_id_hash);
             if (fish != null)
             {
                 fish.SeckillEnabled();
@@ -914,9 +913,9 @@ namespace com.brabenor.game.fish
         /// in match rooms, then plays death and reward effects. Returns null if the fish is already
         /// gone.
         /// </summary>
-        public Fish CatchFish(int view_chair_id, int fish_id, int fish_money, int fish_coupon = 0, int rmb = 0)
+        public Fish CatchFish(int view_chair_id, int fish_id_hash, int fish_money, int fish_coupon = 0, int rmb = 0)
         {
-            Fish fish = this.GetFish(fish_id);
+            Fish fish = this.GetFish(fish_id_hash);
             if (fish == null)
             {
                 return null;
@@ -944,9 +943,9 @@ namespace com.brabenor.game.fish
         /// <summary>
         /// Catch without any payout or chip effects; used when the reward is shown some other way.
         /// </summary>
-        public Fish CatchFish(int fish_id)
+        public Fish CatchFish(int fish_id_hash)
         {
-            Fish fish = this.GetFish(fish_id);
+            Fish fish = this.GetFish(fish_id_hash);
             if (fish == null)
             {
                 return null;
@@ -960,9 +959,9 @@ namespace com.brabenor.game.fish
             return fish;
         }
 
-        public Fish CatchShell(int fish_id, bool have_peal)
+        public Fish CatchShell(int fish_id_hash, bool have_peal)
         {
-            Fish fish = this.GetFish(fish_id);
+            Fish fish = this.GetFish(fish_id_hash);
             if (fish == null)
             {
                 return null;
@@ -1515,20 +1514,20 @@ namespace com.brabenor.game.fish
         /// <summary>
         /// Warnings are logged only for positive ids.
         /// </summary>
-        public MyActionInterval GetFishAction(int fish_id)
+        public MyActionInterval GetFishAction(int fish_id_hash)
         {
-            Fish fish = this.GetFish(fish_id);
-            if (fish == null && fish_id > 0)
+            Fish fish = this.GetFish(fish_id_hash);
+            if (fish == null && fish_id_hash > 0)
             {
-                Debug.LogWarning("GetFishAction()=NULL   fish=NULL   fish_id=" + fish_id);
+                Debug.LogWarning("GetFishAction()=NULL   fish=NULL   fish_id=" + fish_id_hash);
             }
             if (fish == null)
             {
                 return null;
             }
-            if (fish.action_fish() == null && fish_id > 0)
+            if (fish.action_fish() == null && fish_id_hash > 0)
             {
-                Debug.LogWarning("GetFishAction()=NULL   fish_id=" + fish_id);
+                Debug.LogWarning("GetFishAction()=NULL   fish_id=" + fish_id_hash);
             }
             return fish.action_fish();
         }
@@ -1908,7 +1907,7 @@ namespace com.brabenor.game.fish
             {
                 this.parent = parent;
                 this.fish_pre = fish_pre;
-                this.fish_pool = new ObjectPool<Fish>(size, size_max, new ObjectPool<Fish>.OnCreate(this.OnCreate), new ObjectPool<Fish>.OnActive(this.OnActive), new ObjectPool<Fish>.OnDeactive(this.OnDeactive), new ObjectPool<Fish>.OnDestroy(this.OnDestroyBullet));
+                this.fish_pool = new ObjectPool<Fish>(size, size_max, new ObjectPool<Fish>.OnCreate(this.OnCreate), new ObjectPool<Fish>.OnActive(this.OnActive), new ObjectPool<Fish>.OnDeactive(this.OnDeactive), new ObjectPool<Fish>.OnDestroy(this.OnDestroyFish));
             }
 
             private Fish OnCreate()
@@ -1921,7 +1920,7 @@ namespace com.brabenor.game.fish
                 return component;
             }
 
-            private void OnDestroyBullet(Fish fish)
+            private void OnDestroyFish(Fish fish)
             {
                 if (fish != null)
                 {

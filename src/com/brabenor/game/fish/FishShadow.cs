@@ -76,7 +76,7 @@ namespace com.brabenor.game.fish
 			mode_x = end;
 			mode_y = start;
 
-			value = (float)(mode_x * ((value * value * value) + 1) + mode_y);
+			value = mode_x * ((value * value * value) + 1) + mode_y;
 
 			return value;
 		}

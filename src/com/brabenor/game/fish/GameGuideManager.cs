@@ -359,7 +359,6 @@ namespace com.brabenor.game.fish
 						break;
 					case GuideType.CrystalSend:
 						GlobalUI.instance.NewbeeState = PayloadGameInfo.NewBeeState.NewBeeEnd;
-						string gain_data="gemr#1#0,gemy#1#0,gemg#2#0";
 						// The message is "step|money"; crystal reports 0 money.
 						consume="3|0";
 						break;

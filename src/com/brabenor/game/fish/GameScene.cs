@@ -698,11 +698,9 @@ public class GameSocketManager:ISocketLisenterProcess
 		case S2CCMD_FISH.CBTTABLE_FINISH:
 		case S2CCMD_FISH.V2_PIRATE_EVENT:
 			string json_str = System.Text.Encoding.UTF8.GetString (data, PayloadHead.PayloadHeadSize,data.Length -  PayloadHead.PayloadHeadSize);
-			var json = Json.Deserialize (json_str) as Dictionary<string, object>;
-			return json;
+			return Json.Deserialize (json_str) as Dictionary<string, object>;
 		default:
-			PayloadString s = ProtocolEx.ParsePayloadString (data);
-			return s;
+			return ProtocolEx.ParsePayloadString (data);
 		}
 	}
 	

@@ -196,7 +196,7 @@ namespace com.brabenor.game.fish
                     string mechar_faceid = match[2];
                     int nChairId = int.Parse(match[3]);
                     int mechar_score = int.Parse(match[4]);
-                    int mechar_skin = int.Parse(match[5]);
+                    int mechar_coupon = int.Parse(match[5]);
                     string mechar_vip = match[6].Trim();
                     string mechar_turret_id = match[7].Trim();
                     int mechar_userid_normal = match.Length > 8 ? int.Parse(match[8].Trim()) : 0;
@@ -231,24 +231,24 @@ namespace com.brabenor.game.fish
                         // rooms, 0 for primary, thousand and pearl-table rooms, and int.MaxValue
                         // for any other mode.
                         int max = int.MaxValue;
-                        GameInfo.Mode bc = GlobalObject.instance.GameMode;
-                        if (bc == GameInfo.Mode.ROOM_TYPE_PRIMARY)
+                        GameInfo.Mode mode = GlobalObject.instance.GameMode;
+                        if (mode == GameInfo.Mode.ROOM_TYPE_PRIMARY)
                         {
                             max = 0;
                         }
-                        else if (bc == GameInfo.Mode.ROOM_TYPE_NORMAL)
+                        else if (mode == GameInfo.Mode.ROOM_TYPE_NORMAL)
                         {
                             max = 500000;
                         }
-                        else if (bc == GameInfo.Mode.ROOM_TYPE_THOUSAND)
+                        else if (mode == GameInfo.Mode.ROOM_TYPE_THOUSAND)
                         {
                             max = 0;
                         }
-                        else if (bc == GameInfo.Mode.ROOM_TYPE_PEARL_TABLE)
+                        else if (mode == GameInfo.Mode.ROOM_TYPE_PEARL_TABLE)
                         {
                             max = 0;
                         }
-                        PlayerManager.instance.players[view_index].SetCoupon(mechar_skin);
+                        PlayerManager.instance.players[view_index].SetCoupon(mechar_coupon);
                         PlayerManager.instance.players[view_index].ShowArrow();
 
                         PlayerManager.instance.players[view_index].ResumePlayerLevel(mechar_score, max);
@@ -350,10 +350,10 @@ namespace com.brabenor.game.fish
                 int mechar_userid = int.Parse(match[0]);
                 int mechar_chair_id = int.Parse(match[3]);
                 int index = PlayerManager.SwitchView(mechar_chair_id);
-                string mechar_turret_id = match[6].Trim();
+                string mechar_vip = match[6].Trim();
                 VIPType vipType = VIPType.None;
                 int level = 0;
-                VipAndGuizuTest(mechar_turret_id, ref vipType, ref level);
+                VipAndGuizuTest(mechar_vip, ref vipType, ref level);
 
                 int mechar_userid_normal = match.Length > 8 ? int.Parse(match[8].Trim()) : 0;
                 int arrow_level = match.Length > 8 ? int.Parse(match[9].Trim()) : 0;
@@ -960,13 +960,13 @@ namespace com.brabenor.game.fish
             // This is the ratio of current to total progress. For example, 30 of 30 gives 1.0,
             // which shows the tutorial and plays the sound. A total of 0 gives infinity or NaN,
             // and only a positive current value then reaches the threshold.
-            float speed = (float)currProgress / (float)totalProgress;
+            float progress = (float)currProgress / (float)totalProgress;
 
             int view_id = PlayerManager.SwitchView(PlayerManager.instance.MECHAIRID);
 
             PlayerManager.instance.players[view_id].SetPower(currProgress, totalProgress);
 
-            if (speed >= 1.0f)
+            if (progress >= 1.0f)
             {
                 TutorialUIManager.ShowTutorialBack(OnTutorialCallBack, TutorialType.PFE, 0);
                 GlobalUI.instance.CloseAllBox();
@@ -1147,10 +1147,8 @@ namespace com.brabenor.game.fish
                 {
                     if (PlayerManager.instance.players[i].PlayerUserID == tmp_player_id)
                     {
-                        // Despite its name, view_id holds the chair id. It is compared with
-                        // MECHAIRID below, which is also a chair id.
-                        int view_id = PlayerManager.instance.players[i].PlayerChairID;
-                        FishManager.Instance.CatchPriateFish(event_state, view_id, tmp_player_id, tmp_money, tmp_coupon, tmp_rmb);
+                        int chair_id = PlayerManager.instance.players[i].PlayerChairID;
+                        FishManager.Instance.CatchPriateFish(event_state, chair_id, tmp_player_id, tmp_money, tmp_coupon, tmp_rmb);
                         
                         if (dic.ContainsKey(MONEY))
                         {
@@ -1159,7 +1157,7 @@ namespace com.brabenor.game.fish
                             // rather than to the seat values.
                             PlayerManager.instance.players[i].SetPlayerScore((int)dic[MONEY] + PlayerManager.instance.players[i].GetScore());
                         }
-                        if (view_id == PlayerManager.instance.MECHAIRID)
+                        if (chair_id == PlayerManager.instance.MECHAIRID)
                         {
                             if (dic.ContainsKey(COUPON))
                             {

@@ -93,11 +93,11 @@ namespace com.brabenor.game.fish
         public void OnDestory()
         {
             // 清空所有的子弹
-            FreeAllBullet();
+            FreeAllJetton();
             jetton_pool.DestroyPool();
         }
 
-        public void FreeAllBullet()
+        public void FreeAllJetton()
         {
             // 回收所有
             jetton_pool.RecycleAll();

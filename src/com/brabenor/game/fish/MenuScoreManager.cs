@@ -150,7 +150,7 @@ namespace com.brabenor.game.fish
             {
                 // OnUpdate returning true marks the sprite as finished. A destroyed entry that is
                 // still in the list is not null-checked here.
-                if (digital_it.Current.OnUpdate((float)Time.deltaTime))
+                if (digital_it.Current.OnUpdate(Time.deltaTime))
                 {
                     delete_vector.Add(digital_it.Current);
                 }

@@ -749,8 +749,7 @@ namespace com.brabenor.game.fish
         {
             if (CheckMoney(false))
             {
-                int temp_angle = data.angle;
-                Fire(temp_angle, curr_level, data.center, data);
+                Fire(data.angle, curr_level, data.center, data);
             }
         }
 

@@ -1063,12 +1063,11 @@ namespace com.brabenor.game.fish
             int round_max = 10;
             foreach (var kind in scene_fish_id.Keys)
             {
-                FishKind tag = kind;
                 for (int i = 0; i < 2; i++)
                 {
                     // Both rings draw from the same queue. The second ring gets the next ten ids,
                     // or repeats the fallback ids "default_kind_0..9" once the queue is empty.
-                    DistributeSkillFish(center, ref scene_fish_id, tag, round_max);
+                    DistributeSkillFish(center, ref scene_fish_id, kind, round_max);
                     yield return new WaitForSeconds(1.5f);
                 }
                 break;

@@ -127,12 +127,12 @@ namespace com.brabenor.game.fish
         {
             try
             {
-                string bool_gift = GlobalUI.instance.GetText("TryHard");
+                string prompt_text = GlobalUI.instance.GetText("TryHard");
 				if(prompt)
 				{
 					// Trim strips whitespace around the configured text. Without a prompt label
 					// nothing is set.
-					prompt.text = bool_gift.Trim();
+					prompt.text = prompt_text.Trim();
 				}
 			}
             catch (Exception er)

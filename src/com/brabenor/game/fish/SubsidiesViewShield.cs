@@ -122,10 +122,10 @@ namespace com.brabenor.game.fish
         {
             try
             {
-                string bool_gift = GlobalUI.instance.GetText("TryHard");
+                string prompt_text = GlobalUI.instance.GetText("TryHard");
 				if(prompt)
 				{
-					prompt.text = bool_gift.Trim();
+					prompt.text = prompt_text.Trim();
 				}
 			}
             catch (Exception er)

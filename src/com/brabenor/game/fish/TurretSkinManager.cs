@@ -188,7 +188,6 @@ namespace com.brabenor.game.fish
         {
             if (skin_data == null)
                 return;
-            int length = skin_data.Length;
             List<TurretSkin.SkinData> lock_data = new List<TurretSkin.SkinData>();
             List<TurretSkin.SkinData> unlock_data = new List<TurretSkin.SkinData>();
             char[] states = info.ToCharArray();

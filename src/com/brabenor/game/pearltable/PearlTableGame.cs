@@ -465,8 +465,8 @@ namespace com.brabenor.game.pearltable
 
 
                 //创建两个小食人鱼
-                CreateSmallPeaMonster(0);
-                CreateSmallPeaMonster(1);
+                CreateSmallPeaMonster(pea.D1);
+                CreateSmallPeaMonster(pea.D2);
             }
         }
 

@@ -197,7 +197,7 @@ namespace com.brabenor.game.pearltable
                 TweenAnimControl.TweenColorPlay(tween_col_title,
                     tween_col_title.from, tween_col_title.to,
                     tween_col_title.duration, tween_col_title.delay,
-                    tween_col_title.animationCurve, (EventDelegate.Callback)null);
+                    tween_col_title.animationCurve, null);
                 if (got_pearl_fish)
                 {
                     GlobalObject.instance.sound.PlaySound(SoundGroupType.V2_Normal,
@@ -288,10 +288,10 @@ namespace com.brabenor.game.pearltable
                     {
                         if (i < count)
                         {
-                            float delay = goods[i].GetTweenPositionDuration * i;
-                            // The duration grows with the index, for example 0, 110 and 220 for
-                            // three items.
-                            float duration = 110 * i;
+                            float delay = goods[i].GetTweenScaleDuration * i;
+                            // The slide's end x grows with the index, for example 0, 110 and 220
+                            // for three items.
+                            float x = 110 * i;
                             string[] args = items[i].Split('^');
 
                             TreasureItemData item = GameConfig.GetTreasureItemData(args[0]);
@@ -302,7 +302,7 @@ namespace com.brabenor.game.pearltable
                             }
 
                             goods[i].SetGoodsNum(args[1]);
-                            goods[i].Play(delay, duration, i == Math.Min(length, count) - 1 ? callback : null);
+                            goods[i].Play(delay, x, i == Math.Min(length, count) - 1 ? callback : null);
                         }
                     }
 

@@ -75,10 +75,10 @@ namespace com.brabenor.game.treasure {
         }
 
         /// <summary>
-        /// Despite its name, this returns the scale tween's duration, which is also the tween that
-        /// fires the Play callback.
+        /// The scale tween's duration; the scale tween is also the one that fires the Play
+        /// callback.
         /// </summary>
-        public float GetTweenPositionDuration { get { return tween_scale.duration; } }
+        public float GetTweenScaleDuration { get { return tween_scale.duration; } }
 
     }
 }

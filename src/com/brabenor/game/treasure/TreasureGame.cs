@@ -989,8 +989,8 @@ namespace com.brabenor.game.treasure
 
         public void OnSyncTurret(string turret)
         {
-            int player_id = PlayerManager.SwitchView(PlayerManager.instance.MECHAIRID);
-            PlayerManager.instance.players[player_id].ChangeTurretSkin(turret);
+            int index = PlayerManager.SwitchView(PlayerManager.instance.MECHAIRID);
+            PlayerManager.instance.players[index].ChangeTurretSkin(turret);
         }
 
         /// <summary>

@@ -99,7 +99,6 @@ namespace com.brabenor.game.treasure {
             // Each '|' part is the fish-id string for the school of the same index. For example,
             // "a|b" fills yuqun_list[0] and [1]. More parts than schools throws, and the catch
             // below skips StartGame.
-            string[] strs = payload.p.Split(new char[] { '|' });
             string[] fish_ids = payload.p.Split(new char[] { '|' });
             try {
                 for (int i = 0; i < fish_ids.Length; i++) {

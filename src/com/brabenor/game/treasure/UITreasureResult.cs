@@ -684,9 +684,9 @@ namespace com.brabenor.game.treasure
                         if (i < goods_count)
                         {
                             // Slot i waits longer the higher its index, so the items appear one
-                            // after another. Slot 0 has zero duration and zero delay.
-                            float duration = goods[i].GetTweenPositionDuration*i;
-                            float delay = 110 * i;
+                            // after another. Slot 0 has zero delay and slides to x = 0.
+                            float delay = goods[i].GetTweenScaleDuration*i;
+                            float x = 110 * i;
                             string[] item_id = idss[i].Split('^');
                
                             TreasureItemData goods_data = GameConfig.GetTreasureItemData(item_id[0]);
@@ -702,7 +702,7 @@ namespace com.brabenor.game.treasure
                             goods[i].SetGoodsNum(item_id[1]);
                             // Only the last shown entry passes callback. If there are more ids
                             // than slots, the last filled slot passes it.
-                            goods[i].Play(duration, delay, i == Math.Min(ids_count, goods_count) - 1 ? callback : null);
+                            goods[i].Play(delay, x, i == Math.Min(ids_count, goods_count) - 1 ? callback : null);
                         }
                     }
                 }

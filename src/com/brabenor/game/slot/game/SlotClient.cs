@@ -165,12 +165,12 @@ namespace com.brabenor.game.slot.game
             if (result.result)
             {
 				int linecount=SlotData.Instance.bet_lines_count;
-				int singleindex=SlotData.Instance.bet_single_array[SlotData.Instance.BetSingleIndex];
+				int bet_single=SlotData.Instance.bet_single_array[SlotData.Instance.BetSingleIndex];
 				SlotPlayer player= SlotData.Instance.GetPlayer();
 				// Stake is bet lines times the chosen bet, e.g. 9 × 500 = 4500. It is deducted
 				// locally only when the balance covers it.
-				if(player.GetCoin()>=linecount*singleindex){
-					player.AddCoin(-linecount*singleindex);
+				if(player.GetCoin()>=linecount*bet_single){
+					player.AddCoin(-linecount*bet_single);
 					SlotCoinUI.instance.SetPlayerNowCoin(player.GetCoin());
 				}
 				TilesManager.Instance.StartRolling();

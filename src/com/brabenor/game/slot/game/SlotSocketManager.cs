@@ -26,8 +26,7 @@ namespace com.brabenor.game.slot.game
                 return null;
             }
 
-            PayloadString sss = ProtocolEx.ParsePayloadString(data);
-            return sss;
+            return ProtocolEx.ParsePayloadString(data);
         }
         /// <summary>
         /// Same contract as SlotServer.Parse: unknown cmd gives -1, and the payload is read only

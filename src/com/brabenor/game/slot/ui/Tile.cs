@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 using com.brabenor.game.slot.game;
 namespace com.brabenor.game.slot.ui
 {
@@ -105,7 +104,6 @@ namespace com.brabenor.game.slot.ui
                 ShowOrHide(tile_state);
                 sprite_anim.namePrefix = (sprite_name + type.ToString() + "_2_");
                 sprite_anim.framesPerSecond = 4;
-                List<string> list_string = new List<string>();
                 sprite_anim.loop = true;
                 sprite_anim.ResetToBeginning();
                 sprite_anim.Play();
@@ -121,7 +119,6 @@ namespace com.brabenor.game.slot.ui
                 ShowOrHide(tile_state);
                 sprite_anim.namePrefix = (sprite_name + type.ToString() + "_3_");
                 sprite_anim.framesPerSecond = 5;
-                List<string> list_string = new List<string>();
                 sprite_anim.loop = true;
                 sprite_anim.ResetToBeginning();
                 sprite_anim.Play();

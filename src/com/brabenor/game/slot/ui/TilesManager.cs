@@ -85,7 +85,7 @@ namespace com.brabenor.game.slot.ui
                 {
                     // Random faces shown before the first spin. The tiles' real types are left as
                     // they are.
-                    int type_fake = UnityEngine.Random.Range(0, 9);
+                    int type_fake = UnityEngine.Random.Range(0, SlotData.tile_type_count);
                     columns[i].GetTiles[j].ShowTypeFake(type_fake);
                 }
             }
@@ -136,7 +136,7 @@ namespace com.brabenor.game.slot.ui
             {
                 time += deltime;
                 // All tiles roll together for just under 0.8 s before reveals begin.
-                if (time > 0.79999995f)
+                if (time > SlotData.rolltime)
                 {
                     time = 0;
                     rollstate = RollState.roll_end;
@@ -149,7 +149,7 @@ namespace com.brabenor.game.slot.ui
                 // Reveals one tile each time more than 0.1 s has passed, column by column, top to
                 // bottom. roll_count 0 to 2 is column 0, 3 to 5 is column 1, and so on. The 15
                 // reveals take at least 1.5 s.
-                if (time > 0.1f && roll_count < 15)
+                if (time > SlotData.rollInterval && roll_count < 15)
                 {
                     int col = roll_count / 3;
                     int row = roll_count % 3;
@@ -312,7 +312,7 @@ namespace com.brabenor.game.slot.ui
             // The key is Slot/A_<max_type>_3, except that max_type 8 shares Slot/A_1_3.
             int soundIndex = slot_result.max_type;
             string soundKey = string.Empty;
-            if (slot_result != null && soundIndex != 8)
+            if (slot_result != null && soundIndex != SlotData.type_any)
             {
                 soundKey = "Slot/A_" + soundIndex.ToString() + "_3";
             }
