@@ -38,8 +38,7 @@ namespace com.brabenor.FishRunning
                     string str = System.Text.Encoding.UTF8.GetString(data, 8, data.Length - 8);
                     return MiniJSON.Json.Deserialize(str) as Dictionary<string, object>;
                 default:
-                    PayloadString p = ProtocolEx.ParsePayloadString(data);
-                    return p;
+                    return ProtocolEx.ParsePayloadString(data);
             }
         }
 

@@ -336,7 +336,7 @@ namespace com.brabenor.FishRunning
         {
             
             // Sent ahead of the welcome at each new betting round.
-            SendData(string.Empty, (ushort)1504);
+            SendData(string.Empty, (ushort)C2SCMD_FISH.RACE_IAM_ONLINE);
             SendData(string.Empty, (ushort)S2CCMD_FISH.PWELCOME);
             
             game_state = FishRunningState.AmountBet;

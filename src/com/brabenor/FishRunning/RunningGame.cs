@@ -336,8 +336,7 @@ namespace com.brabenor.FishRunning
                 strs[i] = Mathf.FloorToInt(random_time).ToString();
             }
 
-            string str = string.Join(",", strs);
-            return str;
+            return string.Join(",", strs);
 
         }
 

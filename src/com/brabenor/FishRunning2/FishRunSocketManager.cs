@@ -39,8 +39,7 @@ namespace com.brabenor.FishRunning2
 				var json1 = Encoding.UTF8.GetString(data, 8, data.Length - 8);
 				return MiniJSON.Json.Deserialize(json1) as Dictionary<string, object>;
 			default:
-				PayloadString rsp = ProtocolEx.ParsePayloadString(data);
-				return rsp;
+				return ProtocolEx.ParsePayloadString(data);
 			}
 		}
 		

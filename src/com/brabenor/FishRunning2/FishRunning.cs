@@ -7,6 +7,7 @@ using com.brabenor.FishRunning2.ui;
 using com.brabenor.fish.protocal;
 using com.brabenor.fish.ui;
 using com.brabenor.socket;
+using com.brabenor.protocol.fish;
 using com.brabenor.tool;
 using com.brabenor.FishRunning;
 using com.brabenor.ui;
@@ -227,17 +228,17 @@ namespace com.brabenor.FishRunning2
             {
                 if (GlobalObject.instance.GameMode == GameInfo.Mode.ROOM_TYPE_TEN_THOUSAND)
                 {
-                    this.SendData(string.Empty, (ushort)1602);
+                    this.SendData(string.Empty, (ushort)C2SCMD_FISH.FACC_LEAVE);
                 }
                 else
                 {
                     if (GlobalObject.g_switch.facc1v1_bandker)
                     {
-                        this.SendData(GlobalObject.g_switch.facc1v1_home_number, (ushort)1703);
+                        this.SendData(GlobalObject.g_switch.facc1v1_home_number, (ushort)C2SCMD_FISH.FACC1V1_BANK_LEAVE);
                     }
                     else
                     {
-                        this.SendData(GlobalObject.g_switch.facc1v1_home_number, (ushort)1704);
+                        this.SendData(GlobalObject.g_switch.facc1v1_home_number, (ushort)C2SCMD_FISH.FACC1V1_PLAYER_LEAVE);
                     }
                 }
             }
@@ -249,15 +250,15 @@ namespace com.brabenor.FishRunning2
 
         private void FaccListener()
         {
-            listener.Regist(1620, FaccSyncState);
+            listener.Regist((int)S2CCMD_FISH.FACC_SYNC_STATE, FaccSyncState);
             // Each registered code is routed to its handler by the shared listener; these handlers
             // are only active in the shared large room.
-            listener.Regist(1621, FaccLeaved);
-            listener.Regist(1622, FaccBetResult);
-            listener.Regist(1623, FaccOtherBet);
-            listener.Regist(1624, FaccHistory);
-            listener.Regist(1640, FaccStateBet);
-            listener.Regist(1641, FaccStateRacing);
+            listener.Regist((int)S2CCMD_FISH.FACC_LEAVED, FaccLeaved);
+            listener.Regist((int)S2CCMD_FISH.FACC_BET_RESULT, FaccBetResult);
+            listener.Regist((int)S2CCMD_FISH.FACC_OTHER_BET, FaccOtherBet);
+            listener.Regist((int)S2CCMD_FISH.FACC_HISTORY, FaccHistory);
+            listener.Regist((int)S2CCMD_FISH.FACC_STATE_BET, FaccStateBet);
+            listener.Regist((int)S2CCMD_FISH.FACC_STATE_RACING, FaccStateRacing);
             TestTool.Log(tag_fishrunning2, "---FaccListener");
         }
 
@@ -271,7 +272,7 @@ namespace com.brabenor.FishRunning2
                 TestTool.LogWarning(tag_fishrunning2, "FishRunning.cs--FaccSyncState()-----is_hide_loading");
                 GlobalUI.instance.HideLoading();
             }
-            SendData(string.Empty, (ushort)1606);
+            SendData(string.Empty, (ushort)C2SCMD_FISH.FACC_HISTORY);
             var ps = objs[1] as PayloadString;
             TestTool.LogWarning(tag_fishrunning2, "FishRunning.cs--FaccSyncState()-str:" + ps.p);
             string[] param = ps.p.Split('|');
@@ -440,8 +441,8 @@ namespace com.brabenor.FishRunning2
         {
             // Entering the betting phase first asks the server for fresh data before the local
             // round is reset below.
-            SendData(string.Empty, (ushort)1604);
-            SendData(string.Empty, (ushort)1606);
+            SendData(string.Empty, (ushort)C2SCMD_FISH.FACC_IAM_ONLINE);
+            SendData(string.Empty, (ushort)C2SCMD_FISH.FACC_HISTORY);
             game_state = FishRunningState.AmountBet;
             var ps = objs[1] as PayloadString;
             TestTool.LogWarning(tag_fishrunning2, "FishRunning.cs------FaccStateBet()--str=" + ps.p);
@@ -499,18 +500,18 @@ namespace com.brabenor.FishRunning2
         {
             // Handlers for the one-on-one banker room; registered instead of the shared-room set,
             // never alongside it.
-            listener.Regist(1721, Facc1v1Enter);
-            listener.Regist(1725, Facc1v1SyncState);
-            listener.Regist(1726, Facc1v1Leaved);
-            listener.Regist(1727, Facc1v1BetResult);
-            listener.Regist(1728, Facc1v1OtherBet);
-            listener.Regist(1729, Facc1v1History);
-            listener.Regist(1730, Facc1v1Closed);
-            listener.Regist(1731, Facc1v1Invalid);
-            listener.Regist(1732, Facc1v1PlayerEnter);
-            listener.Regist(1733, Facc1v1PlayerLeave);
-            listener.Regist(1740, Facc1v1StateBet);
-            listener.Regist(1741, Facc1v1StateRacing);
+            listener.Regist((int)S2CCMD_FISH.FACC1V1_ENTER, Facc1v1Enter);
+            listener.Regist((int)S2CCMD_FISH.FACC1V1_SYNC_STATE, Facc1v1SyncState);
+            listener.Regist((int)S2CCMD_FISH.FACC1V1_LEAVED, Facc1v1Leaved);
+            listener.Regist((int)S2CCMD_FISH.FACC1V1_BET_RESULT, Facc1v1BetResult);
+            listener.Regist((int)S2CCMD_FISH.FACC1V1_OTHER_BET, Facc1v1OtherBet);
+            listener.Regist((int)S2CCMD_FISH.FACC1V1_HISTORY, Facc1v1History);
+            listener.Regist((int)S2CCMD_FISH.FACC1V1_CLOSED, Facc1v1Closed);
+            listener.Regist((int)S2CCMD_FISH.FACC1V1_INVALID_ROOM, Facc1v1Invalid);
+            listener.Regist((int)S2CCMD_FISH.FACC1V1_PLAYER_ENTER, Facc1v1PlayerEnter);
+            listener.Regist((int)S2CCMD_FISH.FACC1V1_PLAYER_LEAVE, Facc1v1PlayerLeave);
+            listener.Regist((int)S2CCMD_FISH.FACC1V1_STATE_BET, Facc1v1StateBet);
+            listener.Regist((int)S2CCMD_FISH.FACC1V1_STATE_RACING, Facc1v1StateRacing);
         }
 
         private void Facc1v1Enter(object[] objs)
@@ -529,7 +530,7 @@ namespace com.brabenor.FishRunning2
                 GlobalUI.instance.HideLoading();
             }
 
-            SendData(string.Empty, (ushort)1708);
+            SendData(string.Empty, (ushort)C2SCMD_FISH.FACC1V1_HISTORY);
             var ps = objs[1] as Dictionary<string, object>;
             // Banker fields are read unconditionally and throw if absent; player fields are
             // optional because a banker may be waiting with no opponent seated.
@@ -701,8 +702,8 @@ namespace com.brabenor.FishRunning2
         {
             // The home number is sent with the first request so the server knows which one-on-one
             // room to refresh.
-            SendData(GlobalObject.g_switch.facc1v1_home_number, (ushort)1706);
-            SendData(string.Empty, (ushort)1708);
+            SendData(GlobalObject.g_switch.facc1v1_home_number, (ushort)C2SCMD_FISH.FACC1V1_IAM_ONLINE);
+            SendData(string.Empty, (ushort)C2SCMD_FISH.FACC1V1_HISTORY);
             game_state = FishRunningState.AmountBet;
             var ps = objs[1] as PayloadString;
             TestTool.LogWarning(tag_fishrunning2, "FishRunning.cs------FaccStateBet()--str=" + ps.p);
@@ -969,12 +970,12 @@ namespace com.brabenor.FishRunning2
             if (GlobalObject.instance.GameMode == GameInfo.Mode.ROOM_TYPE_FACC1v1)
             {
                 TestTool.Log(tag_fishrunning2, "FaccEnter()---facc1v1_home_number = " + GlobalObject.g_switch.facc1v1_home_number + "------C2SCMD_FISH.FACC_SYNC_STATE");
-                SendData(GlobalObject.g_switch.facc1v1_home_number, (ushort)1707);
+                SendData(GlobalObject.g_switch.facc1v1_home_number, (ushort)C2SCMD_FISH.FACC1V1_SYNC_STATE);
             }
             else
             {
                 TestTool.Log(tag_fishrunning2, "------C2SCMD_FISH.FACC_ENTER");
-                SendData("", (ushort)1601);
+                SendData("", (ushort)C2SCMD_FISH.FACC_ENTER);
             }
         }
 

@@ -104,7 +104,7 @@ namespace com.brabenor.fish
 		{
 			if(tex && (logo.mainTexture != tex))
 			{
-				logo.mainTexture = (Texture)tex;
+				logo.mainTexture = tex;
 			}
 		}
 

@@ -5,6 +5,7 @@ using UnityEngine;
 using com.brabenor.tool;
 using com.brabenor.FishRunning.config;
 using com.brabenor.commonality.inter;
+using com.brabenor.protocol.fish;
 
 namespace com.brabenor.FishRunning.ui{
 	
@@ -383,7 +384,7 @@ namespace com.brabenor.FishRunning.ui{
 			if(e8_vip >= 1 )
 			{
 				string s = id +"|"+ bets.GetCuurAmountId();
-				fish_running.SendData(s,(ushort)1503);
+				fish_running.SendData(s,(ushort)C2SCMD_FISH.RACE_BET);
 			}
 			else
 			{

@@ -71,9 +71,7 @@ namespace com.brabenor.FishRunning2.ui
             temp.transform.localPosition = Vector3.zero;
             temp.transform.localScale = Vector3.one;
 
-            var target = temp.GetComponent<FishCoin>();
-
-            return target;
+            return temp.GetComponent<FishCoin>();
         }
 
         /// <summary>

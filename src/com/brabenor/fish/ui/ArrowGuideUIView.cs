@@ -202,9 +202,7 @@ namespace com.brabenor.fish.ui
 			go.transform.parent=this.parent;
 			go.transform.localEulerAngles=Vector3.zero;
 			go.transform.localScale=Vector3.one;
-			ArrowGuide guide=go.GetComponent<ArrowGuide>();
-		
-			return guide;
+			return go.GetComponent<ArrowGuide>();
 		}
 
 		private void SetCloseButton(ArrowGuideType type,bool active)

@@ -67,7 +67,7 @@ namespace com.brabenor.fish.ui
 				/// Returns the collider's enabled state, so the result is true when the button is
 				/// unlocked.
 				/// </summary>
-				public bool getBuutonIsLock(){
+				public bool getBuutonIsUnlock(){
 						return this.gameObject.GetComponent<BoxCollider2D>().enabled;
 				}
 

@@ -170,9 +170,7 @@ namespace com.brabenor.niuniu.common {
 			for (int i = 0; i < cards.Length; i++) {
 				cards[i] = new Poker(list_card[i]);
 			}
-			PokerGroup pkg = new PokerGroup(cards);
-
-			return pkg;
+			return new PokerGroup(cards);
 		}
 		internal int[] GetSortIndex(){
 			return sort_index;

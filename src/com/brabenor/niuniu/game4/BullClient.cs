@@ -550,10 +550,10 @@ namespace com.brabenor.niuniu.game4
         {
             switch (tableInfo.state)
             {
-                case 100:
+                case BullServer.M4_TABLE_STATE_WAIT:
                     ResponseWaitForGame(ProtocolEx.GetTime(tableInfo.timestamp));
                     break;
-                case 200:
+                case BullServer.M4_TABLE_STATE_BET:
                     //自己的信息
                     GetUIRequest().BaccaratBetCoin(Poker.Variety.Spade, tableInfo.me.betSPADES, tableInfo.SPADES_bets);
                     GetUIRequest().BaccaratBetCoin(Poker.Variety.Heart, tableInfo.me.betHEARTS, tableInfo.HEARTS_bets);
@@ -572,7 +572,7 @@ namespace com.brabenor.niuniu.game4
                     state_bet.SyncDic(Poker.Variety.Flower, tableInfo.CLUBS_bets, tableInfo.me.betCLUBS);
                     state_bet.SyncDic(Poker.Variety.Diamond, tableInfo.DIAMONDS_bets, tableInfo.me.betDIAMONDS);
                     break;
-                case 300:
+                case BullServer.M4_TABLE_STATE_RESULT:
                     ui.ShowTableHint(DatasetText.GetText("Bull_Wait_For_Next_Round"), hintPos.top);
                     break;
                 default:

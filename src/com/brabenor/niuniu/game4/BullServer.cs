@@ -175,7 +175,7 @@ namespace com.brabenor.niuniu.game4
         }
 
         /// <summary>
-        /// The payload is "coin^queue". Unlike OnApplayBanker, it requires the '^' part to be
+        /// The payload is "flag^queue". Unlike OnApplayBanker, it requires the '^' part to be
         /// present.
         /// </summary>
         private void OnBankerCoin(object[] objs)
@@ -186,12 +186,12 @@ namespace com.brabenor.niuniu.game4
             }
             PayloadHead head = objs[0] as PayloadHead;
             PayloadStringN r = objs[1] as PayloadStringN;
-            // The first field is the coin amount and the second is the banker queue in the form
-            // that GetDataCoinAvatar reads.
+            // The first field is the result flag (0 on success) and the second is the banker queue
+            // in the form that GetDataCoinAvatar reads.
             string[] s = r.p.Split('^');
-            int coin = int.Parse(s[0]);
+            int flag = int.Parse(s[0]);
             DataNameCoinAvatar[] queue = GetDataCoinAvatar(s[1]);
-            client.ResponseBankerChange(coin, queue);
+            client.ResponseBankerChange(flag, queue);
         }
 
         private void OnStateBet(object[] objs)
@@ -270,9 +270,9 @@ namespace com.brabenor.niuniu.game4
                 PayloadHead head = objs[0] as PayloadHead;
                 PayloadStringN r = objs[1] as PayloadStringN;
                 string[] s = r.p.Split('^');
-                int coin = int.Parse(s[0]);
+                int flag = int.Parse(s[0]);
                 DataNameCoinAvatar[] queue = GetDataCoinAvatar(s[1]);
-                client.ResponseBankerOff(coin,queue);
+                client.ResponseBankerOff(flag,queue);
             
         }
 
@@ -298,9 +298,9 @@ namespace com.brabenor.niuniu.game4
                 // When there is no '^', s[0] is the whole payload and must parse as an int, and
                 // the queue is empty.
                 string[] s=r.p.Split('^');
-                int coin = int.Parse(s[0]);
+                int flag = int.Parse(s[0]);
                 DataNameCoinAvatar[] queue = GetDataCoinAvatar(s.Length > 1 ? s[1] : null);
-                client.ResponseBankerOn(coin, queue);
+                client.ResponseBankerOn(flag, queue);
             
         }
 

@@ -339,13 +339,12 @@ namespace com.brabenor.niuniu.game4 {
 			Transform noSeat = view_user.GetUserTransform(9);// 获得没有位置的用户
 			Transform gBanker = view_user.GetBankerTransform();// 庄家位置
 
-			GameSeatsTransform ret = new GameSeatsTransform() {
+			return new GameSeatsTransform() {
 				seatsTrans = t,
 				noneSeat = noSeat,
 				banker = gBanker,
 				self = tself,
 			};
-			return ret;
 		}
 
 		public void SetBtnBankerSprite(bool isBanker) {

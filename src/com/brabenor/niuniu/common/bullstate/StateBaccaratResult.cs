@@ -98,8 +98,7 @@ namespace com.brabenor.niuniu.common.bullstate {
         /// </summary>
         /// <returns></returns>
 		private int GetPlayerWin() {
-            int win = result.user_winloss;
-            return win; 
+            return result.user_winloss;
         }
 
 		public override void OnNewTurn() {

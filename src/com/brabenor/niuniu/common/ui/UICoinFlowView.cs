@@ -127,8 +127,7 @@ namespace com.brabenor.niuniu.common.ui
                 UnityEngine.Random.Range(-this.offset_my.y, this.offset_my.y),
                 0);
 
-            Vector3 v1 = TransformPostion(v);
-            return v1;
+            return TransformPostion(v);
         }
 
         public Vector3 GetOffset1()
@@ -138,8 +137,7 @@ namespace com.brabenor.niuniu.common.ui
                 UnityEngine.Random.Range(-this.offset1.y, this.offset1.y),
                 0);
 
-            Vector3 v1 = TransformPostion(v);
-            return v1;
+            return TransformPostion(v);
         }
 
         /// <summary>
@@ -156,8 +154,7 @@ namespace com.brabenor.niuniu.common.ui
                 y,
             0);
 
-            Vector3 v1 = TransformPostion(v);
-            return v1;
+            return TransformPostion(v);
         }
 
         /// <summary>
