@@ -142,10 +142,10 @@ namespace com.brabenor.account
             account_client.LoginThird(token, sugg_nick, OnLoginThirdFromServer);
         }
 
-        private void OnLoginThirdFromServer(GameAccount arg1, int arg2, string arg3)
+        private void OnLoginThirdFromServer(GameAccount account, int err_code, string err_msg)
         {
 
-            on_login(arg1, arg2, arg3);
+            on_login(account, err_code, err_msg);
         }
 
         internal void LoginThirdError(string param)

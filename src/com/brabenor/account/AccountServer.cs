@@ -474,8 +474,7 @@ public partial class TestAccountServer:IAccountServer{
     /// </summary>
     int GetRandomID()
     {
-        int value = UnityEngine.Random.Range(10000, 99999999);
-        return value;
+        return UnityEngine.Random.Range(10000, 99999999);
     }
 
     public void SetClient(IAccountClient client)

@@ -74,7 +74,7 @@ namespace com.brabenor.account
 		}
 
 		/// <summary>
-		/// objs[0] is the account passed at line 326; it fills the login panel with the new
+		/// objs[0] is the account passed by OnRegist; it fills the login panel with the new
 		/// credentials.
 		/// </summary>
 		void OnRegistOver(MessageBox box, params object[] objs)

@@ -605,8 +605,7 @@ namespace com.brabenor.config
         /// Always returns BULLET_1_NORMAL.
         /// </summary>
         public static BulletKind GetBulletKind() {
-            BulletKind bullet_kind = BulletKind.BULLET_1_NORMAL;
-            return bullet_kind;
+            return BulletKind.BULLET_1_NORMAL;
         }
 
         public static TreasureItemData GetTreasureItemData(string id) {

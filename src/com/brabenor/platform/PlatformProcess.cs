@@ -429,7 +429,7 @@ namespace com.brabenor.platform
 			PlatformInterface platform= GetPlatform<PlatformInterface>();
 			if(platform!=null)
 			{
-				PlatformLoginType t = (PlatformLoginType)platform.GetPlatformLoginType();
+				PlatformLoginType t = platform.GetPlatformLoginType();
 				if(t!=PlatformLoginType.None)
 					return t;
 			}
@@ -587,8 +587,7 @@ namespace com.brabenor.platform
 			if(platform!=null)
 			{
 				JSONOutput json = platform.GetConfig();
-				bool p =!json.HasFlag(JSONOutput.Key.BackToExit);
-				return p;
+				return !json.HasFlag(JSONOutput.Key.BackToExit);
 			}
 			return true;
 		}

@@ -353,16 +353,14 @@ namespace com.brabenor.socket
 			Reset(data_short);
 			ReadBlock(data_short, 0, 2, sslStream);
 			short count = System.BitConverter.ToInt16(data_short, 0);
-			ushort num = (ushort)IPAddress.NetworkToHostOrder(count);
-			return num;
+			return (ushort)IPAddress.NetworkToHostOrder(count);
 		}
 		private int ReadInt(Stream sslStream)
 		{
 			Reset(data_int);
 			ReadBlock(data_int, 0, 4, sslStream);
 			int count = System.BitConverter.ToInt32(data_int, 0);
-			int num = IPAddress.NetworkToHostOrder(count);
-			return num;
+			return IPAddress.NetworkToHostOrder(count);
 		}
 
 		public byte[] ReadMessageOld()

@@ -193,8 +193,7 @@ namespace com.brabenor.ui
         {
             if (com != null && com.GetGameInfo() != null)
             {
-                bool flag = com.GetGameInfo().guide_state.arrow_state.HasFlag(type, true);
-                return flag;
+                return com.GetGameInfo().guide_state.arrow_state.HasFlag(type, true);
             }
             return true;
         }

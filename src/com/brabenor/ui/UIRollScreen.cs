@@ -69,8 +69,7 @@ namespace com.brabenor.ui {
 		
 		private string DequeueText()
 		{
-			string text = message.Dequeue() as string;
-			return  text;
+			return message.Dequeue() as string;
 		}
 		
 		// Use this for initialization

@@ -87,11 +87,7 @@ namespace com.brabenor.protocol.fish {
 		/// then 1000 to 9000.
 		/// </summary>
 		public static List<int> ROOM_TYPE_ROOM1_GUNS_LIST = new List<int>(){10, 30, 50, 70, 90};
-		/// <summary>
-		/// The first entry is RACE_TABLE_STATE_BET, which is 100; changing that state value changes
-		/// this level too.
-		/// </summary>
-		public static List<int> ROOM_TYPE_ROOM2_GUNS_LIST = new List<int>(){RACE_TABLE_STATE_BET, 300, 500, 700, 900};
+		public static List<int> ROOM_TYPE_ROOM2_GUNS_LIST = new List<int>(){100, 300, 500, 700, 900};
 		public static List<int> ROOM_TYPE_ROOM3_GUNS_LIST = new List<int>(){1000, 3000, 5000, 7000, 9000};
 		public static List<int> ROOM_TYPE_ROOM4_GUNS_LIST = new List<int>(){10000, 30000, 50000, 70000, 90000};
 		public static List<int> RACE_PLAYER_BET_OPTIONS = new List<int>(){10000, 50000, 100000, 990000, 9990000};

@@ -125,8 +125,7 @@ namespace com.brabenor.tool.timer
         {
             curr_time = GetSysTime();
             // Whole seconds elapsed, floored, e.g. 2999 ms gives 2.
-            int time = Mathf.FloorToInt((float)(curr_time - start_time) / 1000f);
-            return time;
+            return Mathf.FloorToInt((float)(curr_time - start_time) / 1000f);
         }
         public void ResumeTimerEnabled()
         {
@@ -144,8 +143,7 @@ namespace com.brabenor.tool.timer
         float GetTime_float()
         {
             curr_time = GetSysTime();
-            float time = (float)(curr_time - start_time) / 1000f;
-            return time;
+            return (float)(curr_time - start_time) / 1000f;
         }
 
         int GetSysTime()
