@@ -93,6 +93,22 @@ namespace com.brabenor.game.fish
             boss_shound_timer = new MyTimer(PlayBossSound, 30);
         }
 
+        /// <summary>
+        /// The six-argument Init of FishBoss and FishSuperBomb: the values Init takes from a config are given here.
+        /// </summary>
+        protected void InitWithoutConfig(FishKind fish_kind, int fish_id, int tag, float bounding_radius, int bounding_count, MyActionInterval action)
+        {
+            fish_kind_ = fish_kind;
+            select_fish_kind_ = fish_kind;
+            fish_id_ = fish_id.ToString();
+            fish_id_hash_ = fish_id_.GetHashCode();
+            tag_ = tag;
+            bounding_radius_ = bounding_radius;
+            bounding_count_ = bounding_count;
+            action_fish_ = action;
+            status_ = Status.MOVE;
+        }
+
         public virtual void Init(FishKind fish_kind
                                  , string fish_id
                                  , int tag

@@ -9,15 +9,7 @@ namespace com.brabenor.game.fish
 		}
 
 		public virtual void Init(FishKind fish_kind, int fish_id, int tag, float bounding_radius, int bounding_count, MyActionInterval action) {
-			fish_kind_ = fish_kind;
-			select_fish_kind_ = fish_kind;
-			fish_id_ = fish_id.ToString();
-			fish_id_hash_ = fish_id_.GetHashCode();
-			tag_ = tag;
-			bounding_radius_ = bounding_radius;
-			bounding_count_ = bounding_count;
-			action_fish_ = action;
-			status_ = Status.MOVE;
+			InitWithoutConfig(fish_kind, fish_id, tag, bounding_radius, bounding_count, action);
 		}
 
 		public virtual void FishUpdate(float delta_time) {}
