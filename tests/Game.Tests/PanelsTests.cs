@@ -88,8 +88,13 @@ namespace Game.Tests
 			Play.Click("MenuUIManager/btn_task");
 			Assert.True(Play.Until(() => Has("prefab_task(Clone)/m_okBtn")));
 			ClickIn("金币达人", "m_okBtn");
-			Assert.True(Play.Until(() => Me().money == 16000 && Me().rmb == rmb + 12));
+			Assert.True(Play.Until(() => Me().money == 16000 && Me().rmb == rmb + 10));
 			Assert.True(Play.Until(() => Shows("16000/50000") && Label("view_task/act_label") == "20"));
+			// The 20 liveness opens the first chest; its gift comes with a tap.
+			Play.Wait(0.5f);
+			Assert.Equal(rmb + 10, Me().rmb);
+			Play.Click("view_task/m_BtnBox0/Btn_apply");
+			Assert.True(Play.Until(() => Me().rmb == rmb + 12));
 			Play.Click("view_task/m_closeBtn");
 		}
 

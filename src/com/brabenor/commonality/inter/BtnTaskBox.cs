@@ -49,9 +49,6 @@ namespace com.brabenor.commonality.inter
             if (Btn_apply)
             {
                 Btn_apply.SetActive(isCanGet);
-                // Calls the apply handler directly after enabling, so setting a claimable state
-                // invokes fun(index) at once.
-                this.OnBtnApply(Btn_apply);
             }
                
         }
