@@ -102,10 +102,8 @@ public class UIVIPBuyPanel : BaseDialogUIView
 	public void ShowPanel(PayloadGameInfo info)
 	{
 		this.vip_now = info.ext_config.e8_vip;
-		// This clamp reads the vip_max value from the previous call because vip_max is only
-		// assigned on the next line; on the first call the upper bound is 1.
-		this.vip_temp = Mathf.Clamp(info.ext_config.e8_vip, 1, vip_max + 1); ;
 		this.vip_max = info.ext_config.e8_vip_list.Count;
+		this.vip_temp = Mathf.Clamp(info.ext_config.e8_vip, 1, vip_max + 1); ;
 		this.to_charge = info.ext_config.e8_vip_to_charge;
 		list_temp.Clear();
 		for(int i = 0;i < info.ext_config.e8_vip_list.Count;i++){

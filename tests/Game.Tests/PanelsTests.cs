@@ -140,6 +140,16 @@ namespace Game.Tests
 			finally { Play.Server.regular_gifts = gifts; }
 			Assert.True(Play.Until(() => Label("view_gift_regular_big/timer_text") != "00:00" && !Has("view_gift_regular_big/btn_get")));
 			Tap("view_gift_regular_big/btn_close", () => !Has("view_gift_regular_big/btn_close"));
+			// A VIP2 opening the panel as the start builds it finds level 2's page.
+			Me().vip = 2;
+			typeof(UIVIPBuyPanel).GetField("vip_max", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+				.SetValue(typeof(com.brabenor.commonality.inter.UICommonality).GetField("view_VIP", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(com.brabenor.commonality.inter.UICommonality.instance), 0);
+			Play.ToLogin();
+			Play.Click("btn_enter");
+			Assert.True(Play.Until(Play.InLobby, 15));
+			Play.Click("MenuUIManager/btn_vip");
+			Assert.True(Play.Until(() => Shows("VIP2礼包")), Play.Screen());
+			Tap("view_VIP/btn_close", () => !Has("view_VIP/btn_close"));
 			// A VIP1 takes the level's gift once.
 			Me().vip = 1;
 			rmb = Me().rmb;
