@@ -102,6 +102,19 @@ namespace Game.Tests
 			Assert.Equal("amy", Name());
 		}
 
+		// A login type without the platform button (as ShowLogin shows types 5 and 6) enters by itself once the first
+		// screen's countdown ends.
+		[Fact]
+		public void LoginWithoutThePlatformButtonEntersAfterTheCountdown()
+		{
+			Play.ToLogin();
+			var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static;
+			typeof(YJLoginNewUIView).GetField("auto_login", flags).SetValue(null, true);
+			typeof(YJLoginNewUIView).GetField("duration_auto_login", flags).SetValue(null, 2f);
+			Program.Find("view_yj_new").GetComponent<YJLoginNewUIView>().ShowPlatformLogin(false);
+			Assert.True(Play.Until(Play.InLobby, 15));
+		}
+
 		[Fact]
 		public void BackFromTheLobbyLogsOut()
 		{

@@ -125,14 +125,14 @@ namespace com.brabenor.account
 			btn_switch.SetActive(true);
 		}
 		/// <summary>
-		/// Showing platform login also cancels auto-login; p moves both enter buttons to the
-		/// trans_ex slot, otherwise back to trans_ori.
+		/// Showing the platform button (p) also cancels auto-login; p moves both enter buttons to
+		/// the trans_ex slot, otherwise back to trans_ori.
 		/// </summary>
 		internal void ShowPlatformLogin(bool p)
 		{
-			auto_login = false;
 			if (p)
 			{
+				auto_login = false;
 				btn_enter.transform.position = trans_ex.position;
 				btn_enter.transform.localScale = trans_ex.localScale;
 				btn_enter_guest.transform.position = trans_ex.position;
