@@ -83,6 +83,10 @@ public class RewardAndButtonUIView : UIViewM,TimeCallback
 				GameTimeHelper.instance.GetRemainingTime (race_lasttime,m_match.begin_time,m_match.finish_time, this,game_mode);
 				List<MatchInfo.Reward> rewards = MenuUIManager.GetMatchInfo () [game_mode].rewards;
 				if (rewards != null) {
+						// Slots a mode with fewer positions leaves unset are cleared of the last mode's prize.
+						foreach (com.brabenor.fish.ui.RewardItem slot in reward_lists) {
+								slot.SetRewardItemInfo (null, string.Empty);
+						}
 						foreach (MatchInfo.Reward item in rewards) {
 								// Only positions 1 to 3 are shown, and reward_lists must have at
 								// least 3 entries; a repeated position overwrites the earlier one.

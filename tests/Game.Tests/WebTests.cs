@@ -58,12 +58,20 @@ namespace Game.Tests
 		public void RaceListsOpenAndLeavingARacePostsTheScore()
 		{
 			Lobby();
-			for (int tag = 1; tag <= 3; tag++)
+			// The week race has a single prize: after the daily race's three, its other slots are empty.
+			string[] week_prizes = Race(2).prizes;
+			lock (Play.Server.sync) Race(2).prizes = new[] { week_prizes[0] };
+			try
 			{
-				OpenRace(tag);
-				Assert.True(Shows("race_lasttime label=\"距离比赛结束还剩"));
-				Play.Click("MenuUIManager/btn_back");
+				for (int tag = 1; tag <= 3; tag++)
+				{
+					OpenRace(tag);
+					Assert.True(Shows("race_lasttime label=\"距离比赛结束还剩"));
+					if (tag == 2) Assert.True(Play.Until(() => Play.Screen().Contains("reward_lists0/reward_label label=\"" + week_prizes[0] + "\"") && !Play.Screen().Contains("reward_lists1/reward_label label=\"" + Race(1).prizes[1] + "\"")), Play.Screen());
+					Play.Click("MenuUIManager/btn_back");
+				}
 			}
+			finally { lock (Play.Server.sync) Race(2).prizes = week_prizes; }
 			OpenRace(1);
 			Play.Click(Play.Screen().Contains("view_reward_button/btn_goto_race") ? "view_reward_button/btn_goto_race" : "view_during_matchandbutton/btn_goto_race");
 			Assert.True(Play.Until(() => Application.loadedLevelName == "GameGuide"));

@@ -109,6 +109,10 @@ namespace com.brabenor.fish.ui
 						base.Show ();
 						List<MatchInfo.Reward> rewards = MenuUIManager.GetMatchInfo () [game_mode].rewards;
 						if (rewards != null) {
+								// Slots a mode with fewer positions leaves unset are cleared of the last mode's prize.
+								foreach (RewardItem slot in reward_lists) {
+										slot.SetRewardItemInfo (null, string.Empty);
+								}
 								foreach (MatchInfo.Reward item in rewards) {
 										if (item.award_position == 1) {
 												reward_lists [0].Reward_label = item.award_name;
