@@ -28,21 +28,16 @@ namespace com.brabenor.commonality.inter
         public static GameObject lastFocusGameObject;
 
         /// <summary>
-        /// For the across-token response, the server entry's token is replaced with the local user
-        /// token before encoding, so the QR payload carries the local token.
+        /// For the across-token response, the server entry is encoded as the server issued it.
         /// </summary>
         public void onSuccess(int type, string json)
         {
 
                Debug.Log("request onsuccess:" + type);
                
-               // Called before the type check; if no user JSON is stored, u is null and the token
-               // assignment below fails.
-               MatchVSUser u =  getUseridAndToken();
                if(type == KOWebRequest.TYPE_GET_ACROSSTOKEN)
                {
                     AccrossTokenEntry ac = KOWebRequest.Deserialize<AccrossTokenEntry>(json);
-                    ac.token = u.token;
                     string entryjson =  KOWebRequest.Serialize<AccrossTokenEntry>(ac);
                     Debug.Log("request onsuccess: userid:"+ ac.userid);
                     // Encodes a square of _width on both sides with high error correction; _height
