@@ -61,6 +61,8 @@ namespace com.brabenor.FishRunning.ui{
 			UITool.RegistClickFun(btn_chat,ShowChat);
 			
 			read_view.RegistFun(ReadyEnd);
+			help_view.Regist(help_view.OnDismiss);
+			history_view.Regist(history_view.OnDismiss);
 
             result_view.Init();
             history_view.CreateLine();
