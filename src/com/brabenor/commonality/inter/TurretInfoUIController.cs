@@ -8,14 +8,14 @@ namespace com.brabenor.commonality.inter
     {
 
         private TurretInfoUIView.Event evt;
-        private TurretRankUIController controller_turret;
+        private dynamic controller_turret;
 
         /// <summary>
         /// Index of the turret shown last; the Buy event sends it back to the manager.
         /// </summary>
         private int index;
 
-        public TurretInfoUIController(TurretInfoUIView ui_view, TurretRankUIController controller_turret, UICommonality manager)
+        public TurretInfoUIController(TurretInfoUIView ui_view, dynamic controller_turret, UICommonality manager)
             : base(ui_view, manager)
         {
             this.controller_turret = controller_turret;

@@ -32,8 +32,9 @@ namespace com.brabenor.commonality.inter
       : base(ui_view, manager)
         {
             ui_view.SetEventDelegate<TurretManagerUIView.Event>(OnUIEvent);
+            controller_skill = new TurretSkillUpUIController(ui_view.view_skill, this, manager);
+            controller_info = new TurretInfoUIController(ui_view.view_info, this, manager);
             GetView().Init();
-            // The child controllers are used here without being assigned anywhere in this class.
             controller_skill.Hide();
             controller_info.Hide();
             // There are exactly seven turrets. Index 6 is the final turret, which unlocks once
