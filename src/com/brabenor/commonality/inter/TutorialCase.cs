@@ -60,13 +60,13 @@ namespace com.brabenor.commonality.inter
         //箱子回调接收方法，回调给最终接收人  用于确定是哪个箱子被打开
         void OnClick(GameObject go)
         {
+            // Hidden before the listener, so a listener that calls InitData again keeps its
+            // highlight.
+            SetCaseLightActive(false);
             if (fun != null)
             {
                 fun(id);
             }
-            // This runs after the listener, so a listener that calls InitData again still has the
-            // highlight hidden here.
-            SetCaseLightActive(false);
         }
 
         //初始化箱子数据
