@@ -1310,12 +1310,10 @@ namespace com.brabenor.game.fish
                     {
                         CoinMngr.Instance.CreateItems(transform.localPosition, PlayerManager.instance.players[i].coin_pos, get_item,true);
                     }
-                }
-                // This check sits inside the seat loop, so on a pearl table the result is built
-                // once for each seat checked, whoever received the item.
-                if (GameScene.Instance.gamescene_type == GameSceneType.PearlTable )
-                {
-                    com.brabenor.game.pearltable.PearlTableGame.instanse.BuildGameResult( get_item );
+                    if (GameScene.Instance.gamescene_type == GameSceneType.PearlTable )
+                    {
+                        com.brabenor.game.pearltable.PearlTableGame.instanse.BuildGameResult( get_item );
+                    }
                 }
             }
         }
