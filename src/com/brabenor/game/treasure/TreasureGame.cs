@@ -514,9 +514,8 @@ namespace com.brabenor.game.treasure
                 {
                     PlayerManager.instance.CurrPlayer().HideTurretEffect();
                     PlayerManager.instance.CurrPlayer().SetLockState(false);
+                    PlayerManager.instance.CurrPlayer().SetAutoFire(false);
                 }
-                // This call runs outside the null check above, so it needs a current player.
-                PlayerManager.instance.CurrPlayer().SetAutoFire(false);
                 GameScene.Instance.OnCloseAutoFire();
                 GameScene.Instance.game_ui_.SetLockFireSwitch(true);
                 // Bullets still in flight are freed when the box opens, so none can land during
