@@ -416,8 +416,8 @@ namespace com.brabenor.niuniu.common.ui
             if (label_hint)
             {
                 label_hint.gameObject.SetActive(true);
+                label_hint.text = p;
             }
-            label_hint.text = p;
             clock_hint = duration_hint;
         }
     }
